@@ -400,7 +400,7 @@ public class clMissionSystem : MonoBehaviour
 		}
 	}
 
-	public static int NotifyMissionEvent( int eventName, int paramCount, Object paramData )
+	public static int NotifyMissionEvent( int eventName, int paramCount, Object paramData = null )
 	{
 		int returnValue = cRET_NOT_DEFINED;
 		int missionAchieved = cRET_NOT_DEFINED;
