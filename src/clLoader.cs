@@ -76,6 +76,14 @@ public class clLoader : MonoBehaviour
 		clGameRefs.pAdManager = wObject.GetComponent<clAdManager>();
 	}
 
+	private void mCreateIAPManager()
+	{
+		string wPath = "Managers/IAPManager";
+		GameObject wObject = Instantiate(Resources.Load(wPath)) as GameObject;
+		wObject.name = "IAPManager";
+		clGameRefs.pIAPManager = wObject.GetComponent<clIAPManager>();
+	}
+
 	private void mCreateAssetManager()
 	{
 		string wPath = "Managers/AssetManager";
@@ -147,6 +155,7 @@ public class clLoader : MonoBehaviour
 				break;
 			case 4: // Create clAdManager Instance
 				mCreateAdManager();
+				mCreateIAPManager();
 				pLoadStep.pOuter++;
 				break;
 			case 5:     // Create and Initiate clAssetManager Instance

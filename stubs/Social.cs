@@ -1,0 +1,70 @@
+// Stands in for the sign-in/leaderboard service behind UnityEngine.Social (Game Center / Google Play):
+// the local user signs in, scores are recorded and logged, the leaderboard UI is only logged.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SocialPlatforms;
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		void Authenticate(Action<bool> callback);
+		bool authenticated { get; }
+		string userName { get; }
+		string id { get; }
+	}
+}
+
+namespace UnityEngine
+{
+	public static class Social
+	{
+		sealed class LocalUser : ILocalUser
+		{
+			public bool authenticated => SocialStandIn.Authenticated;
+			public string userName => "Player";
+			public string id => "0";
+
+			public void Authenticate(Action<bool> callback)
+			{
+				SocialStandIn.mRecord("authenticate");
+				SocialStandIn.Authenticated = true;
+				if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(true));
+			}
+		}
+
+		static readonly ILocalUser sLocalUser = new LocalUser();
+
+		public static ILocalUser localUser => sLocalUser;
+
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			SocialStandIn.Scores.Add(new KeyValuePair<string, long>(board, score));
+			SocialStandIn.mRecord("report score " + score + " to " + board);
+			if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(true));
+		}
+
+		public static void ShowLeaderboardUI() { SocialStandIn.mRecord("show leaderboard"); }
+	}
+
+	// The stand-in's state, for the host and the tests.
+	public static class SocialStandIn
+	{
+		public static readonly List<string> Calls = new List<string>();
+		public static readonly List<KeyValuePair<string, long>> Scores = new List<KeyValuePair<string, long>>();	// (board, score)
+		public static bool Authenticated;
+
+		public static void Reset()
+		{
+			Calls.Clear();
+			Scores.Clear();
+			Authenticated = false;
+		}
+
+		internal static void mRecord(string call)
+		{
+			Calls.Add(call);
+			Debug.Log("Social: " + call);
+		}
+	}
+}

@@ -1,0 +1,34 @@
+// Test helper: boots the game through the host's own scene and drives it with the host's commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	public static string NewData()
+	{
+		string wData = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(wData);
+		return wData;
+	}
+
+	// Builds the startup scene with the save folder and connection, then waits until the main menu stands.
+	public static string Boot(string aData = null, bool aOnline = true)
+	{
+		string wData = aData ?? NewData();
+		HostScene.Build(() => {
+			EngineHost.DataPath = wData;
+			EngineHost.Online = aOnline;
+		});
+		Run("wait 15");
+		return wData;
+	}
+
+	public static void Run(params string[] aCommands)
+	{
+		foreach (string wCommand in aCommands) Program.Command(wCommand);
+	}
+}
