@@ -1,5 +1,5 @@
 // The start: plays the Unity player on an Android phone. Builds the scene, runs frames of 1/60 s and reads
-// one command a line from standard input (wait S, tap NAME, hold, release, show, quit).
+// one command a line from standard input (wait S, tap NAME, hold, release, swipe left|right, show, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +20,9 @@ public static class Program
 			else if (aArgs[i] == "--offline") wOnline = false;
 			else { Console.Error.WriteLine("usage: host [--data DIR] [--offline]"); return 2; }
 		}
+		// No proxy given: the web stays on this machine (nothing listens on port 9, so a download fails).
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy")))
+			Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
 		Directory.CreateDirectory(wData);
 		HostScene.Build(() => {
 			EngineHost.DataPath = wData;
@@ -63,6 +66,19 @@ public static class Program
 			case "release":
 				EngineHost.SetPointer(wParts[0] == "hold", new Vector2(EngineHost.ScreenWidth / 2f, EngineHost.ScreenHeight / 2f));
 				break;
+			case "swipe":
+				if (wArg != "left" && wArg != "right") {
+					Console.WriteLine("error: swipe needs left or right, got '" + wArg + "'");
+					break;
+				}
+				Vector2 wFrom = new Vector2(EngineHost.ScreenWidth / 2f, EngineHost.ScreenHeight / 2f);
+				EngineHost.SetPointer(true, wFrom);
+				Steps(1);
+				Vector2 wTo = wFrom + new Vector2((wArg == "left" ? -1f : 1f) * EngineHost.ScreenWidth / 4f, 0f);
+				EngineHost.SetPointer(true, wTo);
+				Steps(1);
+				EngineHost.SetPointer(false, wTo);
+				break;
 			case "show":
 				Console.Write(Show());
 				break;
@@ -74,9 +90,18 @@ public static class Program
 		return true;
 	}
 
+	static string sLoaderText;
+
+	// Runs frames; prints the loader's percentage ("loader: N") whenever it changes.
 	public static void Steps(int aCount)
 	{
-		for (int i = 0; i < aCount; i++) EngineHost.Step();
+		for (int i = 0; i < aCount; i++) {
+			EngineHost.Step();
+			clLoader wLoader = clGameRefs.pLoader;
+			string wText = wLoader != null && wLoader.pText.enabled ? wLoader.pText.text : null;
+			if (!string.IsNullOrEmpty(wText) && wText != sLoaderText) Console.WriteLine("loader: " + wText);
+			sLoaderText = wText;
+		}
 	}
 
 	// Where the active object NAME is seen (a clone's "(Clone)" ignored); the newest one on screen wins.

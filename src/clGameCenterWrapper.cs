@@ -26,16 +26,9 @@ public class clGameCenterWrapper
 
 	#region Leaderboard
 
-	/// <summary>
-	/// aLeaderboard is the Game Center id; on Android the Google Play id comes from the device plugin.
-	/// </summary>
 	public void mReportScore(long aScore, string aLeaderboard)
 	{
-		string wLeaderboard = aLeaderboard;
-		if(Application.platform == RuntimePlatform.Android) {
-			wLeaderboard = clAndroidTools.mGetGoogleLeaderboardID();
-		}
-		Social.ReportScore(aScore, wLeaderboard, mReportScoreCallback);
+		Social.ReportScore(aScore, aLeaderboard, mReportScoreCallback);
 	}
 
 	private void mReportScoreCallback(bool aSuccess)

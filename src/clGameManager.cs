@@ -203,6 +203,7 @@ public class clGameManager : MonoBehaviour {
 		clGameData.mReset();
 		clGameData.pGame.pMode = clGameData.enGameMode.Normal;
 		clGameData.pGame.pRunning = true;
+		clMissionSystem.ResetMissionSlotsForNewRun();
 		mCreateSceneManager();
 		mCreateHUD();
 		mCreatePlayer();
@@ -405,6 +406,7 @@ public class clGameManager : MonoBehaviour {
 		// these tokens count once.
 		clGameRefs.pProfileManager.mAddShopTokens(clGameData.pProperties.pTokens);
         clGameRefs.pProfileManager.mSaveData();
+		clMissionSystem.EvaluateMissionSlotsCompletion();
 
 		mGameCenterPostScore();
 

@@ -769,6 +769,7 @@ public class clSubGameOver : clSubMenu
 
 		clGameRefs.pAdManager.mCtrlShow(false);
 		clGameRefs.pMenuManager.pScript.RequestClearMenu();
+		clGameRefs.pGameManager.mEventGameOverBtPlayAgain();
 	}
 
     public void NTF_GAME_CENTER()

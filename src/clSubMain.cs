@@ -358,6 +358,7 @@ public class clSubMain : clSubMenu
 		Application.OpenURL("market://details?id=com.example.lineride");
 		// The rate flag is stored right after opening the store, whether or not the user rates.
 		clGameRefs.pProfileManager.mSetRate(1);
+		clGameRefs.pProfileManager.mSaveData();
 	}
 
 	public void NTF_BTN_RATE_APP()

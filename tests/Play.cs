@@ -32,3 +32,12 @@ public static class Play
 		foreach (string wCommand in aCommands) Program.Command(wCommand);
 	}
 }
+
+// No test reaches the web: downloads go to a closed port on this machine unless a test serves them itself.
+static class LocalWeb
+{
+	public const string cCLOSED = "http://127.0.0.1:9";
+
+	[System.Runtime.CompilerServices.ModuleInitializer]
+	internal static void mInit() { Environment.SetEnvironmentVariable("HTTP_PROXY", cCLOSED); }
+}
