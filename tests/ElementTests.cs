@@ -96,7 +96,7 @@ public class ElementTests
 	}
 
 	// Moves the element so that its first live trigger sits on the player; the next frame's trigger pass
-	// ends the race (hazard, enemy) or collects the item.
+	// ends the race (hazard, enemy) or collects the item, whose part comes back when its copy is reused.
 	static void mTouch(GameObject aObject, bool aItem)
 	{
 		Collider2D wHit = aObject.GetComponentsInChildren<Collider2D>().First(c => c.enabled);
@@ -107,7 +107,14 @@ public class ElementTests
 		Program.Steps(1);
 		Assert.Equal(aItem, clGameData.pGame.pRunning);
 		Assert.Equal(aItem ? 1 : 0, clGameData.pProperties.pTokens);
-		if (aItem) Assert.False(wHit.gameObject.activeSelf);
+		if (aItem)
+		{
+			// collected: its part is off until the pooled copy is placed again
+			Assert.False(wHit.gameObject.activeSelf);
+			aObject.SetActive(false);
+			Assert.Same(aObject, mCreate(cITEM, aObject.name, 'A', new Vector3(0f, 4f, 0f)));
+			Assert.True(wHit.gameObject.activeSelf);
+		}
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -270,7 +277,7 @@ public class ElementTests
 	}
 
 	// As clPatternManager loads it: every kind's every type appears; each pattern has a 12-node path and is
-	// led by a platform, its elements in height order.
+	// led by a platform, its elements in height order, their colours within a theme.
 	[Fact]
 	public void The_shipped_patterns_hold_all_43_element_types()
 	{
@@ -286,7 +293,12 @@ public class ElementTests
 				Assert.Equal(12, wPattern.pPath.Length);
 				Assert.Equal(cPLATFORM, wPattern.pElement[0].pType);
 				Assert.Equal(wPattern.pElement.OrderBy(e => e.pPosition.pY).Select(e => e.pPosition.pY), wPattern.pElement.Select(e => e.pPosition.pY));
-				foreach (clPatternBase.stElementEntry wEntry in wPattern.pElement) wTypes.Add(wEntry.pType + ":" + wEntry.pID);
+				foreach (clPatternBase.stElementEntry wEntry in wPattern.pElement)
+				{
+					wTypes.Add(wEntry.pType + ":" + wEntry.pID);
+					// 17 colours a theme; Enemy_H also takes the next one
+					Assert.InRange(wEntry.pColors, 0, wEntry.pType == cENEMY && wEntry.pID == clEnemyDefs.cENEMY_H ? 15 : 16);
+				}
 			}
 		}
 		int[][] wKinds = { new[] { cPLATFORM, 6 }, new[] { cITEM, 4 }, new[] { cHAZARD, 14 }, new[] { cENEMY, 9 }, new[] { cPROP, 10 } };

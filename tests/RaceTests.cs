@@ -111,6 +111,8 @@ public class RaceTests
 		Assert.False(clGameData.pGame.pRunning);
 		Assert.Contains(EngineHost.SceneObjects, o => o.name == "PlayerExplode" && o.activeInHierarchy);
 		Assert.Equal(3, SocialStandIn.Scores.Last().Value);
+		Play.Run("wait 0.5");
+		Assert.Equal(5.8f, clGameRefs.pHUD.pScript.pScore.pTransform.position.y, 3);
 		Play.Boot(wData);
 		Assert.Equal(3, clGameRefs.pProfileManager.mGetScoreBest());
 	}
