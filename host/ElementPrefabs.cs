@@ -1,6 +1,8 @@
 // The 43 playfield element prefabs (platforms, items, hazards, enemies, props) in their plainest form:
 // the element script with the inspector fields it uses, "Colliders" and "Meshes" children, blank
 // meshes and materials, and 2D triggers tagged Hazard / Enemy / Item on the parts that move.
+using System;
+using System.Reflection;
 using UnityEngine;
 using Dreamteck.Splines;
 
@@ -129,15 +131,11 @@ public static class ElementPrefabs
 		switch (clHazardDefs.cTYPES_DEF[aID].pAssetPath)
 		{
 			case "F":
-				clHazard_F wBelt = (clHazard_F)wHazard;
-				wBelt.pMeshes = new clHazard_F.stMeshes[cBELT.Length];
 				float wX = 0f;
-				for (int i = 0; i < cBELT.Length; i++)
-				{
+				mMeshes(wHazard, "pMeshes", cBELT.Length, i => {
 					if (i > 0) wX += 1.5f + (cBELT[i - 1] + cBELT[i]) / 2f;
-					wBelt.pMeshes[i].pRenderer = mPart(wMeshes, "Mesh" + i, new Vector3(wX, 0f, 0f), new Vector2(cBELT[i], 0.4f), cTAG);
-					wBelt.pMeshes[i].pTransform = wBelt.pMeshes[i].pRenderer.transform;
-				}
+					return mPart(wMeshes, "Mesh" + i, new Vector3(wX, 0f, 0f), new Vector2(cBELT[i], 0.4f), cTAG);
+				});
 				break;
 			case "G":
 				clHazard_G wBar = (clHazard_G)wHazard;
@@ -187,13 +185,7 @@ public static class ElementPrefabs
 				wClock.pPointers = wHands;
 				break;
 			case "N":
-				clHazard_N wDoors = (clHazard_N)wHazard;
-				wDoors.pMeshes = new clHazard_N.stMesh[2];
-				for (int i = 0; i < 2; i++)
-				{
-					wDoors.pMeshes[i].pRenderer = mPart(wMeshes, "Door" + i, new Vector3(i == 0 ? -0.57f : 0.57f, 0f, 0f), new Vector2(1f, 0.4f), cTAG);
-					wDoors.pMeshes[i].pTransform = wDoors.pMeshes[i].pRenderer.transform;
-				}
+				mMeshes(wHazard, "pMeshes", 2, i => mPart(wMeshes, "Door" + i, new Vector3(i == 0 ? -0.57f : 0.57f, 0f, 0f), new Vector2(1f, 0.4f), cTAG));
 				break;
 			default:
 				wHazard.pRenderer = mPart(wMeshes, "Mesh", Vector3.zero, cHAZARD_SIZE[aID], cTAG);
@@ -208,83 +200,40 @@ public static class ElementPrefabs
 		const float cSIZE = 0.7f;
 		Transform wMeshes;
 		clEnemy wEnemy = (clEnemy)mRoot(clEnemyDefs.cASSET_PATH, clEnemyDefs.cTYPES_DEF[aID], out wMeshes);
-		MeshRenderer wPart;
-		switch (clEnemyDefs.cTYPES_DEF[aID].pAssetPath)
+		string wLetter = clEnemyDefs.cTYPES_DEF[aID].pAssetPath;
+		// B to F follow one path on the root; D, E and F move a single mesh, the others a row of meshes
+		if ("BCDEF".Contains(wLetter)) mFollower(wEnemy);
+		int wCount = "DEF".Contains(wLetter) ? 1 : "BC".Contains(wLetter) ? 4 : 2;
+		mMeshes(wEnemy, wCount == 1 ? "pMesh" : "pMeshes", wCount, i => mRowPart(wMeshes, i, wCount, cSIZE, cTAG));
+		if (wLetter == "A")
 		{
-			case "A":
-				// each piece follows its own path
-				clEnemy_A wPair = (clEnemy_A)wEnemy;
-				wPair.pMeshes = new clEnemy_A.stMesh[2];
-				for (int i = 0; i < 2; i++)
-				{
-					wPair.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 2, cSIZE, cTAG);
-					wPair.pMeshes[i].pTransform = wPair.pMeshes[i].pRenderer.transform;
-					wPair.pMeshes[i].pFollower = wPair.pMeshes[i].pRenderer.gameObject.AddComponent<SplineFollower>();
-				}
-				break;
-			case "B":
-				clEnemy_B wChainB = (clEnemy_B)wEnemy;
-				wChainB.pFollower = wEnemy.gameObject.AddComponent<SplineFollower>();
-				wChainB.pMeshes = new clEnemy_B.stMesh[4];
-				for (int i = 0; i < 4; i++)
-				{
-					wChainB.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 4, cSIZE, cTAG);
-					wChainB.pMeshes[i].pTransform = wChainB.pMeshes[i].pRenderer.transform;
-				}
-				break;
-			case "C":
-				clEnemy_C wChainC = (clEnemy_C)wEnemy;
-				wChainC.pFollower = wEnemy.gameObject.AddComponent<SplineFollower>();
-				wChainC.pMeshes = new clEnemy_C.stMesh[4];
-				for (int i = 0; i < 4; i++)
-				{
-					wChainC.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 4, cSIZE, cTAG);
-					wChainC.pMeshes[i].pTransform = wChainC.pMeshes[i].pRenderer.transform;
-				}
-				break;
-			case "D":
-				wPart = mRowPart(wMeshes, 0, 1, cSIZE, cTAG);
-				((clEnemy_D)wEnemy).pMesh = new clEnemy_D.stMesh { pTransform = wPart.transform, pRenderer = wPart };
-				((clEnemy_D)wEnemy).pFollower = wEnemy.gameObject.AddComponent<SplineFollower>();
-				break;
-			case "E":
-				wPart = mRowPart(wMeshes, 0, 1, cSIZE, cTAG);
-				((clEnemy_E)wEnemy).pMesh = new clEnemy_E.stMesh { pTransform = wPart.transform, pRenderer = wPart };
-				((clEnemy_E)wEnemy).pFollower = wEnemy.gameObject.AddComponent<SplineFollower>();
-				break;
-			case "F":
-				wPart = mRowPart(wMeshes, 0, 1, cSIZE, cTAG);
-				((clEnemy_F)wEnemy).pMesh = new clEnemy_F.stMesh { pTransform = wPart.transform, pRenderer = wPart };
-				((clEnemy_F)wEnemy).pFollower = wEnemy.gameObject.AddComponent<SplineFollower>();
-				break;
-			case "G":
-				clEnemy_G wOX = (clEnemy_G)wEnemy;
-				wOX.pMeshes = new clEnemy_G.stMesh[2];
-				for (int i = 0; i < 2; i++)
-				{
-					wOX.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 2, cSIZE, cTAG);
-					wOX.pMeshes[i].pTransform = wOX.pMeshes[i].pRenderer.transform;
-				}
-				break;
-			case "H":
-				clEnemy_H wJumper = (clEnemy_H)wEnemy;
-				wJumper.pMeshes = new clEnemy_H.stMesh[2];
-				for (int i = 0; i < 2; i++)
-				{
-					wJumper.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 2, cSIZE, cTAG);
-					wJumper.pMeshes[i].pTransform = wJumper.pMeshes[i].pRenderer.transform;
-				}
-				break;
-			case "I":
-				clEnemy_I wJaws = (clEnemy_I)wEnemy;
-				wJaws.pMeshes = new clEnemy_I.stMesh[2];
-				for (int i = 0; i < 2; i++)
-				{
-					wJaws.pMeshes[i].pRenderer = mRowPart(wMeshes, i, 2, cSIZE, cTAG);
-					wJaws.pMeshes[i].pTransform = wJaws.pMeshes[i].pRenderer.transform;
-				}
-				break;
+			// each piece follows its own path
+			clEnemy_A wPair = (clEnemy_A)wEnemy;
+			for (int i = 0; i < wCount; i++) wPair.pMeshes[i].pFollower = wPair.pMeshes[i].pRenderer.gameObject.AddComponent<SplineFollower>();
 		}
+	}
+
+	static void mFollower(clMonoBase aScript)
+	{
+		aScript.GetType().GetField("pFollower").SetValue(aScript, aScript.gameObject.AddComponent<SplineFollower>());
+	}
+
+	// Fills the script's mesh field (one struct, or an array of aCount) with parts: each entry's pRenderer
+	// and pTransform.
+	static void mMeshes(clMonoBase aScript, string aField, int aCount, Func<int, MeshRenderer> aPart)
+	{
+		FieldInfo wField = aScript.GetType().GetField(aField);
+		Type wType = wField.FieldType.IsArray ? wField.FieldType.GetElementType() : wField.FieldType;
+		Array wMeshes = Array.CreateInstance(wType, aCount);
+		for (int i = 0; i < aCount; i++)
+		{
+			MeshRenderer wPart = aPart(i);
+			object wMesh = wMeshes.GetValue(i);
+			wType.GetField("pRenderer").SetValue(wMesh, wPart);
+			wType.GetField("pTransform").SetValue(wMesh, wPart.transform);
+			wMeshes.SetValue(wMesh, i);
+		}
+		wField.SetValue(aScript, wField.FieldType.IsArray ? wMeshes : wMeshes.GetValue(0));
 	}
 
 	// Items: the Item trigger and clTriggerHit sit on each mesh, the object mDefaults switches back on.
@@ -302,24 +251,9 @@ public static class ElementPrefabs
 				((clItem_A)wItem).pRenderer = wPart;
 				break;
 			case "B":
-				clItem_B wRowB = (clItem_B)wItem;
-				wRowB.pFollower = wItem.gameObject.AddComponent<SplineFollower>();
-				wRowB.pMeshes = new clItem_B.stMeshes[4];
-				for (int i = 0; i < 4; i++)
-				{
-					wRowB.pMeshes[i].pRenderer = mItemPart(wMeshes, i, 4, cSIZE);
-					wRowB.pMeshes[i].pTransform = wRowB.pMeshes[i].pRenderer.transform;
-				}
-				break;
 			case "C":
-				clItem_C wRowC = (clItem_C)wItem;
-				wRowC.pFollower = wItem.gameObject.AddComponent<SplineFollower>();
-				wRowC.pMeshes = new clItem_C.stMeshes[4];
-				for (int i = 0; i < 4; i++)
-				{
-					wRowC.pMeshes[i].pRenderer = mItemPart(wMeshes, i, 4, cSIZE);
-					wRowC.pMeshes[i].pTransform = wRowC.pMeshes[i].pRenderer.transform;
-				}
+				mFollower(wItem);
+				mMeshes(wItem, "pMeshes", 4, i => mItemPart(wMeshes, i, 4, cSIZE));
 				break;
 			case "D":
 				((clItem_D)wItem).pMesh = mItemPart(wMeshes, 0, 1, cSIZE).transform;
