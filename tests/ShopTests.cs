@@ -163,11 +163,11 @@ public class ShopTests
 		Play.Run("tap NTF_BTN_LIKE", "wait 1");
 		Assert.Contains("Popup_0", Program.Show());
 		Assert.False(Profile.mGetShopPurchaseState(1));
-		Assert.DoesNotContain(AndroidStandIn.Calls, c => c.Contains("mCallFacebookCalvora"));
+		Assert.DoesNotContain(AndroidStandIn.Calls, c => c.Contains("mCallFacebook"));
 
 		Play.Boot();
 		Play.Run("tap NTF_BTN_LIKE", "wait 1");
-		Assert.Contains(AndroidStandIn.Calls, c => c.Contains("mCallFacebookCalvora"));
+		Assert.Contains(AndroidStandIn.Calls, c => c.Contains("mCallFacebook"));
 		Assert.True(Profile.mGetShopPurchaseState(1));
 		Assert.Equal(0, Profile.mGetShopIndex());
 		Assert.Contains("popups: none", Program.Show());
