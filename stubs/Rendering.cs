@@ -11,8 +11,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		Dictionary<string, Color> pColors = new Dictionary<string, Color>();
-		Dictionary<string, float> pFloats = new Dictionary<string, float>();
-		Dictionary<string, Texture> pTextures = new Dictionary<string, Texture>();
 		internal Renderer pOwner;	// the renderer whose own instance this is (Renderer.material)
 
 		public Shader shader { get; set; }
@@ -24,23 +22,15 @@ namespace UnityEngine
 			name = source.name;
 			shader = source.shader;
 			pColors = new Dictionary<string, Color>(source.pColors);
-			pFloats = new Dictionary<string, float>(source.pFloats);
-			pTextures = new Dictionary<string, Texture>(source.pTextures);
 		}
 
 		// Instantiate(material): a copy with its own properties
 		internal override Object mCloneAsset() => new Material(this) { name = name + "(Clone)" };
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string propertyName, Color value) { pColors[propertyName] = value; }
 		public Color GetColor(string propertyName) => pColors.TryGetValue(propertyName, out Color c) ? c : Color.white;
-		public void SetFloat(string propertyName, float value) { pFloats[propertyName] = value; }
-		public float GetFloat(string propertyName) => pFloats.TryGetValue(propertyName, out float f) ? f : 0f;
-		public void SetTexture(string propertyName, Texture value) { pTextures[propertyName] = value; }
-		public Texture GetTexture(string propertyName) => pTextures.TryGetValue(propertyName, out Texture t) ? t : null;
-		public bool HasProperty(string propertyName) => true;
 	}
 
 	public class MaterialPropertyBlock
@@ -55,7 +45,6 @@ namespace UnityEngine
 		MaterialPropertyBlock pBlock;
 
 		public bool enabled { get; set; } = true;
-		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 
 		public Material sharedMaterial
@@ -114,8 +103,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class ParticleSystemRenderer : Renderer { }
@@ -123,9 +110,6 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		Vector3[] pVertices = new Vector3[0];
-		int[] pTriangles = new int[0];
-		Vector2[] pUV = new Vector2[0];
-		Color[] pColors = new Color[0];
 		internal MeshFilter pOwner;	// the filter whose own instance this is (MeshFilter.mesh)
 
 		public Mesh() { }
@@ -134,30 +118,14 @@ namespace UnityEngine
 		{
 			name = source.name + " Instance";
 			pVertices = source.pVertices;
-			pTriangles = source.pTriangles;
-			pUV = source.pUV;
-			pColors = source.pColors;
 		}
 
 		internal override Object mCloneAsset() => new Mesh(this) { name = name + "(Clone)" };
 
 		// every get and set copies, as in Unity
 		public Vector3[] vertices { get { return (Vector3[])pVertices.Clone(); } set { pVertices = (Vector3[])value.Clone(); } }
-		public int[] triangles { get { return (int[])pTriangles.Clone(); } set { pTriangles = (int[])value.Clone(); } }
-		public Vector2[] uv { get { return (Vector2[])pUV.Clone(); } set { pUV = (Vector2[])value.Clone(); } }
-		public Color[] colors { get { return (Color[])pColors.Clone(); } set { pColors = (Color[])value.Clone(); } }
-		public int vertexCount => pVertices.Length;
-
-		public void Clear()
-		{
-			pVertices = new Vector3[0];
-			pTriangles = new int[0];
-			pUV = new Vector2[0];
-			pColors = new Color[0];
-		}
 
 		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
 	}
 
 	public class MeshFilter : Component

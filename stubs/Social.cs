@@ -9,9 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 	}
 }
 
@@ -21,14 +18,10 @@ namespace UnityEngine
 	{
 		sealed class LocalUser : ILocalUser
 		{
-			public bool authenticated => SocialStandIn.Authenticated;
-			public string userName => "Player";
-			public string id => "0";
 
 			public void Authenticate(Action<bool> callback)
 			{
 				SocialStandIn.mRecord("authenticate");
-				SocialStandIn.Authenticated = true;
 				if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(true));
 			}
 		}
@@ -52,13 +45,11 @@ namespace UnityEngine
 	{
 		public static readonly List<string> Calls = new List<string>();
 		public static readonly List<KeyValuePair<string, long>> Scores = new List<KeyValuePair<string, long>>();	// (board, score)
-		public static bool Authenticated;
 
 		public static void Reset()
 		{
 			Calls.Clear();
 			Scores.Clear();
-			Authenticated = false;
 		}
 
 		internal static void mRecord(string call)

@@ -1,6 +1,6 @@
 // Stands in for Dreamteck Splines (a paid Unity asset, not available here): the members the game calls.
 // Interpretation: a uniform Catmull-Rom curve through the control points (end points doubled), percent p
-// mapping to point index p * (pointCount - 1); lengths, travel and projection use a sampled table.
+// mapping to point index p * (pointCount - 1); travel and projection use a sampled table.
 // Points are kept local to the computer's transform; Space.World goes through that transform.
 // Results (Evaluate, EvaluatePosition, Project) are in world space; the normal is -Z (faces the camera).
 using System;
@@ -100,12 +100,6 @@ namespace Dreamteck.Splines
 				if ((Position(w, a) - point).sqrMagnitude <= (Position(w, b) - point).sqrMagnitude) hi = b; else lo = a;
 			}
 			return Evaluate((lo + hi) * 0.5);
-		}
-
-		public float CalculateLength(double from = 0.0, double to = 1.0)
-		{
-			float[] t = Table(WorldPoints());
-			return Math.Abs(DistanceAt(t, to) - DistanceAt(t, from));
 		}
 
 		// The percent reached after travelling distance world units from start in direction; stops at 0 and 1.
@@ -225,17 +219,10 @@ namespace Dreamteck.Splines
 		public SplineResult Project(Vector3 point, double from = 0.0, double to = 1.0) => computer.Project(point, from, to);
 	}
 
-	// Moves its own transform's position along the computer (rotation is left to the game's code).
-	// With autoFollow it advances followSpeed world units a second each Update; the game drives its
-	// followers itself (Move / SetPercent), so autoFollow is off unless the scene turns it on.
+	// Moves its own transform's position along the computer (rotation is left to the game's code); the game
+	// drives its followers itself (Move / SetPercent).
 	public class SplineFollower : SplineUser
 	{
-		public enum Wrap { Default, Loop, PingPong }
-
-		public bool autoFollow = false;
-		public float followSpeed = 1f;
-		public Wrap wrapMode = Wrap.Default;
-
 		SplineResult result = new SplineResult();
 
 		public SplineResult followResult => result;
@@ -246,24 +233,10 @@ namespace Dreamteck.Splines
 			transform.position = result.position;
 		}
 
+		// distance world units along direction, stopping at the clip range's ends
 		public void Move(float distance)
 		{
-			double from = result.percent;
-			double to = Math.Min(Math.Max(computer.Travel(from, distance, direction), clipFrom), clipTo);
-			if (wrapMode != Wrap.Default && distance > 0f && (to >= clipTo || to <= clipFrom))
-			{
-				float left = distance - computer.CalculateLength(from, to);
-				bool atEnd = to >= clipTo;
-				if (wrapMode == Wrap.PingPong) direction = atEnd ? Spline.Direction.Backward : Spline.Direction.Forward;
-				else to = atEnd ? clipFrom : clipTo;
-				if (left > 0f) to = Math.Min(Math.Max(computer.Travel(to, left, direction), clipFrom), clipTo);
-			}
-			SetPercent(to);
-		}
-
-		void Update()
-		{
-			if (autoFollow) Move(followSpeed * Time.deltaTime);
+			SetPercent(computer.Travel(result.percent, distance, direction));
 		}
 	}
 

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public float characterSize { get; set; } = 1f;
 	}
 
 	public class GUIElement : Behaviour { }
@@ -15,14 +13,12 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
 	}
 
 	public class GUITexture : GUIElement
 	{
 		public Texture texture { get; set; }
 		public Color color { get; set; } = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Rect pixelInset { get; set; }
 	}
 }
 
@@ -32,6 +28,5 @@ namespace TMPro
 	{
 		public string text { get; set; } = "";
 		public UnityEngine.Color color { get; set; } = UnityEngine.Color.white;
-		public float fontSize { get; set; } = 36f;
 	}
 }

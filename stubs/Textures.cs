@@ -5,7 +5,7 @@ using System.IO.Compression;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -59,20 +59,6 @@ namespace UnityEngine
 			Color32 c = color;
 			int i = (y * pWidth + x) * 4;
 			pPixels[i] = c.r; pPixels[i + 1] = c.g; pPixels[i + 2] = c.b; pPixels[i + 3] = c.a;
-		}
-
-		public Color[] GetPixels()
-		{
-			Color[] r = new Color[pWidth * pHeight];
-			for (int y = 0; y < pHeight; y++)
-				for (int x = 0; x < pWidth; x++) r[y * pWidth + x] = GetPixel(x, y);
-			return r;
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			for (int y = 0; y < pHeight; y++)
-				for (int x = 0; x < pWidth; x++) SetPixel(x, y, colors[y * pWidth + x]);
 		}
 
 		// nothing is drawn, so the screen reads as opaque black
@@ -164,10 +150,9 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-			new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+			new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
 	}
