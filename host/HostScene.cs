@@ -233,19 +233,20 @@ public static class HostScene
 
 	static void mCameras()
 	{
-		GameObject wMain = mObj("MainCamera", null, 0f, 0f, -10f);
+		GameObject wMain = mCamera("MainCamera").gameObject;
 		wMain.tag = "MainCamera";
-		Camera wCamera = wMain.AddComponent<Camera>();
-		wCamera.orthographic = true;
-		wCamera.orthographicSize = 5.68f;
 		wMain.AddComponent<clMainCamera>();
+		Camera wMenu = mCamera("MenuCamera");
+		wMenu.depth = 1f;
+		wMenu.gameObject.AddComponent<clMenuCamera>();
+	}
 
-		GameObject wMenu = mObj("MenuCamera", null, 0f, 0f, -10f);
-		wCamera = wMenu.AddComponent<Camera>();
+	static Camera mCamera(string aName)
+	{
+		Camera wCamera = mObj(aName, null, 0f, 0f, -10f).AddComponent<Camera>();
 		wCamera.orthographic = true;
 		wCamera.orthographicSize = 5.68f;
-		wCamera.depth = 1f;
-		wMenu.AddComponent<clMenuCamera>();
+		return wCamera;
 	}
 
 	static void mLoader()

@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// One full-screen fade at a time, polled once a frame by the state machines. The overlay alpha runs
-/// from aFrom to aTo over aDuration and then stays at aTo, so after a fade to 1 the screen is covered
-/// until a fade back. Nothing is drawn here; depth, colour and release only matter to a drawn overlay.
+/// One full-screen fade at a time, polled once a frame by the state machines: the overlay goes from
+/// aFrom to aTo over aDuration and then stays at aTo, so after a fade to 1 the screen is covered
+/// until a fade back. Nothing is drawn here, so only the timing is kept; alpha, depth, colour and
+/// release only matter to a drawn overlay.
 /// </summary>
 public class clScreenFader
 {
@@ -12,7 +13,6 @@ public class clScreenFader
 	private static bool pFading;
 	private static float pTime;
 	private static float pTo;
-	private static float pAlpha;
 
 	#endregion
 
@@ -30,7 +30,6 @@ public class clScreenFader
 			pTo = aTo;
 		}
 		pTime += Time.deltaTime;
-		pAlpha = Mathf.Lerp(aFrom, aTo, pTime / aDuration);
 		if(pTime >= aDuration) {
 			pFading = false;
 			return false;
