@@ -1,7 +1,7 @@
-// Stands in for UnityEngine's Texture, Texture2D (keeps its pixels; EncodeToPNG writes a real PNG) and Sprite.
+// Stands in for UnityEngine's Texture, Texture2D (keeps its pixels; EncodeToPNG hands it to StbImageWriteSharp) and Sprite.
 using System;
 using System.IO;
-using System.IO.Compression;
+using StbImageWriteSharp;
 
 namespace UnityEngine
 {
@@ -18,8 +18,6 @@ namespace UnityEngine
 		int pWidth, pHeight;
 		byte[] pPixels;	// RGBA, row 0 at the bottom
 		public TextureFormat format { get; private set; }
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
@@ -69,79 +67,18 @@ namespace UnityEngine
 				for (int x = 0; x < w; x++) SetPixel(destX + x, destY + y, Color.black);
 		}
 
-		public void ReadPixels(Rect source, int destX, int destY) { ReadPixels(source, destX, destY, true); }
-
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
 
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24;
-			int bpp = alpha ? 4 : 3;
-			var raw = new MemoryStream();
-			using (var z = new ZLibStream(raw, CompressionLevel.Optimal, true))
-			{
-				byte[] row = new byte[1 + pWidth * bpp];	// filter byte 0 (none) + pixels
-				for (int y = pHeight - 1; y >= 0; y--)	// PNG rows go top to bottom
-				{
-					for (int x = 0; x < pWidth; x++)
-					{
-						int s = (y * pWidth + x) * 4, d = 1 + x * bpp;
-						row[d] = pPixels[s]; row[d + 1] = pPixels[s + 1]; row[d + 2] = pPixels[s + 2];
-						if (alpha) row[d + 3] = pPixels[s + 3];
-					}
-					z.Write(row, 0, row.Length);
-				}
-			}
+			int bpp = format == TextureFormat.RGB24 ? 3 : 4;
+			byte[] rows = new byte[pWidth * pHeight * bpp];
+			for (int y = 0; y < pHeight; y++)	// PNG rows go top to bottom
+				for (int x = 0; x < pWidth; x++)
+					Array.Copy(pPixels, (y * pWidth + x) * 4, rows, ((pHeight - 1 - y) * pWidth + x) * bpp, bpp);
 			var png = new MemoryStream();
-			png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-			byte[] ihdr = new byte[13];
-			mPutBE(ihdr, 0, (uint)pWidth);
-			mPutBE(ihdr, 4, (uint)pHeight);
-			ihdr[8] = 8;	// bit depth
-			ihdr[9] = (byte)(alpha ? 6 : 2);	// RGBA or RGB
-			mChunk(png, "IHDR", ihdr);
-			mChunk(png, "IDAT", raw.ToArray());
-			mChunk(png, "IEND", new byte[0]);
+			new ImageWriter().WritePng(rows, pWidth, pHeight, bpp == 3 ? ColorComponents.RedGreenBlue : ColorComponents.RedGreenBlueAlpha, png);
 			return png.ToArray();
-		}
-
-		static void mPutBE(byte[] b, int o, uint v)
-		{
-			b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v;
-		}
-
-		static void mChunk(Stream s, string type, byte[] data)
-		{
-			byte[] head = new byte[8];
-			mPutBE(head, 0, (uint)data.Length);
-			for (int i = 0; i < 4; i++) head[4 + i] = (byte)type[i];
-			s.Write(head, 0, 8);
-			s.Write(data, 0, data.Length);
-			uint crc = mCrc(0xFFFFFFFFu, head, 4, 4);
-			crc = mCrc(crc, data, 0, data.Length) ^ 0xFFFFFFFFu;
-			byte[] c = new byte[4];
-			mPutBE(c, 0, crc);
-			s.Write(c, 0, 4);
-		}
-
-		static uint[] sCrcTable;
-
-		static uint mCrc(uint crc, byte[] b, int o, int n)
-		{
-			if (sCrcTable == null)
-			{
-				var t = new uint[256];
-				for (uint i = 0; i < 256; i++)
-				{
-					uint c = i;
-					for (int k = 0; k < 8; k++) c = (c & 1) != 0 ? 0xEDB88320u ^ (c >> 1) : c >> 1;
-					t[i] = c;
-				}
-				sCrcTable = t;
-			}
-			for (int i = o; i < o + n; i++) crc = sCrcTable[(crc ^ b[i]) & 0xFF] ^ (crc >> 8);
-			return crc;
 		}
 	}
 
@@ -153,7 +90,5 @@ namespace UnityEngine
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
 			new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
 	}
 }

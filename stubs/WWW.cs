@@ -1,5 +1,5 @@
 // Stands in for the legacy UnityEngine.WWW: a real HTTP GET through HttpClient (with the proxy named in
-// HTTP_PROXY/HTTPS_PROXY); a coroutine that yields it resumes once isDone.
+// HTTP_PROXY); a coroutine that yields it resumes once isDone.
 using System;
 using System.Net;
 using System.Net.Http;
@@ -7,17 +7,14 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		readonly Task pTask;
 		byte[] pBytes;
 		string pError;
 
-		public string url { get; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 			pTask = EngineHost.Online ? mGet(url) : mOffline();
 		}
 
@@ -25,7 +22,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				using (HttpClient client = new HttpClient(mHandler(aUrl)))
+				using (HttpClient client = new HttpClient(mHandler()))
 				using (HttpResponseMessage r = await client.GetAsync(aUrl).ConfigureAwait(false))
 				{
 					pBytes = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
@@ -47,12 +44,9 @@ namespace UnityEngine
 		}
 
 		// the proxy is read per request, so a change of HTTP_PROXY takes effect at once
-		static HttpClientHandler mHandler(string aUrl)
+		static HttpClientHandler mHandler()
 		{
-			bool https = aUrl.StartsWith("https:", StringComparison.OrdinalIgnoreCase);
-			string proxy = https
-				? Environment.GetEnvironmentVariable("HTTPS_PROXY") ?? Environment.GetEnvironmentVariable("https_proxy")
-				: Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
+			string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY") ?? Environment.GetEnvironmentVariable("http_proxy");
 			var h = new HttpClientHandler();
 			if (string.IsNullOrEmpty(proxy)) h.UseProxy = false;
 			else { h.Proxy = new WebProxy(proxy); h.UseProxy = true; }
@@ -64,8 +58,5 @@ namespace UnityEngine
 		// null while downloading or on success
 		public string error => isDone ? pError : null;
 		public byte[] bytes => isDone ? pBytes : new byte[0];
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
-
-		public void Dispose() { }
 	}
 }
