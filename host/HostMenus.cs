@@ -92,7 +92,7 @@ public static class HostMenus
 		wMenu.pTopLeftPivot = mPivot("TopLeftPivot", wMenu);
 		mButton("NTF_BTN_PLAY", wMenu.pMainPivot);
 		wMenu.shopScaler = mButton("NTF_BTN_SHOP", wMenu.pMainPivot).AddComponent<clMenuScaler>();
-		foreach (string wName in new[] { "NTF_BTN_TUTORIAL", "NTF_BTN_RATE_APP", "NTF_BTN_LIKE", "NTF_SUB_MAIN_STATS" }) mButton(wName, wMenu.pMainPivot);
+		foreach (string wName in new[] { "NTF_BTN_TUTORIAL", "NTF_BTN_RATE_APP", "NTF_BTN_LIKE", "NTF_SUB_MAIN_STATS", "NTF_BTN_MISSIONS" }) mButton(wName, wMenu.pMainPivot);
 		wMenu.soundButtonSprite = mButton("NTF_BTN_SOUND", wMenu.pTopPivot).GetComponent<SpriteRenderer>();
 		mButton("NTF_BTN_GAME_CENTER", wMenu.pTopLeftPivot);
 		wMenu.soundFxSprites = mArray(2, i => mSprite());
@@ -197,6 +197,10 @@ public static class HostMenus
 		wMenu.txtMissionProgress = mText("MissionProgress", wMenu.pMainPivot.transform, 0f, 0.5f);
 		wMenu.spritePercentageGauge = mSpriteRenderer("MissionGauge", wMenu.pMainPivot.transform, 0f, -0.4f);
 		wMenu.gaugeMissionsProgress = wMenu.spritePercentageGauge.gameObject.AddComponent<clMenuGauge>();
+		wMenu.colorLess0p = new Color32(128, 128, 128, 255);
+		wMenu.colorLess50p = new Color32(230, 80, 60, 255);
+		wMenu.colorMore50p = new Color32(240, 190, 40, 255);
+		wMenu.color100p = new Color32(80, 200, 90, 255);
 		mButton("NTF_BACK_BTN_PRESSED", wMenu.pPivotL);
 		return wMenu.gameObject;
 	}
@@ -207,6 +211,7 @@ public static class HostMenus
 	static GameObject mPopup(int aType)
 	{
 		GameObject wPopup = mObj("Popup_" + aType, null, 0f, 0f, -1f);
+		mBox(mObj("PopupPanel", wPopup.transform, 0f, 0f, 0.1f), 20f, 30f, false);	// behind the button, over the menu below
 		mSpriteRenderer("PopupBase", wPopup.transform, 0f, 2.2f);
 		mText("Title", wPopup.transform, 0f, 3.2f);
 		mText("Message", wPopup.transform, 0f, 2.6f);

@@ -1,9 +1,6 @@
 // The startup scene and the Resources prefabs of the Unity project, in their plainest form: one object per
 // inspector field the scripts use, tags and 2D triggers where the code reacts, blank placeholders for art.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Reflection;
 using Dreamteck.Splines;
 using UnityEngine;
 
@@ -31,12 +28,9 @@ public static class HostScene
 	const int cPALETTE = 22;
 	const int cBALLS = 25;
 
-	public static void Build() { Build(null); }
-
 	// aSettings runs right after the reset, before any Awake (device settings, save folder, connection).
 	public static void Build(Action aSettings)
 	{
-		mRestoreStatics();
 		EngineHost.Reset();
 		if (aSettings != null) aSettings();
 
@@ -46,6 +40,8 @@ public static class HostScene
 			wObject.AddComponent(wType);
 			EngineHost.RegisterResource(wPath, wObject);
 		}
+		foreach (string wName in clSoundManager.cMUSIC_NAMES) EngineHost.RegisterResource(clSoundManager.cMUSIC_PATH + wName, new AudioClip { name = wName });
+		foreach (string wName in clSoundManager.cSOUND_NAMES) EngineHost.RegisterResource(clSoundManager.cSOUND_PATH + wName, new AudioClip { name = wName });
 		foreach (string wName in cPARTICLES) {
 			EngineHost.RegisterResource("Particles/PAR_" + wName, mParticle("PAR_" + wName));
 		}
@@ -69,31 +65,6 @@ public static class HostScene
 		mObj("StoreAtlas", null).AddComponent<clStoreAtlasContainer>().spritesArray = mArray(cBALLS, i => mSprite());
 		HostMenus.BuildScene();
 		EngineHost.Loading = false;
-	}
-
-	// A player start finds the game's static fields at their initial values: the first Build notes them,
-	// later Builds in the same process put them back (collections as fresh copies).
-	static Dictionary<FieldInfo, object> sStatics;
-
-	static void mRestoreStatics()
-	{
-		bool wFirst = sStatics == null;
-		if (wFirst) sStatics = new Dictionary<FieldInfo, object>();
-		foreach (Type wType in typeof(clLoader).Assembly.GetTypes()) {
-			if (wType.ContainsGenericParameters) continue;
-			foreach (FieldInfo wField in wType.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if (wField.IsLiteral || wField.IsInitOnly) continue;
-				if (wFirst) sStatics[wField] = mCopy(wField.GetValue(null));
-				else wField.SetValue(null, mCopy(sStatics[wField]));
-			}
-		}
-	}
-
-	static object mCopy(object aValue)
-	{
-		if (aValue is Array) return ((Array)aValue).Clone();
-		if (aValue is ICollection) return Activator.CreateInstance(aValue.GetType(), aValue);
-		return aValue;
 	}
 
 	// ---- helpers --------------------------------------------------------------------------------------

@@ -61,6 +61,7 @@ public static class Program
 				EngineHost.SetPointer(true, wPoint);
 				Steps(1);
 				EngineHost.SetPointer(false, wPoint);
+				Steps(1);	// the button posts as the finger lifts
 				break;
 			case "hold":
 			case "release":
@@ -104,7 +105,7 @@ public static class Program
 		}
 	}
 
-	// Where the active object NAME is seen (a clone's "(Clone)" ignored); the newest one on screen wins.
+	// Where the active object NAME is seen on screen (a clone's "(Clone)" ignored); the newest one wins.
 	public static bool ScreenPointOf(string aName, out Vector2 aPoint)
 	{
 		aPoint = Vector2.zero;
@@ -112,8 +113,7 @@ public static class Program
 		foreach (GameObject wObject in EngineHost.SceneObjects) {
 			if (mName(wObject) != aName || !wObject.activeInHierarchy) continue;
 			Vector2 wPoint;
-			bool wOnScreen = mScreenPoint(wObject, out wPoint);
-			if (!wFound || wOnScreen) {
+			if (mScreenPoint(wObject, out wPoint)) {
 				aPoint = wPoint;
 				wFound = true;
 			}
@@ -139,7 +139,7 @@ public static class Program
 		return aObject.name.EndsWith("(Clone)") ? aObject.name.Substring(0, aObject.name.Length - 7) : aObject.name;
 	}
 
-	// The player's view: active sub-menu and popups, texts, tappable buttons.
+	// The player's view: active sub-menu and popups, texts, tappable buttons, the music that plays.
 	public static string Show()
 	{
 		System.Text.StringBuilder wOut = new System.Text.StringBuilder();
@@ -153,8 +153,12 @@ public static class Program
 		wOut.Append("menu: ").Append(wMenu != null ? wMenu.activeSubMenuIndex.ToString() : "none");
 		wOut.Append("  popups: ").Append(wPopups.Count > 0 ? string.Join(" ", wPopups) : "none").Append('\n');
 		List<string> wButtons = new List<string>();
+		string wMusic = "none";
 		foreach (GameObject wObject in EngineHost.SceneObjects) {
 			if (!wObject.activeInHierarchy) continue;
+			foreach (AudioSource wSource in wObject.GetComponents<AudioSource>()) {
+				if (wSource.isPlaying) wMusic = wSource.clip.name;
+			}
 			TextMesh wMesh = wObject.GetComponent<TextMesh>();
 			if (wMesh != null) mText(wOut, wObject, wMesh.text);
 			TMPro.TextMeshPro wPro = wObject.GetComponent<TMPro.TextMeshPro>();
@@ -166,6 +170,7 @@ public static class Program
 			if (wTouch != null && wTouch.enabled && (bool)cINPUT_ENABLED.GetValue(wTouch) && mScreenPoint(wObject, out wPoint)) wButtons.Add(mName(wObject));
 		}
 		wOut.Append("buttons: ").Append(string.Join(" ", wButtons)).Append('\n');
+		wOut.Append("music: ").Append(wMusic).Append('\n');
 		return wOut.ToString();
 	}
 

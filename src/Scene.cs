@@ -5,5 +5,6 @@
 public class Scene
 {
 	public const int MainMenu = 0;
+	public const int Missions = 1;
 	public const int Shop = 5;
 }

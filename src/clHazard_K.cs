@@ -116,7 +116,7 @@ public class clHazard_K : clHazard
 	/// <summary>
 	/// This splits the start-to-end range into six equal steps, but only for Step behaviors. For C
 	/// (90 to -90), the step is 30, giving 90→60, 60→30, ... -60→-90. For D (-90 to 90), the step
-	/// is -30 and the start is negative, so the list runs -90→-120 down to -240→-270.
+	/// is also 30 and the start is negative, so the list runs -90→-60 up to 60→90.
 	/// </summary>
 	private void mStepSetup()
 	{
@@ -125,7 +125,7 @@ public class clHazard_K : clHazard
 		pStep.pIdx = 0;
 		pStep.pCount = 6;
 		pStep.pList = new stStepAngle[pStep.pCount];
-		pStep.pAngle = (pRotation.pAngle.pStart - pRotation.pAngle.pEnd) / pStep.pCount;
+		pStep.pAngle = Mathf.Abs(pRotation.pAngle.pStart - pRotation.pAngle.pEnd) / pStep.pCount;
 
 		float pStart = pRotation.pAngle.pStart;
 

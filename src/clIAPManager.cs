@@ -90,7 +90,6 @@ public class clIAPManager : MonoBehaviour, IStoreListener
 
 	private void Awake()
 	{
-		clGameRefs.pIAPManager = this;
 		ConfigurationBuilder wBuilder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
 		wBuilder.AddProduct(cPRODUCT_NOADS, ProductType.NonConsumable);
 		UnityPurchasing.Initialize(this, wBuilder);

@@ -153,7 +153,7 @@ public class clLoader : MonoBehaviour
 				mCreateNewsManager();
 				pLoadStep.pOuter++;
 				break;
-			case 4: // Create clAdManager Instance
+			case 4: // Create clAdManager and clIAPManager Instances
 				mCreateAdManager();
 				mCreateIAPManager();
 				pLoadStep.pOuter++;

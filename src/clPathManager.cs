@@ -74,7 +74,7 @@ public class clPathManager : MonoBehaviour
             }
         }
         // Later updates shift the upper segment (points 12 to 22) down into 1 to 11 and write the
-        // new batch into 12 to 22, keeping point 0 fixed; a batch must have at least 11 points.
+        // new batch into 12 to 22, point 0 taking point 11; a batch must have at least 11 points.
         if (pUpdateCount > 1)
         {
             // A separate copy is taken so the shifted values are read before the same slots are
@@ -89,7 +89,7 @@ public class clPathManager : MonoBehaviour
             }
             vIter = 11 * 2;
 
-            for (int vCntr = 11; vCntr >= 1; vCntr--)
+            for (int vCntr = 11; vCntr >= 0; vCntr--)
             {
                 pCurrentPoints[vCntr].position = pBackupPoints[vIter].position;
                 vIter--;

@@ -13,6 +13,7 @@ public class clProfileManager : MonoBehaviour
 	private const int cDATA_VERSION = 1;
 	private const string cDATA_FILENAME = "profile.dat";
 	private const int cPRODUCT_DEFAULT = 0;
+	private const int cPRODUCT_FIRST_FOR_PURCHASE = 2;	// ball 1 comes with the like
 
 	private clProfileManagerDefs.stShop pShop;
 	private clProfileManagerDefs.stScore pScore;
@@ -66,20 +67,20 @@ public class clProfileManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True while any ball is still locked.
+	/// True while any ball from cPRODUCT_FIRST_FOR_PURCHASE on is still locked.
 	/// </summary>
 	public bool mGetProductsAvailableForPurchase()
 	{
-		return Array.IndexOf(pShop.pProduct, false) >= 0;
+		return Array.IndexOf(pShop.pProduct, false, cPRODUCT_FIRST_FOR_PURCHASE) >= 0;
 	}
 
 	/// <summary>
-	/// A random locked ball, or -1 when every ball is owned.
+	/// A random locked ball from cPRODUCT_FIRST_FOR_PURCHASE on, or -1 when all of them are owned.
 	/// </summary>
 	public int mGetRandomProductForPurchase()
 	{
 		int wCount = 0;
-		for(int i = 0; i < pShop.pProduct.Length; i++) {
+		for(int i = cPRODUCT_FIRST_FOR_PURCHASE; i < pShop.pProduct.Length; i++) {
 			if(!pShop.pProduct[i]) {
 				wCount++;
 			}
@@ -88,7 +89,7 @@ public class clProfileManager : MonoBehaviour
 			return -1;
 		}
 		int wPick = UnityEngine.Random.Range(0, wCount);
-		for(int i = 0; i < pShop.pProduct.Length; i++) {
+		for(int i = cPRODUCT_FIRST_FOR_PURCHASE; i < pShop.pProduct.Length; i++) {
 			if(!pShop.pProduct[i]) {
 				if(wPick == 0) {
 					return i;
@@ -227,6 +228,7 @@ public class clProfileManager : MonoBehaviour
 		if(File.Exists(pDataPath)) {
 			mLoadData();
 		} else {
+			clSubGameOver.freeGiftOnFirstGameOverState = 0;
 			mSaveData();
 		}
 	}

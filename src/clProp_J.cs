@@ -91,13 +91,13 @@ public class clProp_J : clProp
                         {
                         pTime += Time.deltaTime;
                         // mTime runs 0 to 1 over a step; SmoothStep clamps above 1, so the mesh
-                        // holds at 90 during the pause.
+                        // holds at -90 during the pause.
                         float mTime = pTime / pRotation.pDuration;
 
-                        // Each step eases from 0 to 90 and then restarts at 0; a quarter turn
+                        // Each step eases from 0 to -90 and then restarts at 0; a quarter turn
                         // lands on the same pose, so the jump back is not seen on a shape that
                         // looks alike every 90 degrees.
-                        pAngle = Mathf.SmoothStep(0, 90, mTime);
+                        pAngle = Mathf.SmoothStep(0, -90, mTime);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
 
                         if (mTime >= 1)
@@ -128,8 +128,8 @@ public class clProp_J : clProp
                         pTime += Time.deltaTime;
                         float mTime = pTime / pRotation.pDuration;
 
-                        // CCW eases to -90 through the same timing as CW.
-                        pAngle = Mathf.SmoothStep(0, -90, mTime); pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
+                        // CCW eases to 90 through the same timing as CW.
+                        pAngle = Mathf.SmoothStep(0, 90, mTime); pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
                         if (mTime >= 1)
                             {
                             if (pRotation.pDelay.pDuration > 0)

@@ -9,12 +9,12 @@ public class clSoundManager : MonoBehaviour
 {
 	#region Internal
 
-	private const string cMUSIC_PATH = "Sounds/Music/";
-	private const string cSOUND_PATH = "Sounds/Fx/";
+	public const string cMUSIC_PATH = "Sounds/Music/";
+	public const string cSOUND_PATH = "Sounds/Fx/";
 
 	// Indexed by clGameDefs.cMUSIC_* and cSOUND_*.
-	private static readonly string[] cMUSIC_NAMES = { clGameDefs.cMUSIC_NAME_DEFAULT, clGameDefs.cMUSIC_NAME_GAME };
-	private static readonly string[] cSOUND_NAMES = { "00_ClickTap", "01_PlayerExplode", "02_Token", "03_UnlockChar", "04_Start" };
+	public static readonly string[] cMUSIC_NAMES = { clGameDefs.cMUSIC_NAME_DEFAULT, clGameDefs.cMUSIC_NAME_GAME };
+	public static readonly string[] cSOUND_NAMES = { "00_ClickTap", "01_PlayerExplode", "02_Token", "03_UnlockChar", "04_Start" };
 
 	private int pLoadStep;
 	private AudioClip[] pMusicClips;

@@ -235,6 +235,7 @@ public class clSubMain : clSubMenu
 		clNotificationCenter.AddObserver(this, "NTF_BTN_TUTORIAL");
 		clNotificationCenter.AddObserver(this, "NTF_BTN_RATE_APP");
 		clNotificationCenter.AddObserver(this, "NTF_BTN_SHOP");
+		clNotificationCenter.AddObserver(this, "NTF_BTN_MISSIONS");
 		clNotificationCenter.AddObserver(this, "NTF_BTN_GAME_CENTER");
 		clNotificationCenter.AddObserver(this, "NTF_BTN_SOUND");
 		clNotificationCenter.AddObserver(this, "NTF_SUB_MAIN_STATS");
@@ -252,6 +253,7 @@ public class clSubMain : clSubMenu
 		clNotificationCenter.RemoveObserver(this, "NTF_BTN_TUTORIAL");
 		clNotificationCenter.RemoveObserver(this, "NTF_BTN_RATE_APP");
 		clNotificationCenter.RemoveObserver(this, "NTF_BTN_SHOP");
+		clNotificationCenter.RemoveObserver(this, "NTF_BTN_MISSIONS");
 		clNotificationCenter.RemoveObserver(this, "NTF_BTN_GAME_CENTER");
 		clNotificationCenter.RemoveObserver(this, "NTF_BTN_SOUND");
 		clNotificationCenter.RemoveObserver(this, "NTF_SUB_MAIN_STATS");
@@ -296,10 +298,8 @@ public class clSubMain : clSubMenu
 
 	void mChangeAudioSetting ()
 	{
-		// Both settings are set to true each time, so after this call sound and music are always
-		// on and the stop branches below are not reached.
-		clGameRefs.pSoundManager.mSetSoundCapabilities (true);
-		clGameRefs.pSoundManager.mSetMusicCapabilities(true);
+		clGameRefs.pSoundManager.mSetSoundCapabilities (!clGameRefs.pSoundManager.mGetSoundCapabilities());
+		clGameRefs.pSoundManager.mSetMusicCapabilities(clGameRefs.pSoundManager.mGetSoundCapabilities());
 
 		SetSfxState();
 
@@ -358,7 +358,6 @@ public class clSubMain : clSubMenu
 		Application.OpenURL("market://details?id=com.example.lineride");
 		// The rate flag is stored right after opening the store, whether or not the user rates.
 		clGameRefs.pProfileManager.mSetRate(1);
-		clGameRefs.pProfileManager.mSaveData();
 	}
 
 	public void NTF_BTN_RATE_APP()
@@ -375,6 +374,11 @@ public class clSubMain : clSubMenu
 			clSubShop.seekBallToUnlock = true;
 		}
 		clGameRefs.pMenuManager.pScript.RequestMenuIndex(Scene.Shop);
+	}
+
+	public void NTF_BTN_MISSIONS()
+	{
+		clGameRefs.pMenuManager.pScript.RequestMenuIndex(Scene.Missions);
 	}
 
 	public void NTF_BTN_TUTORIAL()

@@ -10,7 +10,8 @@ public class clSwipeControl : MonoBehaviour
 {
 	public List<clSwipeControlBlock> blocks = new List<clSwipeControlBlock>();
 	public float pSpacing = 4f;
-	public float pDragThreshold = 60f;
+	public const float cDRAG_THRESHOLD = 60f;
+	public float pDragThreshold = cDRAG_THRESHOLD;
 	public float pTravelTime = 0.25f;
 
 	Vector3 pStartPosition;

@@ -1,4 +1,5 @@
-// Stands in for UnityEngine's ParticleSystem (legacy 5.x members), Animator, AudioSource/AudioClip: state only, nothing drawn or played.
+// Stands in for UnityEngine's ParticleSystem (legacy 5.x members), Animator, AudioSource/AudioClip: state only, nothing drawn or played
+// (a source plays only with a clip).
 
 namespace UnityEngine
 {
@@ -30,7 +31,7 @@ namespace UnityEngine
 
 		public bool isPlaying => pPlaying && !pPaused;
 
-		public void Play() { pPlaying = true; pPaused = false; }
+		public void Play() { pPlaying = clip != null; pPaused = false; }
 		public void Stop() { pPlaying = false; pPaused = false; }
 		public void Pause() { pPaused = true; }
 		public void UnPause() { pPaused = false; }

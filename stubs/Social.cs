@@ -1,5 +1,6 @@
 // Stands in for the sign-in/leaderboard service behind UnityEngine.Social (Game Center / Google Play):
-// the local user signs in, scores are recorded and logged, the leaderboard UI is only logged.
+// the local user signs in and scores are reported while the phone is online (EngineHost.Online), else both fail;
+// scores are recorded and logged, the leaderboard UI is only logged.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
@@ -22,7 +23,7 @@ namespace UnityEngine
 			public void Authenticate(Action<bool> callback)
 			{
 				SocialStandIn.mRecord("authenticate");
-				if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(true));
+				if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(EngineHost.Online));
 			}
 		}
 
@@ -34,7 +35,7 @@ namespace UnityEngine
 		{
 			SocialStandIn.Scores.Add(new KeyValuePair<string, long>(board, score));
 			SocialStandIn.mRecord("report score " + score + " to " + board);
-			if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(true));
+			if (callback != null) StandInDelivery.mLater(callback.Target, () => callback(EngineHost.Online));
 		}
 
 		public static void ShowLeaderboardUI() { SocialStandIn.mRecord("show leaderboard"); }

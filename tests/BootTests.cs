@@ -15,6 +15,13 @@ public class BootTests
 		Assert.Contains("NTF_BTN_PLAY", Program.Show());
 		Assert.True(File.Exists(Path.Combine(wData, "profile.dat")));
 		Assert.Empty(EngineHost.Exceptions);
+
+		// offline the sign-in fails: the loader waits for its timeout, then loads to the main menu
+		Play.Boot(null, false, 4);
+		Assert.True(string.IsNullOrEmpty(clGameRefs.pLoader.pText.text));
+		Play.Run("wait 11");
+		Assert.Equal(0, clMenuManager.GetInstance().activeSubMenuIndex);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]

@@ -173,7 +173,7 @@ public class ElementTests
 	[InlineData("Prop_G", 'B', "Mesh:a:0.5:45")]
 	[InlineData("Prop_H", 'A', "Mesh:a:0.5:-45")]
 	[InlineData("Prop_I", 'B', "Mesh:a:0.5:45")]
-	[InlineData("Prop_J", 'A', "Mesh:a:0.4:90")]
+	[InlineData("Prop_J", 'A', "Mesh:a:0.4:-90")]
 	public void Props_turn_or_slide_as_their_behaviour_says(string aName, char aBehavior, string aChecks)
 	{
 		mRun(cPROP, aName, aBehavior, aChecks, false);
@@ -233,7 +233,7 @@ public class ElementTests
 	// The shared move and turn rules over several legs: ping-pong turns around at once without a delay;
 	// with one it pauses and the next leg waits one more delay at its start (Hazard_D 0.95 s, Hazard_C 0.85 s);
 	// a step turn jumps back to its start angle after the pause (Hazard_C 1.2 s); Hazard_K turns in 30° steps
-	// with pauses; the clock's hands add up their steps; chains leave one after another,
+	// with pauses, C from 90 down and D from -90 up; Prop_J's step eases CW to -90, CCW to 90; the clock's hands add up their steps; chains leave one after another,
 	// after a start delay if they have one, and park at x 100 after one pass.
 	[Theory]
 	[InlineData(cHAZARD, "Hazard_A", 'A', "Mesh:x:0.75:2 Mesh:x:1.5:-2 Mesh:x:2.25:2")]
@@ -243,8 +243,10 @@ public class ElementTests
 	[InlineData(cHAZARD, "Hazard_C", 'C', "Mesh:a:0.3:45 Mesh:a:0.85:45 Mesh:a:1.2:0")]
 	[InlineData(cHAZARD, "Hazard_C", 'A', "Mesh:a:0.4:0 Mesh:a:0.85:0 Mesh:a:1.2:180 Mesh:a:1.8:0")]
 	[InlineData(cHAZARD, "Hazard_K", 'C', "Pivot:a:0.6:60 Pivot:a:1.1:30")]
+	[InlineData(cHAZARD, "Hazard_K", 'D', "Pivot:a:1.1:-60 Pivot:a:1.6:-30")]
 	[InlineData(cHAZARD, "Hazard_M", 'C', "Big:a:1.1:-180 Small:a:1.1:-90")]
-	[InlineData(cPROP, "Prop_J", 'A', "Mesh:a:0.4:90 Mesh:a:1:0 Mesh:a:1.6:90")]
+	[InlineData(cPROP, "Prop_J", 'A', "Mesh:a:0.4:-90 Mesh:a:1:0 Mesh:a:1.6:-90")]
+	[InlineData(cPROP, "Prop_J", 'B', "Mesh:a:0.4:90")]
 	[InlineData(cENEMY, "Enemy_A", 'A', "Mesh0:x:1.5:2.5 Mesh0:x:3:-2.5 Mesh1:x:3:-2.5")]
 	[InlineData(cENEMY, "Enemy_B", 'A', "Mesh3:x:0.7:-2.5 Mesh0:x:4.6:100")]
 	[InlineData(cENEMY, "Enemy_B", 'P', "Mesh0:x:2.4:-2.5 Mesh0:x:4.6:100")]
@@ -255,7 +257,8 @@ public class ElementTests
 
 	// Holding the finger through the Easy, a Medium and all three Hard patterns with the hazards' and enemies'
 	// triggers off (the player made immune through the game's own objects): each pattern starts at the last
-	// platform's height plus its anchor (Platform_A 27, B/C 28, D-F 29), without an error.
+	// platform's height plus its anchor (Platform_A 27, B/C 28, D-F 29), the line never bending back down,
+	// without an error.
 	[Fact]
 	public void A_race_runs_through_all_three_difficulties_each_pattern_raised_by_the_platform_anchor()
 	{
@@ -268,7 +271,11 @@ public class ElementTests
 				wObject.GetComponent<Collider2D>().enabled = false;
 			Program.Steps(1);
 			float wOffset = clGameRefs.pPatternManager.pOffset.y;
-			if (wOffset != wOffsets[wOffsets.Count - 1]) wOffsets.Add(wOffset);
+			if (wOffset == wOffsets[wOffsets.Count - 1]) continue;
+			wOffsets.Add(wOffset);
+			Dreamteck.Splines.SplineComputer wLine = clGameRefs.pPathManager.pComputer;
+			for (int k = 1; k <= 400; k++)
+				Assert.True(wLine.EvaluatePosition(k / 400.0).y >= wLine.EvaluatePosition((k - 1) / 400.0).y, "the line bends back at " + wOffset);
 		}
 		Assert.True(clGameData.pGame.pRunning);
 		Assert.Equal(new float[] { 0f, 27f, 55f, 84f, 113f, 142f }, wOffsets.Take(6));

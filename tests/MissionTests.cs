@@ -59,8 +59,7 @@ public class MissionTests
 		Play.Boot();
 		clMissionSystem.NotifyMissionEvent(MissionConsts.Share, 1);
 		Play.Run("wait 0.1");
-		clMenuManager.GetInstance().RequestMenuIndex(1);
-		Play.Run("wait 1");
+		Play.Run("tap NTF_BTN_MISSIONS", "wait 1");
 
 		string wShow = Program.Show();
 		Assert.StartsWith("menu: 1", wShow);

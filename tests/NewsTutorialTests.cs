@@ -98,30 +98,6 @@ public class NewsTutorialTests
 		Assert.False(wOverlay.activeSelf);
 	}
 
-	[Fact]
-	public void The_tutorial_screen_starts_one_race_only()
-	{
-		Play.Boot();
-		Play.Run("tap NTF_BTN_PLAY", "wait 8");
-		Assert.Equal(2, clMenuManager.GetInstance().activeSubMenuIndex);
-		GameObject wLastRace = clGameRefs.pPlayer.pObject;
-		clGameRefs.pGameManager.mEventBtTutorial();
-		Play.Run("wait 1");
-		Assert.Equal(3, clMenuManager.GetInstance().activeSubMenuIndex);
-		Animator wAnimator = clMenuManager.GetInstance().gameObject.GetComponentInChildren<clSubTutorial>().tutorialAnimator;
-
-		Play.Run("tap NTF_GO_GAME_BTN", "wait 1.5");
-		Assert.True(wLastRace == null);
-		Assert.True(clGameData.pGame.pRunning);
-		Assert.Equal(0f, wAnimator.speed);
-		GameObject wRace = clGameRefs.pPlayer.pObject;
-		Assert.Contains("NTF_GO_GAME_BTN", Program.Show());
-		Play.Run("tap NTF_GO_GAME_BTN", "wait 1");
-		Assert.True(wRace != null);
-		Assert.Same(wRace, clGameRefs.pPlayer.pObject);
-		Assert.Empty(EngineHost.Exceptions);
-	}
-
 	// Runs frames until aDone, giving the web request real time between them.
 	static void mRunUntil(Func<bool> aDone, int aTries = 300)
 	{

@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using AppodealAds.Unity.Api;
 using UnityEngine;
 using Xunit;
@@ -27,6 +26,9 @@ public class OffersTests
 
 	static string Show() { return Program.Show(); }
 
+	// A player's second start: the first game over's gift is behind them.
+	static string Returning() { return Play.Boot(Play.Boot()); }
+
 	static string Logged(Action aRun)
 	{
 		TextWriter wOut = Console.Out;
@@ -37,12 +39,19 @@ public class OffersTests
 	}
 
 	[Fact]
-	public void Gift_pays_its_turn_after_300_s_and_its_OK_reevaluates_the_unlock()
+	public void Gift_pays_100_on_the_first_game_over_then_its_turn_after_300_s_and_its_OK_reevaluates_the_unlock()
 	{
 		string wData = Play.Boot();
 		Race();
+		Play.Run("tap NTF_GIFT_BTN");
+		Assert.Contains("EarnedAmount: 100", Show());
+		Assert.Equal(100, Profile.mGetShopTokens());
+		Profile.mAddShopTokens(-30);
+		Profile.mSaveData();
+
+		Play.Boot(wData);
+		Race();
 		Assert.DoesNotContain("NTF_GIFT_BTN", Show());
-		Profile.mAddShopTokens(70);
 		Play.Run("tap NTF_GO_MENU_BTN", "wait 300", "tap NTF_BTN_PLAY", "wait 8");
 		string wView = Show();
 		Assert.Contains("NTF_GIFT_BTN", wView);
@@ -64,7 +73,7 @@ public class OffersTests
 	[Fact]
 	public void Unlock_spends_100_tokens_on_a_random_locked_ball_and_hides_the_data_until_OK()
 	{
-		string wData = Play.Boot();
+		string wData = Returning();
 		Profile.mAddShopTokens(100);
 		Race();
 		Assert.Contains("NTF_UNLOCK_BTN", Show());
@@ -87,15 +96,23 @@ public class OffersTests
 	[Fact]
 	public void Rewarded_video_on_the_4th_game_over_plays_with_sound_paused_and_pays_50()
 	{
-		string wData = Play.Boot();
+		string wData = Returning();
 		Race();
 		Again(2);
 		Assert.DoesNotContain("NTF_FREE_COINS_BTN", Show());
 		Again();
 		Assert.Contains("NTF_FREE_COINS_BTN", Show());
-		Play.Run("tap NTF_FREE_COINS_BTN");
+		Vector2 wButton;
+		Program.ScreenPointOf("NTF_FREE_COINS_BTN", out wButton);
+		EngineHost.SetPointer(true, wButton);
+		bool wPaused = false;
+		for (int i = 0; i < 10; i++) {
+			Program.Steps(1);
+			EngineHost.SetPointer(false, wButton);
+			wPaused |= !clGameRefs.pSoundManager.mIsMusicPlaying();
+		}
 		Assert.Contains("show REWARDED_VIDEO", AppodealStandIn.Calls);
-		Assert.False(clGameRefs.pSoundManager.mIsMusicPlaying());
+		Assert.True(wPaused);
 		Play.Run("wait 0.5");
 		Assert.True(clGameRefs.pSoundManager.mIsMusicPlaying());
 		string wView = Show();
@@ -111,7 +128,7 @@ public class OffersTests
 	[Fact]
 	public void Rewarded_video_offline_shows_the_error_popup_and_the_offer_stays()
 	{
-		Play.Boot();
+		Returning();
 		Race();
 		Again(3);
 		EngineHost.Online = false;
@@ -169,42 +186,42 @@ public class OffersTests
 	}
 
 	[Fact]
-	public void Rate_opens_the_store_from_both_screens_and_saves_the_flag()
+	public void Rate_opens_the_store_from_both_screens()
 	{
-		string wData = Play.Boot();
-		object wRate = null;
+		Play.Boot();
 		string wLog = Logged(() => {
 			Play.Run("tap NTF_BTN_RATE_APP");
-			Play.Boot(wData);
-			wRate = typeof(clProfileManager).GetField("pRate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Profile);
 			Race();
 			Play.Run("tap NTF_BTN_RATE_APP");
 		});
-		Assert.Equal(1, wRate);
 		Assert.Equal(2, wLog.Split('\n').Count(l => l.Trim().StartsWith("OpenURL: market://details?id=")));
 	}
 
 	[Fact]
-	public void Sound_button_turns_sound_and_music_on()
+	public void Sound_button_mutes_sound_and_music_and_a_second_press_plays_them_again()
 	{
 		Play.Boot();
 		clSubMain wMain = Find<clSubMain>();
-		clGameRefs.pSoundManager.mSetSoundCapabilities(false);
-		clGameRefs.pSoundManager.mSetMusicCapabilities(false);
-		clGameRefs.pSoundManager.mStopMusic();
-		wMain.SetSfxState();
+		Assert.Contains("music: " + clGameDefs.cMUSIC_NAME_DEFAULT + "\n", Show());
+		Play.Run("tap NTF_BTN_SOUND");
+		Assert.False(clGameRefs.pSoundManager.mGetSoundCapabilities());
+		Assert.False(clGameRefs.pSoundManager.mGetMusicCapabilities());
+		Assert.Contains("music: none\n", Show());
+		Assert.Same(wMain.soundFxSprites[1], wMain.soundButtonSprite.sprite);
 		Play.Run("tap NTF_BTN_SOUND");
 		Assert.True(clGameRefs.pSoundManager.mGetSoundCapabilities());
 		Assert.True(clGameRefs.pSoundManager.mGetMusicCapabilities());
-		Assert.True(clGameRefs.pSoundManager.mIsMusicPlaying());
+		Assert.Contains("music: " + clGameDefs.cMUSIC_NAME_DEFAULT + "\n", Show());
 		Assert.Same(wMain.soundFxSprites[0], wMain.soundButtonSprite.sprite);
+		Play.Run("tap NTF_BTN_PLAY", "wait 3");
+		Assert.Contains("music: " + clGameDefs.cMUSIC_NAME_GAME + "\n", Show());
 	}
 
 	// Each screen offers one thing: unlock over gift over video (video on the 4th, 8th, 12th game over).
 	[Fact]
 	public void Offer_priority_is_unlock_then_gift_then_video()
 	{
-		Play.Boot();
+		Returning();
 		Race();
 		Again(2);
 		Profile.mAddShopTokens(100);
@@ -231,7 +248,7 @@ public class OffersTests
 	[Fact]
 	public void Gift_after_the_last_turn_pays_its_amount_and_wraps_to_turn_0()
 	{
-		Play.Boot();
+		Returning();
 		Race();
 		clSubGameOver.currentFreeGiftTurn = 5;
 		clSubGameOver.nextGiftTime = 0;

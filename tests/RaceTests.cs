@@ -66,7 +66,7 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void Holding_rides_forward_along_the_line_and_releasing_slides_back()
+	public void Holding_moves_the_ball_forward_along_the_path_and_releasing_slides_back()
 	{
 		StartRace();
 		Transform wPlayer = clGameRefs.pPlayer.pObject.transform;
@@ -232,6 +232,8 @@ public class RaceTests
 		Play.Run("wait 3", "tap NTF_BTN_STATS", "wait 0.5");
 		Assert.StartsWith("menu: 2  popups: Popup_13", Program.Show());
 		Assert.Equal("score 2\\nbest 2", Shown("Message"));
+		Play.Run("tap NTF_TRY_AGAIN_BTN", "wait 0.5");	// the popup covers the screen below it
+		Assert.StartsWith("menu: 2  popups: Popup_13", Program.Show());
 		Play.Run("tap NTF_POPUP_BTN_OK", "wait 0.5");
 		Assert.StartsWith("menu: 2  popups: none", Program.Show());
 	}
@@ -239,7 +241,7 @@ public class RaceTests
 	[Fact]
 	public void The_unlock_popups_button_posts_its_notification()
 	{
-		Play.Boot();
+		Play.Boot(Play.Boot());	// a second start: no first game over gift
 		clGameRefs.pProfileManager.mAddShopTokens(100);
 		Play.Run("tap NTF_BTN_PLAY", "wait 3");
 		DieOnHazard();
@@ -248,6 +250,8 @@ public class RaceTests
 		Assert.Null(Shown("ScoreValue"));
 		Assert.Equal(0, clGameRefs.pProfileManager.mGetShopTokens());
 		Assert.True(clGameRefs.pProfileManager.mGetShopPurchaseState(clPopupFunnyUnlock.BallToBeUnlockedIndex));
+		Play.Run("tap NTF_UNLOCK_BTN", "wait 0.5");	// moved off the screen under the popup
+		Assert.Equal(0, clGameRefs.pProfileManager.mGetShopTokens());
 		Play.Run("tap NTF_POPUP_BTN_OK", "wait 0.5");
 		Assert.StartsWith("menu: 2  popups: none", Program.Show());
 		Assert.NotNull(Shown("ScoreValue"));

@@ -32,6 +32,19 @@ public class ShopTests
 		return (clSWBStoreProduct)aShop.swipeControl.blocks[aIndex];
 	}
 
+	// A finger put down on the active object NAME and dragged sideways by aDx pixels before it lifts.
+	static void DragFrom(string aName, float aDx)
+	{
+		Vector2 wFrom;
+		Assert.True(Program.ScreenPointOf(aName, out wFrom));
+		EngineHost.SetPointer(true, wFrom);
+		Program.Steps(1);
+		EngineHost.SetPointer(true, wFrom + new Vector2(aDx, 0f));
+		Program.Steps(1);
+		EngineHost.SetPointer(false, wFrom + new Vector2(aDx, 0f));
+		Program.Steps(60);
+	}
+
 	static int MissionProgress(int aEvent)
 	{
 		return clMissionSystem.missionSlots.Where(s => clMissionDefs.missionDefinitions[s.missionID].missionEvent == aEvent).Max(s => s.executedAmount);
@@ -49,6 +62,10 @@ public class ShopTests
 		Assert.True(Card(wShop, 1).pSelectedPivot.activeSelf);
 		Assert.False(Card(wShop, 0).pSelectedPivot.activeSelf);
 		Assert.Contains("ShopIndex: 2/25", Program.Show());
+		DragFrom("NTF_BLOCK_ITEM_TOUCH", 200f);	// from the owned ball's card: a swipe, not a share
+		Assert.Equal(0, wShop.swipeControl.GetActiveIndex());
+		Assert.Empty(Directory.GetFiles(wData, "*.png"));
+		Play.Run("swipe left", "wait 1");
 		Play.Run("tap NTF_BACK_BTN_PRESSED", "wait 2");
 		Assert.Equal(0, clMenuManager.GetInstance().activeSubMenuIndex);
 		Sprite wBall1 = clStoreAtlasContainer.instance.spritesArray[1];
@@ -108,7 +125,7 @@ public class ShopTests
 		Assert.False(Profile.mGetShopPurchaseState(1));
 
 		string wData = Play.Boot();
-		for (int i = 1; i < clGameDefs.cNUMBER_PRODUCTS; i++) clSubShop.UnlockSpecificBallSilent(i);
+		for (int i = 2; i < clGameDefs.cNUMBER_PRODUCTS; i++) clSubShop.UnlockSpecificBallSilent(i);	// ball 1 comes with the like only
 		Profile.mAddShopTokens(500);
 		Profile.mSaveData();
 		Play.Boot(wData);
@@ -118,6 +135,7 @@ public class ShopTests
 		Assert.DoesNotContain("NTF_BTN_UNLOCK_RANDOM", Program.Show());
 		Play.Run("tap NTF_BTN_UNLOCK_RANDOM", "wait 1");
 		Assert.Equal(500, Profile.mGetShopTokens());
+		Assert.False(Profile.mGetShopPurchaseState(1));
 	}
 
 	[Fact]
@@ -170,6 +188,19 @@ public class ShopTests
 		Assert.Contains(AndroidStandIn.Calls, c => c.Contains("mCallFacebook"));
 		Assert.True(Profile.mGetShopPurchaseState(1));
 		Assert.Equal(0, Profile.mGetShopIndex());
+		Assert.Contains("popups: none", Program.Show());
+
+		// from the shop's locked ball-1 card: a drag only swipes; a tap waits, once, behind "please wait"
+		Player(0);
+		clSubShop wShop = OpenShop();
+		Play.Run("swipe left", "wait 1");
+		DragFrom("NTF_BLOCK_ITEM_TOUCH", -200f);
+		Assert.Equal(2, wShop.swipeControl.GetActiveIndex());
+		Play.Run("swipe right", "wait 1", "tap NTF_BLOCK_ITEM_TOUCH", "wait 0.1");
+		Assert.Contains("popups: Popup_3", Program.Show());
+		Play.Run("tap NTF_BLOCK_ITEM_TOUCH", "wait 2");
+		Assert.Single(AndroidStandIn.Calls, c => c.Contains("mCallFacebook"));
+		Assert.True(Profile.mGetShopPurchaseState(1));
 		Assert.Contains("popups: none", Program.Show());
 	}
 

@@ -65,7 +65,7 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		internal T[] GetComponents<T>()
+		public T[] GetComponents<T>()
 		{
 			List<T> l = new List<T>();
 			foreach (Component c in mComponents) if (c is T) l.Add((T)(object)c);
