@@ -26,9 +26,6 @@ public class OffersTests
 
 	static string Show() { return Program.Show(); }
 
-	// A player's second start: the first game over's gift is behind them.
-	static string Returning() { return Play.Boot(Play.Boot()); }
-
 	static string Logged(Action aRun)
 	{
 		TextWriter wOut = Console.Out;
@@ -73,7 +70,7 @@ public class OffersTests
 	[Fact]
 	public void Unlock_spends_100_tokens_on_a_random_locked_ball_and_hides_the_data_until_OK()
 	{
-		string wData = Returning();
+		string wData = Play.Returning();
 		Profile.mAddShopTokens(100);
 		Race();
 		Assert.Contains("NTF_UNLOCK_BTN", Show());
@@ -96,7 +93,7 @@ public class OffersTests
 	[Fact]
 	public void Rewarded_video_on_the_4th_game_over_plays_with_sound_paused_and_pays_50()
 	{
-		string wData = Returning();
+		string wData = Play.Returning();
 		Race();
 		Again(2);
 		Assert.DoesNotContain("NTF_FREE_COINS_BTN", Show());
@@ -128,7 +125,7 @@ public class OffersTests
 	[Fact]
 	public void Rewarded_video_offline_shows_the_error_popup_and_the_offer_stays()
 	{
-		Returning();
+		Play.Returning();
 		Race();
 		Again(3);
 		EngineHost.Online = false;
@@ -221,7 +218,7 @@ public class OffersTests
 	[Fact]
 	public void Offer_priority_is_unlock_then_gift_then_video()
 	{
-		Returning();
+		Play.Returning();
 		Race();
 		Again(2);
 		Profile.mAddShopTokens(100);
@@ -248,7 +245,7 @@ public class OffersTests
 	[Fact]
 	public void Gift_after_the_last_turn_pays_its_amount_and_wraps_to_turn_0()
 	{
-		Returning();
+		Play.Returning();
 		Race();
 		clSubGameOver.currentFreeGiftTurn = 5;
 		clSubGameOver.nextGiftTime = 0;

@@ -37,6 +37,9 @@ public static class Play
 		return wData;
 	}
 
+	// A player's second start on the same save folder: the first game over's gift is behind them.
+	public static string Returning() { return Boot(Boot()); }
+
 	public static void Run(params string[] aCommands)
 	{
 		foreach (string wCommand in aCommands) Program.Command(wCommand);

@@ -241,7 +241,7 @@ public class RaceTests
 	[Fact]
 	public void The_unlock_popups_button_posts_its_notification()
 	{
-		Play.Boot(Play.Boot());	// a second start: no first game over gift
+		Play.Returning();
 		clGameRefs.pProfileManager.mAddShopTokens(100);
 		Play.Run("tap NTF_BTN_PLAY", "wait 3");
 		DieOnHazard();
