@@ -16,6 +16,7 @@ public class clAndroidTools : MonoBehaviour
         var clazz = AndroidJNI.FindClass("android.os.Build$VERSION");
         var fieldID = AndroidJNI.GetStaticFieldID(clazz, "SDK_INT", "I");
         var SDK_INT = AndroidJNI.GetStaticIntField(clazz, fieldID);
+        AndroidJNI.DeleteLocalRef(clazz);
 
         return SDK_INT;
     }
@@ -36,6 +37,9 @@ public class clAndroidTools : MonoBehaviour
 
             // The native helper needs the current activity as its context.
             bool _call = _aClass.CallStatic<bool>("mIsConnected", _activityContext);
+            _activityContext.Dispose();
+            _aCtivity.Dispose();
+            _aClass.Dispose();
 
             return _call;
 
@@ -187,8 +191,7 @@ public class clAndroidTools : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), messageTxt);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subjectTxt);
-            // The type says JPEG although the saved data is PNG from EncodeToPNG.
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass _aActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject _activityContext = _aActivity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -337,7 +337,7 @@ public class clColorPalette : MonoBehaviour {
 		for (int i = 0; i < pColors.Length; i++)
 		{ 
 			// Names are zero-padded to two digits, e.g. index 7 loads "matColor_07".
-			string lMaterialName = "Materials\\matColor_" + 	(i < 10?"0"+i.ToString():i.ToString());
+			string lMaterialName = "Materials/matColor_" + 	(i < 10?"0"+i.ToString():i.ToString());
 			pMaterials[i] = (Resources.Load(lMaterialName) as Material); 
 		}
 	}

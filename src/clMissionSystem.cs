@@ -375,6 +375,7 @@ public class clMissionSystem : MonoBehaviour
 		for( int classIdx = 0; classIdx < cMISSION_EVENT_COUNT; classIdx++ )
 		{
 			bool locatedFirstInClass = false;
+			missionClassScanEndIndex[ classIdx ] = -1;	// an event with no missions gets an empty range
 			for( int slot = 0; slot < clMissionDefs.MISSION_COUNT; slot++ )
 			{
 				if( locatedFirstInClass == false )
@@ -411,8 +412,7 @@ public class clMissionSystem : MonoBehaviour
 			return returnValue;
 		}
 		
-		// The range is inclusive. An event with no missions can still visit slot 0, but the active
-		// and done checks below filter that slot out.
+		// The range is inclusive; an event with no missions has an empty range.
 		for( int slot = missionClassScanStartIndex[ eventName ]; slot <= missionClassScanEndIndex[ eventName ]; slot++ )
 		{
 			if( missionSlots[slot].slotActive == 0 )
@@ -425,10 +425,9 @@ public class clMissionSystem : MonoBehaviour
 			}
 			
 			int missionID = missionSlots[slot].missionID;
+			returnValue = cRET_NOT_DEFINED;	// a slot without a callback is not evaluated
 			if( clMissionDefs.missionDefinitions[missionID].evaluateConditionsCallBack != null )
 			{
-				// The event's shared returnValue carries over to later slots that have no
-				// callback, so such a slot repeats the previous slot's result.
 				returnValue = clMissionDefs.missionDefinitions[missionID].evaluateConditionsCallBack( eventName, paramCount, paramData, slot ); //Call the accusation callback.
 			}
 			
@@ -570,11 +569,11 @@ public class clMissionSystem : MonoBehaviour
     {
 		// The file layout is a version int, then for each of the 100 records an executed amount
 		// and a completed flag, each an Int32. A file that is short or corrupt throws partway
-		// through, leaving the data partly read and the stream not closed.
+		// through, leaving the data partly read; the using declarations close the stream.
 		try
 		{
-			System.IO.FileStream lAuxStream		= new System.IO.FileStream( pFilePath, System.IO.FileMode.Open );
-			System.IO.BinaryReader lAuxReader	= new System.IO.BinaryReader( lAuxStream );
+			using System.IO.FileStream lAuxStream		= new System.IO.FileStream( pFilePath, System.IO.FileMode.Open );
+			using System.IO.BinaryReader lAuxReader	= new System.IO.BinaryReader( lAuxStream );
 			
 			if( lAuxReader != null )
 			{
@@ -601,8 +600,8 @@ public class clMissionSystem : MonoBehaviour
 		try
 		{
 			// Create truncates any existing file, so a failure mid-write leaves a partial file.
-			System.IO.FileStream lAuxStream			= new System.IO.FileStream( pFilePath, System.IO.FileMode.Create );
-			System.IO.BinaryWriter lAuxWriter	= new System.IO.BinaryWriter( lAuxStream );
+			using System.IO.FileStream lAuxStream			= new System.IO.FileStream( pFilePath, System.IO.FileMode.Create );
+			using System.IO.BinaryWriter lAuxWriter	= new System.IO.BinaryWriter( lAuxStream );
 			
 			if( lAuxWriter != null )
 			{

@@ -180,6 +180,7 @@ public class clMonoBase : MonoBehaviour {
 
 	protected void mKillParticle(string aParticle, bool aImmediately)
 	{
+		if(pParticles == null) return;
 		foreach(Transform wParticle in pParticles) {
 			if(string.CompareOrdinal(wParticle.name, aParticle) == 0) {
 				if(aImmediately) {
@@ -277,7 +278,7 @@ public class clMonoBase : MonoBehaviour {
 
 	public Material mGetSharedMaterial(int aColorID)
 	{
-		string wPath = "Materials\\matColor_" + (aColorID < 10 ? "0" + aColorID.ToString() : aColorID.ToString());
+		string wPath = "Materials/matColor_" + (aColorID < 10 ? "0" + aColorID.ToString() : aColorID.ToString());
 		Material wMaterial = Resources.Load(wPath) as Material;
 		return wMaterial;
 	}

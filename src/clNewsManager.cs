@@ -69,7 +69,7 @@ public class clNewsManager : MonoBehaviour {
 		if(aResult == cRESULT_OK) {
 			pPrgCtrl = enPrgCtrl.Resolver;
 		} else {
-			pPrgCtrl = enPrgCtrl.Null;
+			pPrgCtrl = enPrgCtrl.Done;
 		}
 	}
 
@@ -148,8 +148,8 @@ public class clNewsManager : MonoBehaviour {
 	private void mResolver()
 	{
 		try {
-            FileStream wFileStream = new FileStream(pImagePath, FileMode.Open);
-            BinaryReader wBinaryReader = new BinaryReader(wFileStream);
+            using FileStream wFileStream = new FileStream(pImagePath, FileMode.Open);
+            using BinaryReader wBinaryReader = new BinaryReader(wFileStream);
             if (wBinaryReader != null) {
                 wBinaryReader.BaseStream.Position = wFileStream.Length - 130;
                 pData.pItunesURL = wBinaryReader.ReadString().Trim();

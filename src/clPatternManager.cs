@@ -306,7 +306,7 @@ public class clPatternManager : MonoBehaviour
 
 		mGetPattern(ref aPatternDiff, ref aPatternInfo, ref TMP_PatternIdx, ref TMP_PatternCnt);
 
-		pPatternCtrl.pPattern	    = aPatternInfo.pIndex;
+		pPatternCtrl.pPattern	    = TMP_PatternIdx;
         pPattern     		    	= aPatternAction[TMP_Diff].pPattern[TMP_PatternIdx];
 		pPatternCtrl.pElement   	= cPATTERN_START_INDEX;
 

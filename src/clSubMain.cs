@@ -124,10 +124,9 @@ public class clSubMain : clSubMenu
 
 				if (alpha >= 1)
 				{
-					// Carrying the overshoot as alpha - 1 keeps the phase for the next leg; with
-					// pTime 2.1, alpha is 1.05 and the next leg starts at 0.05. That is a fraction
-					// of the duration, not seconds.
-					pPlayer.pTime = alpha - 1f;
+					// Carrying the overshoot in seconds keeps the phase for the next leg; with
+					// pTime 2.1, alpha is 1.05 and the next leg starts at 0.1 s.
+					pPlayer.pTime = (alpha - 1f) * duration;
 					pPlayer.pDirection = enDirection.Backward;
 				}
 			}
@@ -145,7 +144,7 @@ public class clSubMain : clSubMenu
 
 				if (alpha >= 1)
 				{
-					pPlayer.pTime = alpha - 1f;
+					pPlayer.pTime = (alpha - 1f) * duration;
 					pPlayer.pDirection = enDirection.Forward;
 				}
 			}
@@ -168,9 +167,8 @@ public class clSubMain : clSubMenu
 
 				if (alpha >= 1)
 				{
-					// Same carry-over as the player: the leftover alpha fraction seeds the reverse
-					// leg.
-					pHazard.pTime = alpha - 1f;
+					// Same carry-over as the player: the leftover seconds seed the reverse leg.
+					pHazard.pTime = (alpha - 1f) * duration;
 					pHazard.pDirection = enDirection.Backward;
 				}
 			}
@@ -188,7 +186,7 @@ public class clSubMain : clSubMenu
 
 				if (alpha >= 1)
 				{
-					pHazard.pTime = alpha - 1f;
+					pHazard.pTime = (alpha - 1f) * duration;
 					pHazard.pDirection = enDirection.Forward;
 				}
 			}

@@ -19,7 +19,7 @@ public class clSubVictory : clSubMenu {
     public TextMesh[] pDataValues;
 
     /// <summary>
-    /// Never assigned here, so both values stay zero unless set elsewhere.
+    /// The previous and the new best score, read from the profile on Start.
     /// </summary>
     struct stScore {
         public int pPrevious;
@@ -58,6 +58,8 @@ public class clSubVictory : clSubMenu {
     void Start ( ) {
 
         elapsedTime = 0;
+
+        clGameRefs.pProfileManager.mGetScore(out pScore.pPrevious, out _, out pScore.pBest, out _);
 
         // Order must match DV_LEVEL_SCORE and DV_TOTAL_SCORE.
         dataTargetValues = new int[DATA_FIELD_COUNT] { clGameData.pProperties.pScore, pScore.pBest };

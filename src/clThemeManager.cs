@@ -51,20 +51,20 @@ public class clThemeManager : MonoBehaviour
         {
             // Resource names follow matTheme_<theme>_<slot><variant>, where variant 0 is the
             // default and 1 is the dark material; theme 2, slot C, dark gives matTheme_2_21.
-            pThemes[t].pA.pMatDef = Resources.Load("Materials\\Themes\\matTheme_"+t+"_00") as Material;
-            pThemes[t].pA.pMatDark = Resources.Load("Materials\\Themes\\matTheme_"+t+"_01") as Material;
+            pThemes[t].pA.pMatDef = Resources.Load("Materials/Themes/matTheme_"+t+"_00") as Material;
+            pThemes[t].pA.pMatDark = Resources.Load("Materials/Themes/matTheme_"+t+"_01") as Material;
 
-            pThemes[t].pB.pMatDef = Resources.Load("Materials\\Themes\\matTheme_"+t+"_10") as Material;
-            pThemes[t].pB.pMatDark = Resources.Load("Materials\\Themes\\matTheme_"+t+"_11") as Material;
+            pThemes[t].pB.pMatDef = Resources.Load("Materials/Themes/matTheme_"+t+"_10") as Material;
+            pThemes[t].pB.pMatDark = Resources.Load("Materials/Themes/matTheme_"+t+"_11") as Material;
 
-            pThemes[t].pC.pMatDef = Resources.Load("Materials\\Themes\\matTheme_"+t+"_20") as Material;
-            pThemes[t].pC.pMatDark = Resources.Load("Materials\\Themes\\matTheme_"+t+"_21") as Material;
+            pThemes[t].pC.pMatDef = Resources.Load("Materials/Themes/matTheme_"+t+"_20") as Material;
+            pThemes[t].pC.pMatDark = Resources.Load("Materials/Themes/matTheme_"+t+"_21") as Material;
 
-            pThemes[t].pD.pMatDef = Resources.Load("Materials\\Themes\\matTheme_"+t+"_30") as Material;
-            pThemes[t].pD.pMatDark = Resources.Load("Materials\\Themes\\matTheme_"+t+"_31") as Material;
+            pThemes[t].pD.pMatDef = Resources.Load("Materials/Themes/matTheme_"+t+"_30") as Material;
+            pThemes[t].pD.pMatDark = Resources.Load("Materials/Themes/matTheme_"+t+"_31") as Material;
 
-            pThemes[t].pE.pMatDef = Resources.Load("Materials\\Themes\\matTheme_"+t+"_40") as Material;
-            pThemes[t].pE.pMatDark = Resources.Load("Materials\\Themes\\matTheme_"+t+"_41") as Material;
+            pThemes[t].pE.pMatDef = Resources.Load("Materials/Themes/matTheme_"+t+"_40") as Material;
+            pThemes[t].pE.pMatDark = Resources.Load("Materials/Themes/matTheme_"+t+"_41") as Material;
         }
     }
 
@@ -164,15 +164,15 @@ public class clThemeManager : MonoBehaviour
         switch(aColorID)
         {
             case 0:
-                return pThemes[pIndex].pA.pMatDef;
+                return pThemes[pPattern[pIndex]].pA.pMatDef;
             case 1:
-                return pThemes[pIndex].pB.pMatDef;
+                return pThemes[pPattern[pIndex]].pB.pMatDef;
             case 2:
-                return pThemes[pIndex].pC.pMatDef;
+                return pThemes[pPattern[pIndex]].pC.pMatDef;
             case 3:
-                return pThemes[pIndex].pD.pMatDef;
+                return pThemes[pPattern[pIndex]].pD.pMatDef;
             case 4:
-                return pThemes[pIndex].pE.pMatDef;
+                return pThemes[pPattern[pIndex]].pE.pMatDef;
         }
         return null;
     }
@@ -185,15 +185,15 @@ public class clThemeManager : MonoBehaviour
         switch(aColorID)
         {
             case 0:
-                return pThemes[pIndex].pA.pMatDark;
+                return pThemes[pPattern[pIndex]].pA.pMatDark;
             case 1:
-                return pThemes[pIndex].pB.pMatDark;
+                return pThemes[pPattern[pIndex]].pB.pMatDark;
             case 2:
-                return pThemes[pIndex].pC.pMatDark;
+                return pThemes[pPattern[pIndex]].pC.pMatDark;
             case 3:
-                return pThemes[pIndex].pD.pMatDark;
+                return pThemes[pPattern[pIndex]].pD.pMatDark;
             case 4:
-                return pThemes[pIndex].pE.pMatDark;
+                return pThemes[pPattern[pIndex]].pE.pMatDark;
         }
         return null;
     }
@@ -203,8 +203,8 @@ public class clThemeManager : MonoBehaviour
     ///</summary>
     public void mNextTheme()
     {
-        // The first call after mReset only arms the manager and keeps theme 0, so the first level
-        // does not skip it.
+        // The first call after mReset only arms the manager and keeps the first theme of the
+        // shuffled order, so the first level does not skip it.
         if(!pEnabled)
         {
             pEnabled = true;

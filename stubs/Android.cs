@@ -61,7 +61,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		internal readonly string pDesc;
 
@@ -89,6 +89,8 @@ namespace UnityEngine
 
 		public T CallStatic<T>(string methodName, params object[] args) =>
 			(T)AndroidStandIn.mAnswer(methodName, typeof(T), mCall(methodName, args), null);
+
+		public void Dispose() { }
 
 		public T GetStatic<T>(string fieldName)
 		{
@@ -134,6 +136,11 @@ namespace UnityEngine
 			string f = mName(fieldID);
 			AndroidStandIn.mRecord("JNI.GetStaticIntField(" + mName(clazz) + ", " + f + ")");
 			return f == "SDK_INT" ? 26 : 0;
+		}
+
+		public static void DeleteLocalRef(IntPtr obj)
+		{
+			AndroidStandIn.mRecord("JNI.DeleteLocalRef(" + mName(obj) + ")");
 		}
 	}
 }

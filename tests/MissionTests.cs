@@ -83,6 +83,7 @@ public class MissionTests
 		int wPerRace = mMission(clMissionLocStrings.cMSTR_COLLECT_5_GEMS_1_RUN);
 		Play.Run("tap NTF_BTN_PLAY", "wait 3");
 		clMissionSystem.NotifyMissionEvent(0, 3);
+		clMissionSystem.NotifyMissionEvent(14, 1);	// an event that no mission listens for
 		Play.Run("wait 20");
 		Assert.Equal(new[] { 3, 3 }, new[] { mExecuted(wOverTime), mExecuted(wPerRace) });
 

@@ -34,7 +34,7 @@ public class NewsTutorialTests
 	}
 
 	[Fact]
-	public void A_failed_download_leaves_nothing_to_show_and_is_tried_again_next_launch()
+	public void A_failed_download_ends_the_news_with_nothing_to_show_and_is_tried_again_next_launch()
 	{
 		string wData = Play.Boot();
 		Play.Boot(wData);
@@ -48,7 +48,7 @@ public class NewsTutorialTests
 			Assert.Single(wServer.Requests);
 		}
 		Assert.False(clGameRefs.pNewsManager.mCanShow());
-		Assert.False(clGameRefs.pNewsManager.mItsDone());
+		Assert.True(clGameRefs.pNewsManager.mItsDone());
 		Assert.False(File.Exists(Path.Combine(wData, "newsfeed.jpg")));
 		Assert.Equal((3, "", ""), mNewsData(wData));
 	}
