@@ -103,6 +103,7 @@ public class clItem_B : clItem {
 		mSetRotate();
 		
 		mApplyBehavior();
+		mChangeMaterial();
 		
 		float				aPathEndPos	= 0;
 		// Spaces meshes evenly along the path; with 4 meshes they start at 0, 0.25, 0.5 and 0.75.

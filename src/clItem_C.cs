@@ -100,6 +100,7 @@ public class clItem_C : clItem {
 		mSetRotate();
 		
 		mApplyBehavior();
+		mChangeMaterial();
 		
 		float				aPathEndPos	= 0;
 		// Even spacing along the path; 3 meshes start at 0, 0.333 and 0.667.

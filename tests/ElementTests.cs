@@ -208,7 +208,7 @@ public class ElementTests
 	}
 
 	// Each platform walks on to the next theme; the hazards and props placed after it take colours A and B
-	// from that theme (hazard A: slots 0, 1; props: slot 1 = A, slot 0 = B).
+	// from that theme (hazard A: slots 0, 1; props: slot 1 = A, slot 0 = B), items B and C its item colour.
 	[Fact]
 	public void Each_platform_starts_a_new_theme_that_colours_the_elements_after_it()
 	{
@@ -226,6 +226,8 @@ public class ElementTests
 			Assert.Same(wPalette.mGetMaterialColorA(5), wProp[1]);
 			Assert.Same(wPalette.mGetMaterialColorB(5), wProp[0]);
 			Assert.Contains(wHazard[0], wPalette.pMaterials);
+			foreach (string wItem in new[] { "Item_B", "Item_C" })
+				Assert.Same(wPalette.mGetMaterialItem(5), mCreate(cITEM, wItem, 'A', new Vector3(0f, 4f, 0f), 0f, 5).GetComponentInChildren<Renderer>().sharedMaterials[0]);
 		}
 		Assert.Empty(EngineHost.Exceptions);
 	}
