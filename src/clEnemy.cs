@@ -476,6 +476,32 @@ public class clEnemy_B : clEnemy
                         break;
                 }
                 break;
+
+            case enMoveType.PingPong:
+
+                for (int i = 0; i < pMeshes.Length; i++)
+                {
+                    pMeshes[i].pTime += Time.deltaTime;
+
+                    if (!pMeshes[i].pEnabled && pMeshes[i].pTime >= pMeshes[i].pDelay)
+                    {
+                        pMeshes[i].pTime = pMeshes[i].pTime - pMeshes[i].pDelay;
+                        pMeshes[i].pEnabled = true;
+                    }
+
+                    if (pMeshes[i].pEnabled)
+                    {
+                        // Each piece runs out along the path in one duration and back in the next,
+                        // eased at both ends as in clEnemy_A, and is never parked.
+                        float percent = Mathf.Repeat(pMeshes[i].pTime / pMove.pDuration, 2f);
+                        float current = Mathf.SmoothStep(0f, 1f, percent <= 1f ? percent : 2f - percent);
+
+                        Vector3 position = pFollower.EvaluatePosition(current);
+                        pMeshes[i].pTransform.localPosition = new Vector3(position.x, position.y, 0f);
+                    }
+                }
+
+                break;
         }
     }
 

@@ -236,7 +236,8 @@ public class ElementTests
 	// with one it pauses and the next leg waits one more delay at its start (Hazard_D 0.95 s, Hazard_C 0.85 s);
 	// a step turn jumps back to its start angle after the pause (Hazard_C 1.2 s); Hazard_K turns in 30° steps
 	// with pauses, C from 90 down and D from -90 up; Prop_J's step eases CW to -90, CCW to 90; the clock's hands add up their steps; chains leave one after another,
-	// after a start delay if they have one, and park at x 100 after one pass.
+	// after a start delay if they have one, and park at x 100 after one pass; a ping-pong chain (Enemy_B J)
+	// runs each piece out and back without parking.
 	[Theory]
 	[InlineData(cHAZARD, "Hazard_A", 'A', "Mesh:x:0.75:2 Mesh:x:1.5:-2 Mesh:x:2.25:2")]
 	[InlineData(cHAZARD, "Hazard_D", 'A', "Mesh:x:0.5:1.2 Mesh:x:0.95:1.2 Mesh:x:1.5:-1.2")]
@@ -252,6 +253,7 @@ public class ElementTests
 	[InlineData(cENEMY, "Enemy_A", 'A', "Mesh0:x:1.5:2.5 Mesh0:x:3:-2.5 Mesh1:x:3:-2.5")]
 	[InlineData(cENEMY, "Enemy_B", 'A', "Mesh3:x:0.7:-2.5 Mesh0:x:4.6:100")]
 	[InlineData(cENEMY, "Enemy_B", 'P', "Mesh0:x:2.4:-2.5 Mesh0:x:4.6:100")]
+	[InlineData(cENEMY, "Enemy_B", 'J', "Mesh0:x:4:2.5 Mesh3:x:4.6:2.5 Mesh0:x:8:-2.5")]
 	public void Shared_move_and_turn_rules_hold_over_several_legs(int aType, string aName, char aBehavior, string aChecks)
 	{
 		mRun(aType, aName, aBehavior, aChecks, false);
