@@ -138,9 +138,9 @@ public class clEnemy_D : clEnemy
 
                                 if(pPathPos < 0.0f)
                                 { 
-                                    // Going backward, a position below 0 is mirrored to its
-                                    // absolute value rather than wrapped to the end of the path.
-                                    pPathPos = Mathf.Abs(pPathPos);
+                                    // Going backward, a position below 0 wraps round to the end of
+                                    // the path, so the enemy loops the other way.
+                                    pPathPos += 1.0f;
                                 }
 
                                 pMeshPos = pFollower.EvaluatePosition(pPathPos);

@@ -214,9 +214,9 @@ public class clItem_B : clItem {
 					pMeshes[ i ].pPathPos	-= Time.deltaTime * pMove.pSpeed ;
 					if( pMeshes[ i ].pPathPos < 0 )
 					{
-						// Reflects below zero instead of wrapping, so a backward linear mesh
-						// bounces off the start while keeping Backward.
-						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos );
+						// Wraps below zero back to the end, keeping the overshoot; -0.05 becomes
+						// 0.95.
+						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
 					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );

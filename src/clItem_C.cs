@@ -207,8 +207,8 @@ public class clItem_C : clItem {
 					pMeshes[ i ].pPathPos	-= Time.deltaTime * pMove.pSpeed ;
 					if( pMeshes[ i ].pPathPos < 0 )
 					{
-						// Reflects off zero without changing direction.
-						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos );
+						// Wraps below zero back to the end; -0.02 becomes 0.98.
+						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
 					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
