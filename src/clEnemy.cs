@@ -191,7 +191,7 @@ public class clEnemy_A : clEnemy
 
                         // At the end of a leg the direction flips, so the pieces swing back and
                         // forth without stopping.
-                        if (percentF >= 1f){ pTime = percentF - 1f; pMove.pDirection = enDirection.Backward; }
+                        if (percentF >= 1f){ pTime -= pMove.pDuration; pMove.pDirection = enDirection.Backward; }
 
                         break;
 
@@ -207,7 +207,7 @@ public class clEnemy_A : clEnemy
                             pMeshes[j].pTransform.localPosition = new Vector3(positionB.x, positionB.y, 0f);
                         }
 
-                        if (percentB >= 1f){ pTime = percentB - 1f; pMove.pDirection = enDirection.Forward; }
+                        if (percentB >= 1f){ pTime -= pMove.pDuration; pMove.pDirection = enDirection.Forward; }
                         
                         break;
                 }

@@ -167,10 +167,8 @@ public class clEnemy_D : clEnemy
                         
                         if (newTime >= 1.0f)
                         {
-                            // Carries the leftover progress into the next leg. It is a fraction of
-                            // a leg, not seconds, so it only matches the overshoot while the
-                            // duration is 1.
-                            pTime = newTime - 1.0f;
+                            // Carries the seconds left over into the next leg.
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Backward;
                         }
                     }
@@ -186,7 +184,7 @@ public class clEnemy_D : clEnemy
 
                         if (newTime >= 1.0f)
                         {
-                            pTime = newTime - 1.0f;
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
                         }
                     }

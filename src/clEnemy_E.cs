@@ -126,10 +126,8 @@ public class clEnemy_E : clEnemy
                         
                         if (newTime >= 1.0f)
                         {
-                            // Carries the leftover fraction of the leg into the next one. It
-                            // equals the leftover seconds only when the duration is 1, as in B and
-                            // C.
-                            pTime = newTime - 1.0f;
+                            // Carries the seconds left over into the next leg.
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Backward;
                         }
                     }
@@ -145,7 +143,7 @@ public class clEnemy_E : clEnemy
 
                         if (newTime >= 1.0f)
                         {
-                            pTime = newTime - 1.0f;
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
                         }
                     }

@@ -118,10 +118,8 @@ public class clEnemy_F : clEnemy
                         
                         if (newTime >= 1.0f)
                         {
-                            // The leftover fraction of the leg becomes the new time. With a
-                            // 2-second leg that is half the seconds actually left over, so
-                            // movement can fall slightly behind the rotation.
-                            pTime = newTime - 1.0f;
+                            // Carries the seconds left over into the next leg.
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Backward;
                         }
                     }
@@ -137,7 +135,7 @@ public class clEnemy_F : clEnemy
 
                         if (newTime >= 1.0f)
                         {
-                            pTime = newTime - 1.0f;
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
                         }
                     }

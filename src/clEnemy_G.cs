@@ -169,16 +169,15 @@ public class clEnemy_G : clEnemy
                                     // Subtracting the delay rather than zeroing it keeps the
                                     // overshoot for the next pause.
                                     aMesh.pMove.pDelay.pTime -= aMesh.pMove.pDelay.pDuration;
-                                    // Keeps the overshoot as time, not alpha; e.g. duration 0.6
-                                    // and pTime 0.66 gives alpha 1.1, and the next leg starts at
-                                    // 0.1 s, not 0.06 s.
-                                    aMesh.pMove.pTime = _Alpha - 1;
+                                    // The next leg starts at the seconds past the pause; e.g. a
+                                    // 0.5 s pause reached at 0.52 s starts it at 0.02 s.
+                                    aMesh.pMove.pTime = aMesh.pMove.pDelay.pTime;
                                     aMesh.pMove.pDirection = enDirection.Left;
                                 }
                             }
                             else
                             {
-                                aMesh.pMove.pTime = _Alpha - 1;
+                                aMesh.pMove.pTime -= aMesh.pMove.pDuration;
                                 aMesh.pMove.pDirection = enDirection.Left;
                             }
                         }
@@ -196,13 +195,13 @@ public class clEnemy_G : clEnemy
                                 if (aMesh.pMove.pDelay.pTime >= aMesh.pMove.pDelay.pDuration)
                                 {
                                     aMesh.pMove.pDelay.pTime -= aMesh.pMove.pDelay.pDuration;
-                                    aMesh.pMove.pTime = _Alpha - 1;
+                                    aMesh.pMove.pTime = aMesh.pMove.pDelay.pTime;
                                     aMesh.pMove.pDirection = enDirection.Right;
                                 }
                             }
                             else
                             {
-                                aMesh.pMove.pTime = _Alpha - 1;
+                                aMesh.pMove.pTime -= aMesh.pMove.pDuration;
                                 aMesh.pMove.pDirection = enDirection.Right;
                             }
                         }

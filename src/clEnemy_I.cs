@@ -122,9 +122,9 @@ public class clEnemy_I : clEnemy
                 }
                 if (_Alpha >= 1)
                 {
-                    // Keeps overshoot as alpha rather than seconds, so half of it carries over; a
-                    // frame ending at 0.56 s starts the next leg at 0.06 s.
-                    pTime = _Alpha - 1;
+                    // Keeps the overshoot in seconds; a frame ending at 0.56 s starts the next leg
+                    // at 0.06 s.
+                    pTime -= 0.5f;
                     pState = enState.Open;
                 }
                 break;
@@ -138,7 +138,7 @@ public class clEnemy_I : clEnemy
                 }
                 if (_Alpha >= 1)
                 {
-                    pTime = _Alpha - 1;
+                    pTime -= 0.5f;
                     pState = enState.Close;
                 }
                 break;

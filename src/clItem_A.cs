@@ -66,11 +66,11 @@ public class clItem_A : clItem
                         {
                             if (pMove.pDelay.pDuration > 0.0f)
                             {
-                                // The first frame of a pause starts from the overshoot, which is
-                                // negative or zero, taken as a time offset.
+                                // The first frame of a pause starts from the leg's overshoot in
+                                // seconds.
                                 if (pMove.pDelay.pTime == 0.0f)
                                 {
-                                    pMove.pDelay.pTime = t_Left - 1.0f;
+                                    pMove.pDelay.pTime = pMove.pTime - pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
@@ -85,9 +85,9 @@ public class clItem_A : clItem
                             }
                             else
                             {
-                                // Without a delay, the overshoot ratio is carried over so the next
-                                // leg starts slightly in.
-                                pMove.pTime = t_Left - 1.0f;
+                                // Without a delay, the overshoot in seconds is carried over so the
+                                // next leg starts slightly in.
+                                pMove.pTime -= pMove.pDuration;
                                 pMove.pDirection = enDirection.Left;
                             }
                         }
@@ -105,7 +105,7 @@ public class clItem_A : clItem
                             {
                                 if (pMove.pDelay.pTime == 0.0f)
                                 {
-                                    pMove.pDelay.pTime = t_Right - 1.0f;
+                                    pMove.pDelay.pTime = pMove.pTime - pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
@@ -117,7 +117,7 @@ public class clItem_A : clItem
                             }
                             else
                             {
-                                pMove.pTime = t_Right - 1.0f;
+                                pMove.pTime -= pMove.pDuration;
                                 pMove.pDirection = enDirection.Right;
                             }
                         }
