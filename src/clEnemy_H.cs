@@ -55,6 +55,7 @@ public class clEnemy_H : clEnemy
         mSetMove();
         // Rotate
         mSetRotate();
+        pRotate = new stRotate();
 
         // Behavior
         mApplyBehavior();
