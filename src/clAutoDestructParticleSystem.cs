@@ -122,9 +122,9 @@ public class clAutoDestructParticleSystem : MonoBehaviour
         for (i = 0; i < particles.Length; i++)
         {
             particles[i].Init();
-            if(overrideLayer)
+            if(overrideLayer && particles[i].particleSystem)
             {
-                // Requires a Renderer on every listed system when overrideLayer is set.
+                // Requires a Renderer on every assigned system when overrideLayer is set.
                 particles[i].particleSystem.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
             }
         }
