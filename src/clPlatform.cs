@@ -39,6 +39,7 @@ public class clPlatform : clMonoBase
 		{
 			if (TMP_Vertexes[i].y > TMP_UpperPoint)
 			{
+				TMP_LowerPoint = TMP_UpperPoint;
 				TMP_UpperPoint = TMP_Vertexes[i].y;
 			}
 
