@@ -150,14 +150,14 @@ public class clEnemy_A : clEnemy
 	{
 		for(int i=0; i<pMeshes.Length; i++)
 		{
-			// Renderer.materials hands back a copy of the array, so the edited array must be
+			// Renderer.sharedMaterials hands back a copy of the array, so the edited array must be
 			// assigned back below. Each renderer needs at least two material slots: slot 1 takes
 			// colour A and slot 0 colour B.
-			Material[] materials = pMeshes[i].pRenderer.materials;
+			Material[] materials = pMeshes[i].pRenderer.sharedMaterials;
 			materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
 			materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-			pMeshes[i].pRenderer.materials = materials;
+			pMeshes[i].pRenderer.sharedMaterials = materials;
 		}
 	}
 
@@ -375,11 +375,11 @@ public class clEnemy_B : clEnemy
 	{
         for (int i = 0; i < pMeshes.Length; i++)
         {
-            Material[] materials = pMeshes[i].pRenderer.materials;
+            Material[] materials = pMeshes[i].pRenderer.sharedMaterials;
 			materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
 			materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-			pMeshes[i].pRenderer.materials = materials;
+			pMeshes[i].pRenderer.sharedMaterials = materials;
 		}
 	}
 

@@ -153,10 +153,10 @@ public class clEnemy_C : clEnemy
     {
         for (int i = 0; i < pMeshes.Length; i++)
         {
-            Material[] mats = pMeshes[i].pRenderer.materials;
+            Material[] mats = pMeshes[i].pRenderer.sharedMaterials;
             mats[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
             mats[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
-            pMeshes[i].pRenderer.materials = mats;
+            pMeshes[i].pRenderer.sharedMaterials = mats;
         }
     }
 

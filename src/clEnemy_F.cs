@@ -94,10 +94,10 @@ public class clEnemy_F : clEnemy
 
     private void mChangeMaterial()
     {   
-        Material[] mats = pMesh.pRenderer.materials;
+        Material[] mats = pMesh.pRenderer.sharedMaterials;
         mats[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
         mats[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
-        pMesh.pRenderer.materials = mats;
+        pMesh.pRenderer.sharedMaterials = mats;
     }
 
     private void mMove()

@@ -96,13 +96,13 @@ public class clEnemy_H : clEnemy
         for (int a = 0; a < pMeshes.Length; a++)
         {
             // Mesh
-            Material[] _Materials = pMeshes[a].pRenderer.materials;
+            Material[] _Materials = pMeshes[a].pRenderer.sharedMaterials;
             // Mesh Color A
             _Materials[0] = clGameRefs.pColorPalette.mGetMaterialColorA(_Colors[a]);
             // Mesh Color B
             _Materials[1] = clGameRefs.pColorPalette.mGetMaterialColorB(_Colors[a]);
             // Mesh
-            pMeshes[a].pRenderer.materials = _Materials;
+            pMeshes[a].pRenderer.sharedMaterials = _Materials;
         }
     }
 

@@ -81,13 +81,13 @@ public class clEnemy_I : clEnemy
         for (int a = 0; a < pMeshes.Length; a++)
         {
             // Mesh
-            Material[] _Materials = pMeshes[a].pRenderer.materials;
+            Material[] _Materials = pMeshes[a].pRenderer.sharedMaterials;
             // Mesh Color A
             _Materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
             // Mesh Color B
             _Materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
             // Mesh
-            pMeshes[a].pRenderer.materials = _Materials;
+            pMeshes[a].pRenderer.sharedMaterials = _Materials;
         }
     }
 

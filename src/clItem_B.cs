@@ -175,18 +175,18 @@ public class clItem_B : clItem {
 	}
 	
 	/// <summary>
-	/// Reassigning the materials array is needed because Renderer.materials returns a copy; editing
-	/// the copy alone changes nothing.
+	/// Reassigning the materials array is needed because Renderer.sharedMaterials returns a copy;
+	/// editing the copy alone changes nothing.
 	/// </summary>
 	void						mChangeMaterial()
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.materials ;
+			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
 			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.materials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
 		}
 	}
 	

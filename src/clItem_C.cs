@@ -176,11 +176,11 @@ public class clItem_C : clItem {
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.materials ;
+			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
 			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.materials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
 		}
 	}
 	

@@ -54,11 +54,11 @@ public class clPlatform : clMonoBase
 
 	protected void mChangeMaterial()
 	{
-		Material[] TMP_SharedMtrlBg = pRenderer.materials;
+		Material[] TMP_SharedMtrlBg = pRenderer.sharedMaterials;
 
 		TMP_SharedMtrlBg[0] = clGameRefs.pColorPalette.mGetMaterialBackground();
 
-		pRenderer.materials = TMP_SharedMtrlBg;
+		pRenderer.sharedMaterials = TMP_SharedMtrlBg;
 	}
 
 	/// <summary>
