@@ -150,14 +150,14 @@ public class clEnemy_A : clEnemy
 	{
 		for(int i=0; i<pMeshes.Length; i++)
 		{
-			// Renderer.materials hands back a copy of the array, so the edited array must be
+			// Renderer.sharedMaterials hands back a copy of the array, so the edited array must be
 			// assigned back below. Each renderer needs at least two material slots: slot 1 takes
 			// colour A and slot 0 colour B.
-			Material[] materials = pMeshes[i].pRenderer.materials;
+			Material[] materials = pMeshes[i].pRenderer.sharedMaterials;
 			materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
 			materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-			pMeshes[i].pRenderer.materials = materials;
+			pMeshes[i].pRenderer.sharedMaterials = materials;
 		}
 	}
 
@@ -191,7 +191,7 @@ public class clEnemy_A : clEnemy
 
                         // At the end of a leg the direction flips, so the pieces swing back and
                         // forth without stopping.
-                        if (percentF >= 1f){ pTime = percentF - 1f; pMove.pDirection = enDirection.Backward; }
+                        if (percentF >= 1f){ pTime -= pMove.pDuration; pMove.pDirection = enDirection.Backward; }
 
                         break;
 
@@ -207,7 +207,7 @@ public class clEnemy_A : clEnemy
                             pMeshes[j].pTransform.localPosition = new Vector3(positionB.x, positionB.y, 0f);
                         }
 
-                        if (percentB >= 1f){ pTime = percentB - 1f; pMove.pDirection = enDirection.Forward; }
+                        if (percentB >= 1f){ pTime -= pMove.pDuration; pMove.pDirection = enDirection.Forward; }
                         
                         break;
                 }
@@ -375,11 +375,11 @@ public class clEnemy_B : clEnemy
 	{
         for (int i = 0; i < pMeshes.Length; i++)
         {
-            Material[] materials = pMeshes[i].pRenderer.materials;
+            Material[] materials = pMeshes[i].pRenderer.sharedMaterials;
 			materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
 			materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-			pMeshes[i].pRenderer.materials = materials;
+			pMeshes[i].pRenderer.sharedMaterials = materials;
 		}
 	}
 
@@ -475,6 +475,32 @@ public class clEnemy_B : clEnemy
 
                         break;
                 }
+                break;
+
+            case enMoveType.PingPong:
+
+                for (int i = 0; i < pMeshes.Length; i++)
+                {
+                    pMeshes[i].pTime += Time.deltaTime;
+
+                    if (!pMeshes[i].pEnabled && pMeshes[i].pTime >= pMeshes[i].pDelay)
+                    {
+                        pMeshes[i].pTime = pMeshes[i].pTime - pMeshes[i].pDelay;
+                        pMeshes[i].pEnabled = true;
+                    }
+
+                    if (pMeshes[i].pEnabled)
+                    {
+                        // Each piece runs out along the path in one duration and back in the next,
+                        // eased at both ends as in clEnemy_A, and is never parked.
+                        float percent = Mathf.Repeat(pMeshes[i].pTime / pMove.pDuration, 2f);
+                        float current = Mathf.SmoothStep(0f, 1f, percent <= 1f ? percent : 2f - percent);
+
+                        Vector3 position = pFollower.EvaluatePosition(current);
+                        pMeshes[i].pTransform.localPosition = new Vector3(position.x, position.y, 0f);
+                    }
+                }
+
                 break;
         }
     }

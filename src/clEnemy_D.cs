@@ -102,10 +102,10 @@ public class clEnemy_D : clEnemy
 
     private void mChangeMaterial()
     {   
-        Material[] mats = pMesh.pRenderer.materials;
+        Material[] mats = pMesh.pRenderer.sharedMaterials;
         mats[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
         mats[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
-        pMesh.pRenderer.materials = mats;
+        pMesh.pRenderer.sharedMaterials = mats;
     }
 
     private void mMove()
@@ -138,9 +138,9 @@ public class clEnemy_D : clEnemy
 
                                 if(pPathPos < 0.0f)
                                 { 
-                                    // Going backward, a position below 0 is mirrored to its
-                                    // absolute value rather than wrapped to the end of the path.
-                                    pPathPos = Mathf.Abs(pPathPos);
+                                    // Going backward, a position below 0 wraps round to the end of
+                                    // the path, so the enemy loops the other way.
+                                    pPathPos += 1.0f;
                                 }
 
                                 pMeshPos = pFollower.EvaluatePosition(pPathPos);
@@ -167,10 +167,8 @@ public class clEnemy_D : clEnemy
                         
                         if (newTime >= 1.0f)
                         {
-                            // Carries the leftover progress into the next leg. It is a fraction of
-                            // a leg, not seconds, so it only matches the overshoot while the
-                            // duration is 1.
-                            pTime = newTime - 1.0f;
+                            // Carries the seconds left over into the next leg.
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Backward;
                         }
                     }
@@ -186,7 +184,7 @@ public class clEnemy_D : clEnemy
 
                         if (newTime >= 1.0f)
                         {
-                            pTime = newTime - 1.0f;
+                            pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
                         }
                     }

@@ -103,6 +103,7 @@ public class clItem_B : clItem {
 		mSetRotate();
 		
 		mApplyBehavior();
+		mChangeMaterial();
 		
 		float				aPathEndPos	= 0;
 		// Spaces meshes evenly along the path; with 4 meshes they start at 0, 0.25, 0.5 and 0.75.
@@ -174,18 +175,18 @@ public class clItem_B : clItem {
 	}
 	
 	/// <summary>
-	/// Reassigning the materials array is needed because Renderer.materials returns a copy; editing
-	/// the copy alone changes nothing.
+	/// Reassigning the materials array is needed because Renderer.sharedMaterials returns a copy;
+	/// editing the copy alone changes nothing.
 	/// </summary>
 	void						mChangeMaterial()
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.materials ;
+			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
 			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.materials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
 		}
 	}
 	
@@ -213,9 +214,9 @@ public class clItem_B : clItem {
 					pMeshes[ i ].pPathPos	-= Time.deltaTime * pMove.pSpeed ;
 					if( pMeshes[ i ].pPathPos < 0 )
 					{
-						// Reflects below zero instead of wrapping, so a backward linear mesh
-						// bounces off the start while keeping Backward.
-						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos );
+						// Wraps below zero back to the end, keeping the overshoot; -0.05 becomes
+						// 0.95.
+						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
 					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );

@@ -100,6 +100,7 @@ public class clItem_C : clItem {
 		mSetRotate();
 		
 		mApplyBehavior();
+		mChangeMaterial();
 		
 		float				aPathEndPos	= 0;
 		// Even spacing along the path; 3 meshes start at 0, 0.333 and 0.667.
@@ -175,11 +176,11 @@ public class clItem_C : clItem {
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.materials ;
+			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
 			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.materials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
 		}
 	}
 	
@@ -206,8 +207,8 @@ public class clItem_C : clItem {
 					pMeshes[ i ].pPathPos	-= Time.deltaTime * pMove.pSpeed ;
 					if( pMeshes[ i ].pPathPos < 0 )
 					{
-						// Reflects off zero without changing direction.
-						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos );
+						// Wraps below zero back to the end; -0.02 becomes 0.98.
+						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
 					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );

@@ -39,6 +39,7 @@ public class clPlatform : clMonoBase
 		{
 			if (TMP_Vertexes[i].y > TMP_UpperPoint)
 			{
+				TMP_LowerPoint = TMP_UpperPoint;
 				TMP_UpperPoint = TMP_Vertexes[i].y;
 			}
 
@@ -53,11 +54,11 @@ public class clPlatform : clMonoBase
 
 	protected void mChangeMaterial()
 	{
-		Material[] TMP_SharedMtrlBg = pRenderer.materials;
+		Material[] TMP_SharedMtrlBg = pRenderer.sharedMaterials;
 
 		TMP_SharedMtrlBg[0] = clGameRefs.pColorPalette.mGetMaterialBackground();
 
-		pRenderer.materials = TMP_SharedMtrlBg;
+		pRenderer.sharedMaterials = TMP_SharedMtrlBg;
 	}
 
 	/// <summary>
