@@ -48,22 +48,21 @@ public class clHazard : clMonoBase
                                 // in again.
                                 if (pMove.pDelay.pTime == 0)
                                 {
-                                    pMove.pDelay.pTime = _Alpha - 1;
+                                    pMove.pDelay.pTime = (_Alpha - 1) * pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                 {
-                                    // Sets time to zero first, so the next line yields
-                                    // -pDelay.pDuration and the next leg sits at its start point
-                                    // for one more delay before moving.
-                                    pMove.pDelay.pTime = 0;
+                                    // The time past the delay carries into the next leg before
+                                    // the delay time goes back to zero.
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Left;
                                 }
                             }
                             else
                             {
-                                pMove.pTime = _Alpha - 1;
+                                pMove.pTime = (_Alpha - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Left;
                             }
                         }
@@ -79,19 +78,19 @@ public class clHazard : clMonoBase
                             {
                                 if (pMove.pDelay.pTime == 0)
                                 {
-                                    pMove.pDelay.pTime = _Alpha - 1;
+                                    pMove.pDelay.pTime = (_Alpha - 1) * pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                 {
-                                    pMove.pDelay.pTime = 0;
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Right;
                                 }
                             }
                             else
                             {
-                                pMove.pTime = _Alpha - 1;
+                                pMove.pTime = (_Alpha - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Right;
                             }
                         }
@@ -107,19 +106,19 @@ public class clHazard : clMonoBase
                             {
                                 if (pMove.pDelay.pTime == 0)
                                 {
-                                    pMove.pDelay.pTime = _Alpha - 1;
+                                    pMove.pDelay.pTime = (_Alpha - 1) * pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                 {
-                                    pMove.pDelay.pTime = 0;
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Up;
                                 }
                             }
                             else
                             {
-                                pMove.pTime = _Alpha - 1;
+                                pMove.pTime = (_Alpha - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Up;
                             }
                         }
@@ -135,19 +134,19 @@ public class clHazard : clMonoBase
                             {
                                 if (pMove.pDelay.pTime == 0)
                                 {
-                                    pMove.pDelay.pTime = _Alpha - 1;
+                                    pMove.pDelay.pTime = (_Alpha - 1) * pMove.pDuration;
                                 }
                                 pMove.pDelay.pTime += Time.deltaTime;
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                 {
-                                    pMove.pDelay.pTime = 0;
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Down;
                                 }
                             }
                             else
                             {
-                                pMove.pTime = _Alpha - 1;
+                                pMove.pTime = (_Alpha - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Down;
                             }
                         }
@@ -195,19 +194,19 @@ public class clHazard : clMonoBase
                             {
                                 if (pRotation.pDelay.pTime == 0)
                                 {
-                                    pRotation.pDelay.pTime = _Alpha - 1;
+                                    pRotation.pDelay.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 }
                                 pRotation.pDelay.pTime += Time.deltaTime;
                                 if (pRotation.pDelay.pTime >= pRotation.pDelay.pDuration)
                                 {
-                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pTime = pRotation.pDelay.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pDirection = enDirection.CW;
                                 }
                             }
                             else
                             {
-                                pRotation.pTime = _Alpha - 1;
+                                pRotation.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 pRotation.pDirection = enDirection.CW;
                             }
                         }
@@ -224,19 +223,19 @@ public class clHazard : clMonoBase
 
                                 if (pRotation.pDelay.pTime == 0)
                                 {
-                                    pRotation.pDelay.pTime = _Alpha - 1;
+                                    pRotation.pDelay.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 }
                                 pRotation.pDelay.pTime += Time.deltaTime;
                                 if (pRotation.pDelay.pTime >= pRotation.pDelay.pDuration)
                                 {
-                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pTime = pRotation.pDelay.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pDirection = enDirection.CCW;
                                 }
                             }
                             else
                             {
-                                pRotation.pTime = _Alpha - 1;
+                                pRotation.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 pRotation.pDirection = enDirection.CCW;
                             }
                         }
@@ -260,13 +259,13 @@ public class clHazard : clMonoBase
                             {
                                 if (pRotation.pDelay.pTime == 0)
                                 {
-                                    pRotation.pDelay.pTime = _Alpha - 1;
+                                    pRotation.pDelay.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 }
                                 pRotation.pDelay.pTime += Time.deltaTime;
                                 if (pRotation.pDelay.pTime >= pRotation.pDelay.pDuration)
                                 {
-                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pTime = pRotation.pDelay.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pDelay.pTime = 0;
                                 }
                             }
                         }
@@ -282,13 +281,13 @@ public class clHazard : clMonoBase
                             {
                                 if (pRotation.pDelay.pTime == 0)
                                 {
-                                    pRotation.pDelay.pTime = _Alpha - 1;
+                                    pRotation.pDelay.pTime = (_Alpha - 1) * pRotation.pDuration;
                                 }
                                 pRotation.pDelay.pTime += Time.deltaTime;
                                 if (pRotation.pDelay.pTime >= pRotation.pDelay.pDuration)
                                 {
-                                    pRotation.pDelay.pTime = 0;
                                     pRotation.pTime = pRotation.pDelay.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pDelay.pTime = 0;
                                 }
                             }
                         }

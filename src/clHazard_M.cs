@@ -131,10 +131,10 @@ public class clHazard_M : clHazard
                         pRotation.pDelay.pTime += Time.deltaTime;
                         if (pRotation.pDelay.pTime >= pRotation.pDelay.pDuration)
                         {
-                            pRotation.pDelay.pTime = 0.0f;
-                            // After the pause, pTime starts negative by the delay duration, so the
-                            // next step waits one more delay length before it visibly moves.
+                            // After the pause, the time past the delay carries into the next
+                            // step before the delay time goes back to zero.
                             pRotation.pTime = pRotation.pDelay.pTime - pRotation.pDelay.pDuration;
+                            pRotation.pDelay.pTime = 0.0f;
                             pPointers.pBig.pAngle = anglePointerBig;
                             pPointers.pSmall.pAngle = anglePointerSmall;
                         }

@@ -98,27 +98,25 @@ public class clProp_D : clProp
                                 // overshoot past the leg's end, so that time is not lost.
                                 if (pMove.pDelay.pTime == 0)
                                     {
-                                    pMove.pDelay.pTime = moveTime - 1;
+                                    pMove.pDelay.pTime = (moveTime - 1) * pMove.pDuration;
                                     }
 
                                 pMove.pDelay.pTime += Time.deltaTime;
 
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                     {
-                                    pMove.pDelay.pTime = 0;
-                                    // pMove.pTime starts the next leg at minus the delay length,
-                                    // so SmoothStep sits clamped at the start for that long before
-                                    // the mesh moves; e.g. a 0.2 delay over a 0.75 leg holds about
-                                    // 0.27 of the leg.
+                                    // The time past the delay carries into the next leg before
+                                    // the delay timer goes back to zero.
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Left;
                                     }
                                 }
                             else
                                 {
                                 // With no delay the overshoot carries into the next leg; e.g.
-                                // moveTime 1.04 starts the next leg at pTime 0.04.
-                                pMove.pTime = moveTime - 1;
+                                // moveTime 1.04 over a 0.75 leg starts the next leg at pTime 0.03.
+                                pMove.pTime = (moveTime - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Left;
                                 }
                             }
@@ -138,21 +136,21 @@ public class clProp_D : clProp
                                 {
                                 if (pMove.pDelay.pTime == 0)
                                     {
-                                    pMove.pDelay.pTime = moveTime - 1;
+                                    pMove.pDelay.pTime = (moveTime - 1) * pMove.pDuration;
                                     }
 
                                 pMove.pDelay.pTime += Time.deltaTime;
 
                                 if (pMove.pDelay.pTime >= pMove.pDelay.pDuration)
                                     {
-                                    pMove.pDelay.pTime = 0;
                                     pMove.pTime = pMove.pDelay.pTime - pMove.pDelay.pDuration;
+                                    pMove.pDelay.pTime = 0;
                                     pMove.pDirection = enDirection.Right;
                                     }
                                 }
                             else
                                 {
-                                pMove.pTime = moveTime - 1;
+                                pMove.pTime = (moveTime - 1) * pMove.pDuration;
                                 pMove.pDirection = enDirection.Right;
                                 }
                             }

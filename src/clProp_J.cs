@@ -107,18 +107,17 @@ public class clProp_J : clProp
                                 pRotation.pTime += Time.deltaTime;
                                 if (pRotation.pTime >= pRotation.pDelay.pDuration)
                                     {
-                                    pRotation.pTime = 0;
-                                    // pTime is set to minus the delay, so the next step stays
-                                    // clamped at 0 for that long before turning; e.g. a 0.5 delay
-                                    // over 0.25 steps holds two step lengths.
+                                    // The time past the delay carries into the next step before
+                                    // the delay timer goes back to zero.
                                     pTime = pRotation.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pTime = 0;
                                     }
                                 }
                             else
                                 {
                                 // With no delay the overshoot carries into the next step; e.g.
-                                // mTime 1.08 restarts at pTime 0.08.
-                                pTime = mTime - 1;
+                                // mTime 1.08 over a 0.25 step restarts at pTime 0.02.
+                                pTime = (mTime - 1) * pRotation.pDuration;
                                 }
                             }
                         break;
@@ -137,13 +136,13 @@ public class clProp_J : clProp
                                 pRotation.pTime += Time.deltaTime;
                                 if (pRotation.pTime >= pRotation.pDelay.pDuration)
                                     {
-                                    pRotation.pTime = 0;
                                     pTime = pRotation.pTime - pRotation.pDelay.pDuration;
+                                    pRotation.pTime = 0;
                                     }
                                 }
                             else
                                 {
-                                pTime = mTime - 1;
+                                pTime = (mTime - 1) * pRotation.pDuration;
                                 }
                             }
                         break;

@@ -231,22 +231,25 @@ public class ElementTests
 	}
 
 	// The shared move and turn rules over several legs: ping-pong turns around at once without a delay;
-	// with one it pauses and the next leg waits one more delay at its start (Hazard_D 0.95 s, Hazard_C 0.85 s);
-	// a step turn jumps back to its start angle after the pause (Hazard_C 1.2 s); Hazard_K turns in 30° steps
-	// with pauses, C from 90 down and D from -90 up; Prop_J's step eases CW to -90, CCW to 90; the clock's hands add up their steps; chains leave one after another,
+	// with one it pauses for that delay and the next leg starts at once (Hazard_D, Hazard_C, Prop_D);
+	// a step turn jumps back to its start angle after the pause (Hazard_C 0.9 s); Hazard_K turns in 30° steps
+	// with pauses, C from 90 down and D from -90 up; Prop_J's step eases CW to -90, CCW to 90, the next one
+	// right after its pause; the clock's hands add up their steps, one pause apart; chains leave one after another,
 	// after a start delay if they have one, and park at x 100 after one pass.
 	[Theory]
 	[InlineData(cHAZARD, "Hazard_A", 'A', "Mesh:x:0.75:2 Mesh:x:1.5:-2 Mesh:x:2.25:2")]
-	[InlineData(cHAZARD, "Hazard_D", 'A', "Mesh:x:0.5:1.2 Mesh:x:0.95:1.2 Mesh:x:1.5:-1.2")]
+	[InlineData(cHAZARD, "Hazard_D", 'A', "Mesh:x:0.5:1.2 Mesh:x:1.3:-1.2 Mesh:x:2.1:1.2")]
 	[InlineData(cHAZARD, "Hazard_E", 'C', "Mesh:y:0.5:2 Mesh:y:1:0 Mesh:y:1.5:2")]
 	[InlineData(cHAZARD, "Hazard_I", 'D', "Pivot:a:2:90 Pivot:a:4:-90")]
-	[InlineData(cHAZARD, "Hazard_C", 'C', "Mesh:a:0.3:45 Mesh:a:0.85:45 Mesh:a:1.2:0")]
-	[InlineData(cHAZARD, "Hazard_C", 'A', "Mesh:a:0.4:0 Mesh:a:0.85:0 Mesh:a:1.2:180 Mesh:a:1.8:0")]
+	[InlineData(cHAZARD, "Hazard_C", 'C', "Mesh:a:0.3:45 Mesh:a:1:0 Mesh:a:1.55:45")]
+	[InlineData(cHAZARD, "Hazard_C", 'A', "Mesh:a:0.4:0 Mesh:a:0.85:0 Mesh:a:0.95:166.7 Mesh:a:1.35:0")]
 	[InlineData(cHAZARD, "Hazard_K", 'C', "Pivot:a:0.6:60 Pivot:a:1.1:30")]
 	[InlineData(cHAZARD, "Hazard_K", 'D', "Pivot:a:1.1:-60 Pivot:a:1.6:-30")]
-	[InlineData(cHAZARD, "Hazard_M", 'C', "Big:a:1.1:-180 Small:a:1.1:-90")]
-	[InlineData(cPROP, "Prop_J", 'A', "Mesh:a:0.4:-90 Mesh:a:1:0 Mesh:a:1.6:-90")]
-	[InlineData(cPROP, "Prop_J", 'B', "Mesh:a:0.4:90")]
+	[InlineData(cHAZARD, "Hazard_M", 'C', "Big:a:0.9:-180 Small:a:0.9:-90 Big:a:1.35:-270 Small:a:1.35:-135")]
+	[InlineData(cPROP, "Prop_J", 'A', "Mesh:a:0.4:-90 Mesh:a:0.85:-40.5 Mesh:a:1.3:-90")]
+	[InlineData(cPROP, "Prop_J", 'B', "Mesh:a:0.4:90 Mesh:a:1.3:90")]
+	[InlineData(cPROP, "Prop_D", 'C', "Mesh:x:0.75:2 Mesh:x:1.75:-2 Mesh:x:2.7:2")]
+	[InlineData(cPROP, "Prop_D", 'D', "Mesh:x:0.75:-2 Mesh:x:1.75:2")]
 	[InlineData(cENEMY, "Enemy_A", 'A', "Mesh0:x:1.5:2.5 Mesh0:x:3:-2.5 Mesh1:x:3:-2.5")]
 	[InlineData(cENEMY, "Enemy_B", 'A', "Mesh3:x:0.7:-2.5 Mesh0:x:4.6:100")]
 	[InlineData(cENEMY, "Enemy_B", 'P', "Mesh0:x:2.4:-2.5 Mesh0:x:4.6:100")]
