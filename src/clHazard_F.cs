@@ -164,16 +164,16 @@ public class clHazard_F : clHazard
 							// First.
 							float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[pMeshes.Length - 1] / 2 + cDISTANCE_MESHES;
 							// Segment 0 is placed behind the last segment, which has not moved yet
-							// this frame. Adding tSpeed makes up for that move, which comes later
-							// in the loop.
-							tX = Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.position.x ) + tDistance + tSpeed;
+							// this frame. Taking off tSpeed makes up for that move, which comes
+							// later in the loop.
+							tX = Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.localPosition.x ) + tDistance - tSpeed;
 						}
 						else
 						{
 							float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[i - 1] / 2 + cDISTANCE_MESHES;
 							// The previous segment has already moved this frame, so no extra
 							// offset is added.
-							tX = Mathf.Abs( pMeshes[i - 1].pTransform.position.x ) + tDistance;
+							tX = Mathf.Abs( pMeshes[i - 1].pTransform.localPosition.x ) + tDistance;
 						}
 						
 						pMeshes[i].pTransform.localPosition = new Vector3( tX, pMeshes[i].pTransform.localPosition.y, pMeshes[i].pTransform.localPosition.z );
@@ -195,12 +195,12 @@ public class clHazard_F : clHazard
 						{
 							// First.
 							float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[pMeshes.Length - 1] / 2 + cDISTANCE_MESHES;
-							tX = -( Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.position.x ) + tDistance + tSpeed );
+							tX = -( Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.localPosition.x ) + tDistance - tSpeed );
 						}
 						else
 						{
 							float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[i - 1] / 2 + cDISTANCE_MESHES;
-							tX = -( Mathf.Abs( pMeshes[i - 1].pTransform.position.x ) + tDistance );
+							tX = -( Mathf.Abs( pMeshes[i - 1].pTransform.localPosition.x ) + tDistance );
 						}
 						
 						pMeshes[i].pTransform.localPosition = new Vector3( tX, pMeshes[i].pTransform.localPosition.y, pMeshes[i].pTransform.localPosition.z );
@@ -269,12 +269,12 @@ public class clHazard_F : clHazard
 							{
 								// First.
 								float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[pMeshes.Length - 1] / 2 + cDISTANCE_MESHES;
-								tX = Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.position.x ) + tDistance + tStepSpeed;
+								tX = Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.localPosition.x ) + tDistance - tStepSpeed;
 							}
 							else
 							{
 								float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[i - 1] / 2 + cDISTANCE_MESHES;
-								tX = Mathf.Abs( pMeshes[i - 1].pTransform.position.x ) + tDistance;
+								tX = Mathf.Abs( pMeshes[i - 1].pTransform.localPosition.x ) + tDistance;
 							}
 							
 							pMeshes[i].pTransform.localPosition = new Vector3( tX, pMeshes[i].pTransform.localPosition.y, pMeshes[i].pTransform.localPosition.z );
@@ -311,12 +311,12 @@ public class clHazard_F : clHazard
 							{
 								// First.
 								float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[pMeshes.Length - 1] / 2 + cDISTANCE_MESHES;
-								tX = -( Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.position.x ) + tDistance + tStepSpeed );
+								tX = -( Mathf.Abs( pMeshes[pMeshes.Length - 1].pTransform.localPosition.x ) + tDistance - tStepSpeed );
 							}
 							else
 							{
 								float tDistance = cMESH_SIZE[i] / 2 + cMESH_SIZE[i - 1] / 2 + cDISTANCE_MESHES;
-								tX = -( Mathf.Abs( pMeshes[i - 1].pTransform.position.x ) + tDistance );
+								tX = -( Mathf.Abs( pMeshes[i - 1].pTransform.localPosition.x ) + tDistance );
 							}
 							
 							pMeshes[i].pTransform.localPosition = new Vector3( tX, pMeshes[i].pTransform.localPosition.y, pMeshes[i].pTransform.localPosition.z );

@@ -44,11 +44,11 @@ public class ElementTests
 		return wObject;
 	}
 
-	// Creates the element 4 above the player; one that can wait (aWakes) goes just beyond its distance of 1
+	// Creates the element 4 above the player (at x aX); one that can wait (aWakes) goes just beyond its distance of 1
 	// above the view, must stay still there, and wakes once the camera brings it within that distance.
-	static GameObject mPlace(int aType, string aName, char aBehavior, bool aWakes)
+	static GameObject mPlace(int aType, string aName, char aBehavior, bool aWakes, float aX = 0f)
 	{
-		if (!aWakes) return mCreate(aType, aName, aBehavior, new Vector3(0f, 4f, 0f));
+		if (!aWakes) return mCreate(aType, aName, aBehavior, new Vector3(aX, 4f, 0f));
 		float wHalfView = sCamera.pAperture.pTop / 2f;
 		GameObject wObject = mCreate(aType, aName, aBehavior, new Vector3(0f, sCameraY + wHalfView + 1.3f, 0f), 1f);
 		string wRest = mPose(wObject);
@@ -87,10 +87,10 @@ public class ElementTests
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	static GameObject mRun(int aType, string aName, char aBehavior, string aChecks, bool aWakes)
+	static GameObject mRun(int aType, string aName, char aBehavior, string aChecks, bool aWakes, float aX = 0f)
 	{
 		mRace();
-		GameObject wObject = mPlace(aType, aName, aBehavior, aWakes);
+		GameObject wObject = mPlace(aType, aName, aBehavior, aWakes, aX);
 		mCheck(wObject, aChecks, aWakes ? 1 : 0);
 		return wObject;
 	}
@@ -234,7 +234,8 @@ public class ElementTests
 	// with one it pauses for that delay and the next leg starts at once (Hazard_D, Hazard_C, Prop_D);
 	// a step turn jumps back to its start angle after the pause (Hazard_C 0.9 s); Hazard_K turns in 30° steps
 	// with pauses, C from 90 down and D from -90 up; Prop_J's step eases CW to -90, CCW to 90, the next one
-	// right after its pause; the clock's hands add up their steps, one pause apart; chains leave one after another,
+	// right after its pause; the clock's hands add up their steps, one pause apart; a belt placed at x 1 wraps
+	// each segment one gap behind its neighbour; chains leave one after another,
 	// after a start delay if they have one, and park at x 100 after one pass.
 	[Theory]
 	[InlineData(cHAZARD, "Hazard_A", 'A', "Mesh:x:0.75:2 Mesh:x:1.5:-2 Mesh:x:2.25:2")]
@@ -246,6 +247,7 @@ public class ElementTests
 	[InlineData(cHAZARD, "Hazard_K", 'C', "Pivot:a:0.6:60 Pivot:a:1.1:30")]
 	[InlineData(cHAZARD, "Hazard_K", 'D', "Pivot:a:1.1:-60 Pivot:a:1.6:-30")]
 	[InlineData(cHAZARD, "Hazard_M", 'C', "Big:a:0.9:-180 Small:a:0.9:-90 Big:a:1.35:-270 Small:a:1.35:-135")]
+	[InlineData(cHAZARD, "Hazard_F", 'B', "Mesh0:x:3.5:15.49 Mesh1:x:5:15.505", 1f)]
 	[InlineData(cPROP, "Prop_J", 'A', "Mesh:a:0.4:-90 Mesh:a:0.85:-40.5 Mesh:a:1.3:-90")]
 	[InlineData(cPROP, "Prop_J", 'B', "Mesh:a:0.4:90 Mesh:a:1.3:90")]
 	[InlineData(cPROP, "Prop_D", 'C', "Mesh:x:0.75:2 Mesh:x:1.75:-2 Mesh:x:2.7:2")]
@@ -253,9 +255,9 @@ public class ElementTests
 	[InlineData(cENEMY, "Enemy_A", 'A', "Mesh0:x:1.5:2.5 Mesh0:x:3:-2.5 Mesh1:x:3:-2.5")]
 	[InlineData(cENEMY, "Enemy_B", 'A', "Mesh3:x:0.7:-2.5 Mesh0:x:4.6:100")]
 	[InlineData(cENEMY, "Enemy_B", 'P', "Mesh0:x:2.4:-2.5 Mesh0:x:4.6:100")]
-	public void Shared_move_and_turn_rules_hold_over_several_legs(int aType, string aName, char aBehavior, string aChecks)
+	public void Shared_move_and_turn_rules_hold_over_several_legs(int aType, string aName, char aBehavior, string aChecks, float aX = 0f)
 	{
-		mRun(aType, aName, aBehavior, aChecks, false);
+		mRun(aType, aName, aBehavior, aChecks, false, aX);
 	}
 
 	// Holding the finger through the Easy, a Medium and all three Hard patterns with the hazards' and enemies'
