@@ -142,7 +142,7 @@ public class clHazard_L : clHazard
                 pTime += Time.deltaTime;
                 // The phase adds up all finished radius legs plus the current one, so the speed is
                 // in degrees per second of total running time.
-                float z = (pTime + pRadiusAcc + pRadiusTime) * pRotation.pSpeed;
+                float z = (pRadiusAcc + pRadiusTime) * pRotation.pSpeed;
 
                 z = (pRotation.pDirection == enDirection.CW ? -z : z);
 
