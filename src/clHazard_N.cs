@@ -209,9 +209,8 @@ public class clHazard_N : clHazard
                 pMeshes[1].pTransform.localPosition = new Vector3(x_close, pMeshes[1].pTransform.localPosition.y, pMeshes[1].pTransform.localPosition.z);
                 if (t_Close >= 1.00f)
                 {
-                    // On finishing, pTime is set to the leftover normalised t rather than leftover
-                    // seconds.
-                    pTime = t_Close - 1.0f;
+                    // On finishing, the leftover seconds carry into the idle time.
+                    pTime = (t_Close - 1.0f) * cDURATION_CLOSE;
                     pState = enState.Close;
                     pPrgCtrl = enPrgCtrl.Idle;
                 }
@@ -224,7 +223,7 @@ public class clHazard_N : clHazard
                 pMeshes[1].pTransform.localPosition = new Vector3(x_open, pMeshes[1].pTransform.localPosition.y, pMeshes[1].pTransform.localPosition.z);
                 if (t_Open >= 1.00f)
                 {
-                    pTime = t_Open - 1.0f;
+                    pTime = (t_Open - 1.0f) * cDURATION_OPEN;
                     pState = enState.Open;
                     pPrgCtrl = enPrgCtrl.Idle;
                 }
