@@ -21,10 +21,10 @@ public class clHazard : clMonoBase
     protected void mChangeMaterial(int aA, int aB)
     {
         // Mesh
-        Material[] _Colors = pRenderer.materials;
+        Material[] _Colors = pRenderer.sharedMaterials;
         _Colors[aA] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
         _Colors[aB] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
-        pRenderer.materials = _Colors;
+        pRenderer.sharedMaterials = _Colors;
     }
 
     protected void mMove()

@@ -50,18 +50,18 @@ public class clHazard_F : clHazard
 	
 	#region Private Methods
 	/// <summary>
-	/// Renderer.materials hands back an array of instances. Edits only take effect once the array
-	/// is assigned back, and each renderer needs at least two slots.
+	/// Renderer.sharedMaterials hands back a copy of the array. Edits only take effect once the
+	/// array is assigned back, and each renderer needs at least two slots.
 	/// </summary>
 	private void mChangeMaterials()
 	{
 		for ( int i = 0; i < pMeshes.Length; i++ )
 		{
-			Material[] tMaterials = pMeshes[i].pRenderer.materials;
+			Material[] tMaterials = pMeshes[i].pRenderer.sharedMaterials;
 			tMaterials[1] = clGameRefs.pColorPalette.mGetMaterialColorA( (int)pColors );
 			tMaterials[0] = clGameRefs.pColorPalette.mGetMaterialColorB( (int)pColors );
 			
-			pMeshes[i].pRenderer.materials = tMaterials;
+			pMeshes[i].pRenderer.sharedMaterials = tMaterials;
 		}
 	}
 	

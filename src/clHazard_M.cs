@@ -53,16 +53,16 @@ public class clHazard_M : clHazard
     }
     private void mChangeMaterials()
     {
-        // Renderer.materials returns a copy, so the array has to be edited and assigned back. All
-        // three renderers share this two-slot layout.
-        Material[] materials = pCircle.materials;
+        // Renderer.sharedMaterials returns a copy, so the array has to be edited and assigned back.
+        // All three renderers share this two-slot layout.
+        Material[] materials = pCircle.sharedMaterials;
 
         materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
         materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-        pCircle.materials = materials;
-        pPointers.pBig.pRenderer.materials = materials;
-        pPointers.pSmall.pRenderer.materials = materials;
+        pCircle.sharedMaterials = materials;
+        pPointers.pBig.pRenderer.sharedMaterials = materials;
+        pPointers.pSmall.pRenderer.sharedMaterials = materials;
     }
     private void mApplyBehavior()
     {

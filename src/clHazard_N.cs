@@ -70,12 +70,12 @@ public class clHazard_N : clHazard
 
         for (int i = 0; i < pMeshes.Length; i++)
         {
-            materials = pMeshes[i].pRenderer.materials;
+            materials = pMeshes[i].pRenderer.sharedMaterials;
 
             materials[1] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
             materials[0] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-            pMeshes[i].pRenderer.materials = materials;
+            pMeshes[i].pRenderer.sharedMaterials = materials;
         }
     }
     private void mApplyBehavior()

@@ -28,13 +28,13 @@ public class clProp : clMonoBase
 
 	protected void mChangeMaterial(int aA, int aB)
 	{
-		// Renderer.materials returns a copy, so the array must be assigned back for the change to
-		// take effect.
-		Material[] TMP_Material = pMesh.pRenderer.materials;
+		// Renderer.sharedMaterials returns a copy, so the array must be assigned back for the change
+		// to take effect.
+		Material[] TMP_Material = pMesh.pRenderer.sharedMaterials;
 
 		TMP_Material[aA] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
 		TMP_Material[aB] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
 
-		pMesh.pRenderer.materials = TMP_Material;
+		pMesh.pRenderer.sharedMaterials = TMP_Material;
 	}
 }
