@@ -65,7 +65,7 @@ public class clGameManager : MonoBehaviour {
 		string __path = "Game/Players/Player";
 		GameObject __obj = Instantiate(Resources.Load(__path)) as GameObject;
 		__obj.name = "Player";
-		__obj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(0);
+		__obj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PLAYER);
 		clGameRefs.pPlayer = new clGenericHolder<clPlayer>();
 		clGameRefs.pPlayer.mAssign(ref __obj);
     }

@@ -41,7 +41,7 @@ public class clLoader : MonoBehaviour
 			GameObject wObject = Instantiate(Resources.Load(wParticle)) as GameObject;
 			if(wObject != null) {
 				wObject.name = aParticle;
-				wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+				wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
 				wObject.transform.position = new Vector3(0f, 0f, -50f);
 			}
 		}

@@ -143,7 +143,7 @@ public class clMonoBase : MonoBehaviour {
 			if(wObject != null) {
 				wObject.name = aParticle;
 				if(!aLocal) {
-					wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+					wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
 					wObject.transform.position = aPosition;
 					wObject.transform.rotation = aRotation;
 				} else if(aLocal == wLOCAL) {
@@ -166,7 +166,7 @@ public class clMonoBase : MonoBehaviour {
 			if(wObject != null) {
 				wObject.name = aParticle;
 				if(!aLocal) {
-					wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+					wObject.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
 					wObject.transform.position = aPosition;
 				} else if(aLocal == wLOCAL) {
 					if(pParticles != null) {

@@ -60,7 +60,7 @@ public class clPlayer : MonoBehaviour
                 vGameObj.name = aParticle;
                 // Folder 101 is the particles folder, which clPlayfield.mReset clears between
                 // runs.
-                vGameObj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(101);
+                vGameObj.transform.parent = clGameRefs.pPlayfield.mGetParentFolder(clGameDefs.cGAME_ELEMENT_PARTICLE);
                 vGameObj.transform.position = pTransform.position;
             }
         }

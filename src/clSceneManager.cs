@@ -69,7 +69,7 @@ public class clSceneManager : MonoBehaviour
                     switch (vAssetType)
                     {
                         // Platform
-                        case 1:
+                        case clGameDefs.cGAME_ELEMENT_PLATFORM:
                             // Each platform starts a new colour theme, and its top anchor becomes
                             // the reference for following entries.
                             clGameRefs.pColorPalette.mGenerateTheme();
@@ -79,13 +79,13 @@ public class clSceneManager : MonoBehaviour
                             pPatternManager.pAnchor = clPlatform.mGetTopAnchorPoint(vAssetID);
                             break;
                         // Hazard
-                        case 4: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
+                        case clGameDefs.cGAME_ELEMENT_HAZARD: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
                         // Enemy
-                        case 5: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
+                        case clGameDefs.cGAME_ELEMENT_ENEMY: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
                         // Item
-                        case 2: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
+                        case clGameDefs.cGAME_ELEMENT_ITEM: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
                         // Prop
-                        case 6: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
+                        case clGameDefs.cGAME_ELEMENT_PROP: mCreateAsset(vAssetType, vAssetID, vPosition, vAngle, vBehavior, vSettings, vColors); break;
                         default: Debug.Log("Unknown Type: " + vAssetType); break;
                     }
 
