@@ -97,11 +97,11 @@ public class clGameManager : MonoBehaviour {
 			clGameRefs.pMenuManager.mAssign(ref __menu);
 			clGameRefs.pMenuManager.pScript.Initialize();
 		} else {
-			clGameRefs.pMenuManager.pScript.RequestMenuIndex(0);
+			clGameRefs.pMenuManager.pScript.RequestMenuIndex(Scene.MainMenu);
 		}
 		// Starts menu track 0 only if nothing is playing, so returning from a race does not
 		// restart it.
-		if (!clGameRefs.pSoundManager.mIsMusicPlaying()) clGameRefs.pSoundManager.mPlayMusic(0, true, 0);
+		if (!clGameRefs.pSoundManager.mIsMusicPlaying()) clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_DEFAULT, true, 0);
 	}
 
 	private void mHoldersEnabled(bool aEnable) {
@@ -133,7 +133,7 @@ public class clGameManager : MonoBehaviour {
 	}
 
 	private void mCreateShop() {
-		clGameRefs.pMenuManager.pScript.RequestMenuIndex(5);
+		clGameRefs.pMenuManager.pScript.RequestMenuIndex(Scene.Shop);
 	}
 
 	// === GAME CENTER METHODS ======================================================
@@ -210,7 +210,7 @@ public class clGameManager : MonoBehaviour {
 		mCreateTutorial();
 		clGameRefs.pPathManager.mShowPath();
 		clGameRefs.pPointsManager.mSetPoints();
-		clGameRefs.pSoundManager.mPlaySound(4,0.1f);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_START,0.1f);
 		// The start fade runs from mStartSequence on the next Update; the Enter step is never set,
 		// so the sequence goes FadeIn, then PlayerControl.
 		pStartSeq = enStartSeq.FadeIn;
@@ -228,7 +228,7 @@ public class clGameManager : MonoBehaviour {
 					1.0f, 
 					true
 				)) {
-					clGameRefs.pSoundManager.mPlayMusic(1, true, 0);
+					clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_GAME, true, 0);
 					pStartSeq = enStartSeq.PlayerControl;
 				}
 				break;
@@ -370,7 +370,7 @@ public class clGameManager : MonoBehaviour {
 
     public void mEventPlayerCoins()
     {
-		clGameRefs.pSoundManager.mPlaySound(2);
+		clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_TOKEN);
         clGameData.pProperties.pTokens++;
         clGameRefs.pHUD.pScript.mUpdateValues();
     }
@@ -388,7 +388,7 @@ public class clGameManager : MonoBehaviour {
 	public void mEventPlayerGameOver() {
 
         clGameRefs.pSoundManager.mStopMusic();
-        clGameRefs.pSoundManager.mPlayMusic(0, true, 0);
+        clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_DEFAULT, true, 0);
         // Call order: the race is marked stopped and the HUD and tutorial hidden before the score
         // and tokens go into the profile and are saved.
         clGameRefs.pAdManager.mAvaliate();

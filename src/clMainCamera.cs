@@ -73,7 +73,7 @@ public class clMainCamera : MonoBehaviour
     private void Awake()
     {
         // Set the target framerate to 60 so that the game will run smooth.
-        Application.targetFrameRate = 60;
+        Application.targetFrameRate = clGameDefs.cTARGET_FRAME_RATE;
 
         // Determine the size of the screen grab texture based on the display resolution
         pTextureGrabRect = 256;

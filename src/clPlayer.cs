@@ -125,7 +125,7 @@ public class clPlayer : MonoBehaviour
         gameObject.SetActive(false);
         pEnabled = false;
 
-        clGameRefs.pSoundManager.mPlaySound(1);
+        clGameRefs.pSoundManager.mPlaySound(clGameDefs.cSOUND_PLAYER_EXPLODE);
         clGameRefs.pGameManager.mEventPlayerGameOver();
     }
 	
