@@ -135,7 +135,7 @@ public class clLoader : MonoBehaviour
 			case 1:     // Preload Audio
 				bool wIsDone = clGameRefs.pSoundManager.mLoadAudio();
 				pLoadStep.pInner++;
-				wStep = (int)pLoadStep.pInner * cLOAD_STEP_COUNT / 3;
+				wStep = pLoadStep.pInner * cLOAD_STEP_COUNT / 3;
 				if(wIsDone) {
 					pLoadStep.pOuter++;
 					pLoadStep.pInner = 0;
@@ -165,7 +165,7 @@ public class clLoader : MonoBehaviour
 			case 6:     // Preload Textures
 				bool wIsDone2 = clGameRefs.pAssetManager.mPerformCache();
 				pLoadStep.pInner++;
-				wStep = (int)pLoadStep.pInner * cLOAD_STEP_COUNT / 5;
+				wStep = pLoadStep.pInner * cLOAD_STEP_COUNT / clAssetManager.cLOAD_ASSET_STEP_COUNT;
 				if(!wIsDone2) {
 					pLoadStep.pOuter++;
 					pLoadStep.pInner = 0;
@@ -185,7 +185,7 @@ public class clLoader : MonoBehaviour
 				pLoadStep.pOuter++;
 				break;
 		}
-		wStepSigma = (int)pLoadStep.pOuter * 100 / cLOAD_STEP_COUNT;
+		wStepSigma = pLoadStep.pOuter * 100 / cLOAD_STEP_COUNT;
 		pText.text = (wStepSigma + wStep).ToString();
 	}
 
