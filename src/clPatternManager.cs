@@ -271,7 +271,6 @@ public class clPatternManager : MonoBehaviour
 	/// </summary>
 	private void mGetPattern(ref stPatternDiff aPatternDiff, ref stPatternInfo aPatternInfo, ref int aPatternEntryIdx, ref int aPatternSetLength)
     {
-        int     TMP_Diff = aPatternInfo.pDifficulty;
         int     TMP_Idx  = aPatternInfo.pIndex;
         const int cEASY   = (int)clPatternBase.enPatternDifficulty.Easy;
         const int cMEDIUM = (int)clPatternBase.enPatternDifficulty.Medium;
