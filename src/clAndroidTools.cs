@@ -32,13 +32,13 @@ public class clAndroidTools : MonoBehaviour
         {
             AndroidJavaClass _aClass = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
 
-            AndroidJavaClass _aCtivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            AndroidJavaObject _activityContext = _aCtivity.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaClass _aActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject _activityContext = _aActivity.GetStatic<AndroidJavaObject>("currentActivity");
 
             // The native helper needs the current activity as its context.
             bool _call = _aClass.CallStatic<bool>("mIsConnected", _activityContext);
             _activityContext.Dispose();
-            _aCtivity.Dispose();
+            _aActivity.Dispose();
             _aClass.Dispose();
 
             return _call;

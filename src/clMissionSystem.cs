@@ -246,12 +246,12 @@ public class clMissionSystem : MonoBehaviour
 		if( missionCompletedProcessFlag == true )
 		{
 			missionCompletedProcessFlag = false;
-			int lNId = missionCompletedOnexecutionFrameCount;
+			int lCompletedCount = missionCompletedOnexecutionFrameCount;
 			missionCompletedOnexecutionFrameCount = 0;
 			
 			// Completion counts gathered during the frame are sent as a single event, so missions
 			// that count completions can react to them.
-			NotifyMissionEvent( cEVENT_COMPLETED_MISSIONS, lNId, null );
+			NotifyMissionEvent( cEVENT_COMPLETED_MISSIONS, lCompletedCount, null );
 		}
 	}
 	

@@ -396,7 +396,7 @@ public class clSubShop : clSubMenu {
         txtIndex.text = (shopIndex + 1) + "/" + 25;
     }
 
-    public clSwipeControlBlock AddProduct( int productCategory, int productID_0, bool isLastProduct ) {
+    public clSwipeControlBlock AddProduct( int productCategory, int productID, bool isLastProduct ) {
         
         if( productPrefab == null ) {
             Debug.Log( "ERROR: product model prefab is null! maybe its not assigned." );
@@ -421,7 +421,7 @@ public class clSubShop : clSubMenu {
             return null;
         }
 
-        productScript.SetParameters( blockScript.index, productID_0, isLastProduct );
+        productScript.SetParameters( blockScript.index, productID, isLastProduct );
         return blockScript;
     }
 
