@@ -150,8 +150,8 @@ public class clSubGameOver : clSubMenu
 		pFreeGiftTouchComponent.SetInputEnabled(false);
 		pVideoRewardTouchComponent.SetInputEnabled(false);
 
-		pDataDesc[(int)DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
-		pDataDesc[(int)DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
+		pDataDesc[DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
+		pDataDesc[DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
 		
 		pFreeCoinsPivot.SetActive(false);
 		freeCoinsButtonIsActive = false;

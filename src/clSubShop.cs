@@ -313,8 +313,6 @@ public class clSubShop : clSubMenu {
     /// is online. Owned blocks: any product except 0 starts a share.
     /// </summary>
     void HandleProductBlockTouch( int swipeBlockIndex, int productID ) {
-        clProfileManagerDefs.stShop shopData = clGameRefs.pProfileManager.mGetShopData();
-
         clSWBStoreProduct product = swipeControl.blocks[swipeBlockIndex] as clSWBStoreProduct;
         if( product.blockItem.purchased == false ) {
 
@@ -403,7 +401,7 @@ public class clSubShop : clSubMenu {
             return null;
         }
 
-        GameObject productObj = Instantiate( productPrefab ) as GameObject;
+        GameObject productObj = Instantiate( productPrefab );
         clSwipeControlBlock blockScript = productObj.GetComponent<clSwipeControlBlock>();
 
         if( blockScript == null ) {
