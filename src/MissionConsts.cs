@@ -7,7 +7,7 @@ public class MissionConsts
 	public const int Share = 7;
 	public const int FreeGift = 10;
 	/// <summary>
-	/// The shop raises the same event as the literal 11.
+	/// Raised by the shop and the game over screen when a ball is unlocked.
 	/// </summary>
 	public const int AcquireNewBall = 11;
 }

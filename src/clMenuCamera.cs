@@ -41,7 +41,7 @@ public class clMenuCamera : MonoBehaviour
     private void Start()
     {
         // The scale value is computed and then not used; only the view size is applied.
-        float vScale = pCamera.aspect / 0.7496617f;
+        float vScale = pCamera.aspect / clGameDefs.cASPECT_RATIO;
         vScale = (vScale - 1) * 2;
 
         mSetViewSize();

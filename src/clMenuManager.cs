@@ -33,7 +33,7 @@ public class clMenuManager : MonoBehaviour
 
 	public void Initialize()
 	{
-		RequestMenuIndex(0);
+		RequestMenuIndex(Scene.MainMenu);
 	}
 
 	public void RequestMenuIndex(int aIndex)

@@ -821,8 +821,8 @@ public class clSubGameOver : clSubMenu
 
 	public void NTF_EXECUTE_SHARE()
 	{
-		// Index 0 is DV_LEVEL_SCORE, so the message quotes this round's score, not the best.
-		int scoreThroughout = dataTargetValues[0];
+		// The message quotes this round's score, not the best.
+		int scoreThroughout = dataTargetValues[DV_LEVEL_SCORE];
 		string finalMessage = "I just scored " + scoreThroughout + " in #LineRide !";
 
 		clAndroidTools.ShareScreenshot(gameIconShare, finalMessage, string.Empty);
@@ -875,7 +875,7 @@ public class clSubGameOver : clSubMenu
     public void NTF_BTN_STATS()
     {
         clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-			13,
+			clPopupManager.cPOPUP_STATS,
 			string.Empty,
 			string.Empty,
 			string.Empty,

@@ -303,7 +303,7 @@ public class clSubMain : clSubMenu
 
 		if (clGameRefs.pSoundManager.mGetSoundCapabilities())
 		{
-			clGameRefs.pSoundManager.mPlaySound (0);
+			clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CLICK_TAP);
 		}
 		else
 		{
@@ -408,8 +408,8 @@ public class clSubMain : clSubMenu
 	}
 	public void NTF_SUB_MAIN_STATS()
 	{
-		// Popup 13 is given no title, message or button text.
-		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK (13, string.Empty,string.Empty,string.Empty, string.Empty, true);
+		// The stats popup is given no title, message or button text.
+		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK (clPopupManager.cPOPUP_STATS, string.Empty,string.Empty,string.Empty, string.Empty, true);
 	}
 	#endregion
 }

@@ -132,17 +132,17 @@ public class clSubShop : clSubMenu {
     /// assuming block index equals product ID.
     /// </summary>
     void AddProducts(){
-        productsArray = new clSWBStoreProduct[25];
+        productsArray = new clSWBStoreProduct[clGameDefs.cNUMBER_PRODUCTS];
 
         int item = 0;
-        for( item = 0; item < 25-1; ++item ){
+        for( item = 0; item < clGameDefs.cNUMBER_PRODUCTS-1; ++item ){
             productsArray[item] = AddProduct( 0, item, false ) as clSWBStoreProduct;
         }
-        productsArray[25-1] = AddProduct( 0, (25-1), true ) as clSWBStoreProduct;
+        productsArray[clGameDefs.cNUMBER_PRODUCTS-1] = AddProduct( 0, (clGameDefs.cNUMBER_PRODUCTS-1), true ) as clSWBStoreProduct;
 
         // Assigned in a second pass so every block already exists in the swipe control; an
         // AddProduct failure returns null and this loop would then throw.
-        for( item = 0; item < 25; ++item ){
+        for( item = 0; item < clGameDefs.cNUMBER_PRODUCTS; ++item ){
             productsArray[item].parentSwipeControl = swipeControl;
         }
 
@@ -299,7 +299,7 @@ public class clSubShop : clSubMenu {
             SnapPivotsToHiddenPosition();
         }
 
-        clMissionSystem.NotifyMissionEvent( 11, 1, null );
+        clMissionSystem.NotifyMissionEvent( MissionConsts.AcquireNewBall, 1, null );
 
         // Re-checked after every unlock because the balance or the pool of locked products may
         // have run out.
@@ -391,7 +391,7 @@ public class clSubShop : clSubMenu {
 
         clGameRefs.pProfileManager.mSetShopIndex( theProductID );
         clGameRefs.pProfileManager.mSaveData();
-        txtIndex.text = (shopIndex + 1) + "/" + 25;
+        txtIndex.text = (shopIndex + 1) + "/" + clGameDefs.cNUMBER_PRODUCTS;
     }
 
     public clSwipeControlBlock AddProduct( int productCategory, int productID, bool isLastProduct ) {
@@ -445,7 +445,7 @@ public class clSubShop : clSubMenu {
             return;
         }
         willExit = true;
-        clMenuManager.GetInstance().RequestMenuIndex( 0 );
+        clMenuManager.GetInstance().RequestMenuIndex( Scene.MainMenu );
     }
 
     public void NTF_BLOCK_ITEM_TOUCH( clNotification n ) {
@@ -479,7 +479,7 @@ public class clSubShop : clSubMenu {
         clGameRefs.pProfileManager.mSetShopData( shopData );
         clGameRefs.pProfileManager.mSaveData();
 
-        clMissionSystem.NotifyMissionEvent( 11, 1, null );
+        clMissionSystem.NotifyMissionEvent( MissionConsts.AcquireNewBall, 1, null );
     }
     #endregion
 
@@ -540,7 +540,7 @@ public class clSubShop : clSubMenu {
             }
 
             lastSwipeControlIndex = activeIndex;
-            txtIndex.text = (activeIndex+1) + "/" + 25;
+            txtIndex.text = (activeIndex+1) + "/" + clGameDefs.cNUMBER_PRODUCTS;
         }
     }
 
