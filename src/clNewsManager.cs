@@ -176,7 +176,7 @@ public class clNewsManager : MonoBehaviour {
 		if(!pCanShow || clGameRefs.pProfileManager.mGetNoAds())
 			return false;
 		if(File.Exists(pImagePath) && !string.IsNullOrEmpty(pData.pGoogleURL)
-				&& string.CompareOrdinal(pData.pGoogleURL, "market://details?id=com.calvora.lineride") != 0){
+				&& string.CompareOrdinal(pData.pGoogleURL, clGameDefs.cRATE_APP_URL_ADR) != 0){
 			pStoreURL = pData.pGoogleURL;
 			return true;
 		}

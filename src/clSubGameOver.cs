@@ -892,7 +892,7 @@ public class clSubGameOver : clSubMenu
     {
         if (aParticle.Length > 0)
         {
-            string prefabAuxPath = "Particles/PAR_" + aParticle;
+            string prefabAuxPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject theObject = UnityEngine.Object.Instantiate(Resources.Load(prefabAuxPath)) as GameObject;
             if (theObject != null)
             {

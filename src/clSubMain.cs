@@ -82,7 +82,7 @@ public class clSubMain : clSubMenu
 		//check if shop is new
 		if(VerifyBallsCanBePurchasedNow())
 		{
-			mFireParticle ("MenuRewardCollect", Vector3.zero, shopScaler.gameObject.transform);
+			mFireParticle (clGameDefs.cPARTICLE_MENU_REWARD_COLLECT, Vector3.zero, shopScaler.gameObject.transform);
 			shopScaler.ScaleIn(false);
 			ballAvailableToUnlock = true;
 		}
@@ -312,7 +312,7 @@ public class clSubMain : clSubMenu
 
 		if (clGameRefs.pSoundManager.mGetMusicCapabilities ())
 		{
-			clGameRefs.pSoundManager.mPlayMusic("00_Default", true, 0);
+			clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_NAME_DEFAULT, true, 0);
 		}
 		else
 		{
@@ -395,7 +395,7 @@ public class clSubMain : clSubMenu
 		// placed.
 		if (aParticle.Length > 0)
 		{
-			string lParticlePath = "Particles/PAR_" + aParticle;
+			string lParticlePath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject lNewParticle = Instantiate(Resources.Load(lParticlePath)) as GameObject;
 			
 			if (lNewParticle != null)

@@ -353,7 +353,7 @@ public class clSubShop : clSubMenu {
     {
         if( aParticle.Length > 0 )
         {
-            string lParticlePath = "Particles/PAR_" + aParticle;
+            string lParticlePath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject lParticle = Instantiate( Resources.Load( lParticlePath ) ) as GameObject;
             if( lParticle != null )
             {
