@@ -77,10 +77,10 @@ public class clAndroidTools : MonoBehaviour
         if (Application.platform == RuntimePlatform.Android)
         {
             AndroidJavaClass _aClass = new AndroidJavaClass("com.cyvivel.unityandroidtools.AndroidTools");
-            string _lang = string.Empty;
-            _lang = _aClass.CallStatic<string>("mGetLocaleCountryCode");
+            string _country = string.Empty;
+            _country = _aClass.CallStatic<string>("mGetLocaleCountryCode");
 
-            return _lang;
+            return _country;
         }
 
         return "Not on Android Platform when requesting locale";
