@@ -150,8 +150,8 @@ public class clSubGameOver : clSubMenu
 		pFreeGiftTouchComponent.SetInputEnabled(false);
 		pVideoRewardTouchComponent.SetInputEnabled(false);
 
-		pDataDesc[(int)DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
-		pDataDesc[(int)DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
+		pDataDesc[DV_LEVEL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_SCORE[clGameData.pLocalization.pLanguageIdx];
+		pDataDesc[DV_TOTAL_SCORE].text = clLocStrings.cLST_SUB_GAME_OVER_DESC_BEST[clGameData.pLocalization.pLanguageIdx];
 		
 		pFreeCoinsPivot.SetActive(false);
 		freeCoinsButtonIsActive = false;
@@ -821,8 +821,8 @@ public class clSubGameOver : clSubMenu
 
 	public void NTF_EXECUTE_SHARE()
 	{
-		// Index 0 is DV_LEVEL_SCORE, so the message quotes this round's score, not the best.
-		int scoreThroughout = dataTargetValues[0];
+		// The message quotes this round's score, not the best.
+		int scoreThroughout = dataTargetValues[DV_LEVEL_SCORE];
 		string finalMessage = "I just scored " + scoreThroughout + " in #LineRide !";
 
 		clAndroidTools.ShareScreenshot(gameIconShare, finalMessage, string.Empty);
@@ -875,7 +875,7 @@ public class clSubGameOver : clSubMenu
     public void NTF_BTN_STATS()
     {
         clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK(
-			13,
+			clPopupManager.cPOPUP_STATS,
 			string.Empty,
 			string.Empty,
 			string.Empty,
@@ -892,7 +892,7 @@ public class clSubGameOver : clSubMenu
     {
         if (aParticle.Length > 0)
         {
-            string prefabAuxPath = "Particles/PAR_" + aParticle;
+            string prefabAuxPath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject theObject = UnityEngine.Object.Instantiate(Resources.Load(prefabAuxPath)) as GameObject;
             if (theObject != null)
             {

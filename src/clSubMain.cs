@@ -82,7 +82,7 @@ public class clSubMain : clSubMenu
 		//check if shop is new
 		if(VerifyBallsCanBePurchasedNow())
 		{
-			mFireParticle ("MenuRewardCollect", Vector3.zero, shopScaler.gameObject.transform);
+			mFireParticle (clGameDefs.cPARTICLE_MENU_REWARD_COLLECT, Vector3.zero, shopScaler.gameObject.transform);
 			shopScaler.ScaleIn(false);
 			ballAvailableToUnlock = true;
 		}
@@ -303,7 +303,7 @@ public class clSubMain : clSubMenu
 
 		if (clGameRefs.pSoundManager.mGetSoundCapabilities())
 		{
-			clGameRefs.pSoundManager.mPlaySound (0);
+			clGameRefs.pSoundManager.mPlaySound (clGameDefs.cSOUND_CLICK_TAP);
 		}
 		else
 		{
@@ -312,7 +312,7 @@ public class clSubMain : clSubMenu
 
 		if (clGameRefs.pSoundManager.mGetMusicCapabilities ())
 		{
-			clGameRefs.pSoundManager.mPlayMusic("00_Default", true, 0);
+			clGameRefs.pSoundManager.mPlayMusic(clGameDefs.cMUSIC_NAME_DEFAULT, true, 0);
 		}
 		else
 		{
@@ -395,7 +395,7 @@ public class clSubMain : clSubMenu
 		// placed.
 		if (aParticle.Length > 0)
 		{
-			string lParticlePath = "Particles/PAR_" + aParticle;
+			string lParticlePath = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject lNewParticle = Instantiate(Resources.Load(lParticlePath)) as GameObject;
 			
 			if (lNewParticle != null)
@@ -408,8 +408,8 @@ public class clSubMain : clSubMenu
 	}
 	public void NTF_SUB_MAIN_STATS()
 	{
-		// Popup 13 is given no title, message or button text.
-		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK (13, string.Empty,string.Empty,string.Empty, string.Empty, true);
+		// The stats popup is given no title, message or button text.
+		clGameRefs.pMenuManager.pScript.pPopupManager.RequestPopupOK (clPopupManager.cPOPUP_STATS, string.Empty,string.Empty,string.Empty, string.Empty, true);
 	}
 	#endregion
 }
