@@ -13,7 +13,7 @@ namespace UnityEngine
 {
 	internal static class Cloner
 	{
-		struct Plan { internal FieldInfo Field; internal bool All; }
+		struct Plan { internal FieldInfo Field; }
 
 		static readonly Dictionary<Type, Plan[]> sPlans = new Dictionary<Type, Plan[]>();
 		static readonly Dictionary<Type, bool> sPlain = new Dictionary<Type, bool>();
@@ -95,7 +95,7 @@ namespace UnityEngine
 						if (!f.IsPublic && !mHasAttr(f, "SerializeField")) continue;
 						if (!mSerializable(f.FieldType)) continue;
 					}
-					l.Add(new Plan { Field = f, All = lAll });
+					l.Add(new Plan { Field = f });
 				}
 			}
 			r = l.ToArray();
