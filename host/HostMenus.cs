@@ -23,11 +23,11 @@ public static class HostMenus
 	public static void BuildAssets()
 	{
 		sSubMenus = new GameObject[6];
-		sSubMenus[0] = mMain();
-		sSubMenus[1] = mMissions();
+		sSubMenus[Scene.MainMenu] = mMain();
+		sSubMenus[Scene.Missions] = mMissions();
 		sSubMenus[2] = mGameOver();
 		sSubMenus[3] = mTutorial();
-		sSubMenus[5] = mShop();
+		sSubMenus[Scene.Shop] = mShop();
 		sPopups = new GameObject[clPopupManager.cPOPUP_STATS + 1];
 		foreach (int wType in cPOPUP_TYPES) sPopups[wType] = mPopup(wType);
 		clMenuColorFader wFader = mColorFader("FadeShadow", null);

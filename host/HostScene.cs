@@ -26,7 +26,6 @@ public static class HostScene
 	const int cPOINT_MARKERS = 8;
 	const int cPATH_BOX = 26;
 	const int cPALETTE = 22;
-	const int cBALLS = 25;
 
 	// aSettings runs right after the reset, before any Awake (device settings, save folder, connection).
 	public static void Build(Action aSettings)
@@ -62,7 +61,7 @@ public static class HostScene
 		mObj("ColorPalette", null).AddComponent<clColorPalette>().pMaterials = mArray(cPALETTE, i => new Material((Shader)null) { name = "matColor_" + i.ToString("00") });
 		mShareBuffer();
 		mObj("MissionSystem", null).AddComponent<clMissionSystem>().feedbackPrefab = wFeedback;
-		mObj("StoreAtlas", null).AddComponent<clStoreAtlasContainer>().spritesArray = mArray(cBALLS, i => mSprite());
+		mObj("StoreAtlas", null).AddComponent<clStoreAtlasContainer>().spritesArray = mArray(clGameDefs.cNUMBER_PRODUCTS, i => mSprite());
 		HostMenus.BuildScene();
 		EngineHost.Loading = false;
 	}
