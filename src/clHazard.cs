@@ -21,10 +21,10 @@ public class clHazard : clMonoBase
     protected void mChangeMaterial(int aA, int aB)
     {
         // Mesh
-        Material[] _Colors = pRenderer.sharedMaterials;
-        _Colors[aA] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
-        _Colors[aB] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
-        pRenderer.sharedMaterials = _Colors;
+        Material[] _Materials = pRenderer.sharedMaterials;
+        _Materials[aA] = clGameRefs.pColorPalette.mGetMaterialColorA((int)pColors);
+        _Materials[aB] = clGameRefs.pColorPalette.mGetMaterialColorB((int)pColors);
+        pRenderer.sharedMaterials = _Materials;
     }
 
     protected void mMove()
