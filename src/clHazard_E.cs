@@ -81,11 +81,11 @@ public class clHazard_E : clHazard
 				
 				// Normalised time, where 0 is the start of the leg and 1 is the end. At 1,
 				// SmoothStep clamps to the far bound.
-				float tDuration = pMove.pTime / pMove.pDuration;
-				float tX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tDuration );
+				float tAlpha = pMove.pTime / pMove.pDuration;
+				float tX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tAlpha );
 				pTransform.position = new Vector3( tX, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDuration >= 1 )
+				if ( tAlpha >= 1 )
 				{
 					// Resetting to 0 drops any overshoot, so each leg lasts at least pDuration.
 					pMove.pTime = 0;
@@ -96,11 +96,11 @@ public class clHazard_E : clHazard
 			case clMonoBase.enDirection.Left:
 				pMove.pTime += Time.deltaTime;
 				
-				float tDuration2 = pMove.pTime / pMove.pDuration;
-				float tX2 = Mathf.SmoothStep( pMove.pPositions.pRight, pMove.pPositions.pLeft, tDuration2 );
+				float tAlpha2 = pMove.pTime / pMove.pDuration;
+				float tX2 = Mathf.SmoothStep( pMove.pPositions.pRight, pMove.pPositions.pLeft, tAlpha2 );
 				pTransform.localPosition = new Vector3( tX2, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDuration2 >= 1 )
+				if ( tAlpha2 >= 1 )
 				{
 					pMove.pTime = 0;
 					pMove.pDirection = clMonoBase.enDirection.Right;	

@@ -217,11 +217,11 @@ public class clHazard_F : clHazard
 				pMove.pTime += Time.deltaTime;
 				
 				// Normalised time for this leg. At 1 the direction flips and the time resets.
-				float tDuration = pMove.pTime / pMove.pDuration;
-				float tLerpX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tDuration );
+				float tAlpha = pMove.pTime / pMove.pDuration;
+				float tLerpX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tAlpha );
 				pTransform.position = new Vector3( tLerpX, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDuration >= 1 )
+				if ( tAlpha >= 1 )
 				{
 					pMove.pTime = 0;
 					pMove.pDirection = clMonoBase.enDirection.Left;
@@ -231,11 +231,11 @@ public class clHazard_F : clHazard
 			case clMonoBase.enDirection.Left:
 				pMove.pTime += Time.deltaTime;
 				
-				float tDuration2 = pMove.pTime / pMove.pDuration;
-				float tLerpX2 = Mathf.SmoothStep( pMove.pPositions.pRight, pMove.pPositions.pLeft, tDuration2 );
+				float tAlpha2 = pMove.pTime / pMove.pDuration;
+				float tLerpX2 = Mathf.SmoothStep( pMove.pPositions.pRight, pMove.pPositions.pLeft, tAlpha2 );
 				pTransform.position = new Vector3( tLerpX2, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDuration2 >= 1 )
+				if ( tAlpha2 >= 1 )
 				{
 					pMove.pTime = 0;
 					pMove.pDirection = clMonoBase.enDirection.Right;
@@ -340,11 +340,11 @@ public class clHazard_F : clHazard
 				pMove.pTime += Time.deltaTime;
 				
 				// The outward stroke eases over pDuration.
-				float tDur = pMove.pTime / pMove.pDuration;
-				float tLX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tDur );
+				float tAlpha = pMove.pTime / pMove.pDuration;
+				float tLX = Mathf.SmoothStep( pMove.pPositions.pLeft, pMove.pPositions.pRight, tAlpha );
 				pTransform.position = new Vector3( tLX, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDur >= 1 )
+				if ( tAlpha >= 1 )
 				{
 					pMove.pTime = 0;
 					pMove.pDirection = clMonoBase.enDirection.Left;
@@ -356,11 +356,11 @@ public class clHazard_F : clHazard
 				
 				// The return is a fixed 0.25 s linear snap, whatever pDuration is. Lerp clamps
 				// once the time passes 1.
-				float tDur2 = pMove.pTime / 0.25f;
-				float tLX2 = Mathf.Lerp( pMove.pPositions.pRight, pMove.pPositions.pLeft, tDur2 );
+				float tAlpha2 = pMove.pTime / 0.25f;
+				float tLX2 = Mathf.Lerp( pMove.pPositions.pRight, pMove.pPositions.pLeft, tAlpha2 );
 				pTransform.position = new Vector3( tLX2, pTransform.position.y, pTransform.position.z );
 				
-				if ( tDur2 >= 1 )
+				if ( tAlpha2 >= 1 )
 				{
 					pMove.pTime = 0;
 					pMove.pDirection = clMonoBase.enDirection.Right;
