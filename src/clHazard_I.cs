@@ -140,7 +140,6 @@ public class clHazard_I : clHazard
     private void mMorph()
     {
         Vector3[] lVertices = pMeshFilter.mesh.vertices;
-        Vector2[] lPath = pCollider.points;
         for (int lNum = 0; lNum < pMorph.Length; lNum++)
         {
             // Nothing in this class clears pDelay.pTime once it runs out, so the start delay holds
