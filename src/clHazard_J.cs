@@ -106,14 +106,14 @@ public class clHazard_J : clHazard
 		{
 			// Reading vertices hands back an array that must be assigned back to the mesh to take
 			// effect. Bounds are recalculated so culling matches the restored shape.
-			Vector3[] pVerticesAux = pMeshFilter.mesh.vertices;
+			Vector3[] lVertices = pMeshFilter.mesh.vertices;
 
 			for(int i = 0; i < pVertices.Length; i++)
 			{
-				pVerticesAux[i] = pVertices[i];
+				lVertices[i] = pVertices[i];
 			}
 
-			pMeshFilter.mesh.vertices = pVerticesAux;
+			pMeshFilter.mesh.vertices = lVertices;
 			pMeshFilter.mesh.RecalculateBounds();
 		}
 	}
@@ -218,7 +218,7 @@ public class clHazard_J : clHazard
 	/// </summary>
 	private void mMorph()
 	{
-		Vector3[] pVerticesAux = pMeshFilter.mesh.vertices;
+		Vector3[] lVertices = pMeshFilter.mesh.vertices;
 
 		for(int i = 0; i < pMorph.Length; i++)
 		{
@@ -239,51 +239,51 @@ public class clHazard_J : clHazard
 						else
 						{
 							pMorph[i].pTime += Time.deltaTime;
-							// Take a duration of 2 and a distance of 0.5. At 1 second, pCrt is 0.5
-							// and SmoothStep gives an offset of 0.25. A zero duration makes pCrt
+							// Take a duration of 2 and a distance of 0.5. At 1 second, lFactor is 0.5
+							// and SmoothStep gives an offset of 0.25. A zero duration makes lFactor
 							// infinite, so the side jumps to its full distance and flips state
 							// straight away.
-							float pCrt = pMorph[i].pTime / pMorph[i].pExpand.pDuration;
-							float pY = Mathf.SmoothStep(0.0f, pMorph[i].pExpand.pDistance, pCrt);
+							float lFactor = pMorph[i].pTime / pMorph[i].pExpand.pDuration;
+							float lDistance = Mathf.SmoothStep(0.0f, pMorph[i].pExpand.pDistance, lFactor);
 
 							switch(pMorph[i].pSide)
 							{
 								case enMorphSide.Up:
 								{
-									pVerticesAux[cMESH_VERTICE_TOP_LEFT].y = pVertices[cMESH_VERTICE_TOP_LEFT].y + pY;
-									pVerticesAux[cMESH_VERTICE_TOP_MIDDLE].y = pVertices[cMESH_VERTICE_TOP_MIDDLE].y + pY;
-									pVerticesAux[cMESH_VERTICE_TOP_RIGHT].y = pVertices[cMESH_VERTICE_TOP_RIGHT].y + pY;
+									lVertices[cMESH_VERTICE_TOP_LEFT].y = pVertices[cMESH_VERTICE_TOP_LEFT].y + lDistance;
+									lVertices[cMESH_VERTICE_TOP_MIDDLE].y = pVertices[cMESH_VERTICE_TOP_MIDDLE].y + lDistance;
+									lVertices[cMESH_VERTICE_TOP_RIGHT].y = pVertices[cMESH_VERTICE_TOP_RIGHT].y + lDistance;
 								}
 								break;
 
 								case enMorphSide.Down:
 								{
-									pVerticesAux[cMESH_VERTICE_BOTTOM_LEFT].y = pVertices[cMESH_VERTICE_BOTTOM_LEFT].y - pY;
-									pVerticesAux[cMESH_VERTICE_BOTTOM_MIDDLE].y = pVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y - pY;
-									pVerticesAux[cMESH_VERTICE_BOTTOM_RIGHT].y = pVertices[cMESH_VERTICE_BOTTOM_RIGHT].y - pY;
+									lVertices[cMESH_VERTICE_BOTTOM_LEFT].y = pVertices[cMESH_VERTICE_BOTTOM_LEFT].y - lDistance;
+									lVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y = pVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y - lDistance;
+									lVertices[cMESH_VERTICE_BOTTOM_RIGHT].y = pVertices[cMESH_VERTICE_BOTTOM_RIGHT].y - lDistance;
 								}
 								break;
 
 								case enMorphSide.Right:
 								{
-									pVerticesAux[cMESH_VERTICE_RIGHT_TOP].x = pVertices[cMESH_VERTICE_RIGHT_TOP].x + pY;
-									pVerticesAux[cMESH_VERTICE_RIGHT_MIDDLE].x = pVertices[cMESH_VERTICE_RIGHT_MIDDLE].x + pY;
-									pVerticesAux[cMESH_VERTICE_RIGHT_BOTTOM].x = pVertices[cMESH_VERTICE_RIGHT_BOTTOM].x + pY;
+									lVertices[cMESH_VERTICE_RIGHT_TOP].x = pVertices[cMESH_VERTICE_RIGHT_TOP].x + lDistance;
+									lVertices[cMESH_VERTICE_RIGHT_MIDDLE].x = pVertices[cMESH_VERTICE_RIGHT_MIDDLE].x + lDistance;
+									lVertices[cMESH_VERTICE_RIGHT_BOTTOM].x = pVertices[cMESH_VERTICE_RIGHT_BOTTOM].x + lDistance;
 								}
 								break;
 
 								case enMorphSide.Left:
 								{
-									pVerticesAux[cMESH_VERTICE_LEFT_TOP].x = pVertices[cMESH_VERTICE_LEFT_TOP].x - pY;
-									pVerticesAux[cMESH_VERTICE_LEFT_MIDDLE].x = pVertices[cMESH_VERTICE_LEFT_MIDDLE].x - pY;
-									pVerticesAux[cMESH_VERTICE_LEFT_BOTTOM].x = pVertices[cMESH_VERTICE_LEFT_BOTTOM].x - pY;
+									lVertices[cMESH_VERTICE_LEFT_TOP].x = pVertices[cMESH_VERTICE_LEFT_TOP].x - lDistance;
+									lVertices[cMESH_VERTICE_LEFT_MIDDLE].x = pVertices[cMESH_VERTICE_LEFT_MIDDLE].x - lDistance;
+									lVertices[cMESH_VERTICE_LEFT_BOTTOM].x = pVertices[cMESH_VERTICE_LEFT_BOTTOM].x - lDistance;
 								}
 								break;
 							}
 
 							// Only the timers are reset here. The start delay stays used up, so it
 							// is never waited out again.
-							if(pCrt >= 1.0f)
+							if(lFactor >= 1.0f)
 							{
 								pMorph[i].pTime = 0.0f;
 								pMorph[i].pExpand.pDelay.pTime = 0.0f;
@@ -302,48 +302,48 @@ public class clHazard_J : clHazard
 						else
 						{
 							pMorph[i].pTime += Time.deltaTime;
-							float pCrt = pMorph[i].pTime / pMorph[i].pContract.pDuration;
+							float lFactor = pMorph[i].pTime / pMorph[i].pContract.pDuration;
 							// The contract pass runs from its own distance back to 0. Where this
 							// differs from the expand distance, the side starts contracting from a
 							// different offset than the one where it stopped expanding.
-							float pY = Mathf.SmoothStep(pMorph[i].pContract.pDistance, 0.0f, pCrt);
+							float lDistance = Mathf.SmoothStep(pMorph[i].pContract.pDistance, 0.0f, lFactor);
 
 							switch(pMorph[i].pSide)
 							{
 								case enMorphSide.Up:
 								{
-									pVerticesAux[cMESH_VERTICE_TOP_LEFT].y = pVertices[cMESH_VERTICE_TOP_LEFT].y + pY;
-									pVerticesAux[cMESH_VERTICE_TOP_MIDDLE].y = pVertices[cMESH_VERTICE_TOP_MIDDLE].y + pY;
-									pVerticesAux[cMESH_VERTICE_TOP_RIGHT].y = pVertices[cMESH_VERTICE_TOP_RIGHT].y + pY;
+									lVertices[cMESH_VERTICE_TOP_LEFT].y = pVertices[cMESH_VERTICE_TOP_LEFT].y + lDistance;
+									lVertices[cMESH_VERTICE_TOP_MIDDLE].y = pVertices[cMESH_VERTICE_TOP_MIDDLE].y + lDistance;
+									lVertices[cMESH_VERTICE_TOP_RIGHT].y = pVertices[cMESH_VERTICE_TOP_RIGHT].y + lDistance;
 								}
 								break;
 
 								case enMorphSide.Down:
 								{
-									pVerticesAux[cMESH_VERTICE_BOTTOM_LEFT].y = pVertices[cMESH_VERTICE_BOTTOM_LEFT].y - pY;
-									pVerticesAux[cMESH_VERTICE_BOTTOM_MIDDLE].y = pVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y - pY;
-									pVerticesAux[cMESH_VERTICE_BOTTOM_RIGHT].y = pVertices[cMESH_VERTICE_BOTTOM_RIGHT].y - pY;
+									lVertices[cMESH_VERTICE_BOTTOM_LEFT].y = pVertices[cMESH_VERTICE_BOTTOM_LEFT].y - lDistance;
+									lVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y = pVertices[cMESH_VERTICE_BOTTOM_MIDDLE].y - lDistance;
+									lVertices[cMESH_VERTICE_BOTTOM_RIGHT].y = pVertices[cMESH_VERTICE_BOTTOM_RIGHT].y - lDistance;
 								}
 								break;
 
 								case enMorphSide.Right:
 								{
-									pVerticesAux[cMESH_VERTICE_RIGHT_TOP].x = pVertices[cMESH_VERTICE_RIGHT_TOP].x + pY;
-									pVerticesAux[cMESH_VERTICE_RIGHT_MIDDLE].x = pVertices[cMESH_VERTICE_RIGHT_MIDDLE].x + pY;
-									pVerticesAux[cMESH_VERTICE_RIGHT_BOTTOM].x = pVertices[cMESH_VERTICE_RIGHT_BOTTOM].x + pY;
+									lVertices[cMESH_VERTICE_RIGHT_TOP].x = pVertices[cMESH_VERTICE_RIGHT_TOP].x + lDistance;
+									lVertices[cMESH_VERTICE_RIGHT_MIDDLE].x = pVertices[cMESH_VERTICE_RIGHT_MIDDLE].x + lDistance;
+									lVertices[cMESH_VERTICE_RIGHT_BOTTOM].x = pVertices[cMESH_VERTICE_RIGHT_BOTTOM].x + lDistance;
 								}
 								break;
 
 								case enMorphSide.Left:
 								{
-									pVerticesAux[cMESH_VERTICE_LEFT_TOP].x = pVertices[cMESH_VERTICE_LEFT_TOP].x - pY;
-									pVerticesAux[cMESH_VERTICE_LEFT_MIDDLE].x = pVertices[cMESH_VERTICE_LEFT_MIDDLE].x - pY;
-									pVerticesAux[cMESH_VERTICE_LEFT_BOTTOM].x = pVertices[cMESH_VERTICE_LEFT_BOTTOM].x - pY;
+									lVertices[cMESH_VERTICE_LEFT_TOP].x = pVertices[cMESH_VERTICE_LEFT_TOP].x - lDistance;
+									lVertices[cMESH_VERTICE_LEFT_MIDDLE].x = pVertices[cMESH_VERTICE_LEFT_MIDDLE].x - lDistance;
+									lVertices[cMESH_VERTICE_LEFT_BOTTOM].x = pVertices[cMESH_VERTICE_LEFT_BOTTOM].x - lDistance;
 								}
 								break;
 							}
 
-							if(pCrt >= 1.0f)
+							if(lFactor >= 1.0f)
 							{
 								pMorph[i].pTime = 0.0f;
 								pMorph[i].pContract.pDelay.pTime = 0.0f;
@@ -358,7 +358,7 @@ public class clHazard_J : clHazard
 
 		// The collider is rebuilt every frame after the mesh changes, so the hit area always
 		// follows the morph.
-		pMeshFilter.mesh.vertices = pVerticesAux;
+		pMeshFilter.mesh.vertices = lVertices;
 		pMeshFilter.mesh.RecalculateBounds();
 
 		mSetCollider();

@@ -127,21 +127,21 @@ public class clHazard_K : clHazard
 		pStep.pList = new stStepAngle[pStep.pCount];
 		pStep.pAngle = Mathf.Abs(pRotation.pAngle.pStart - pRotation.pAngle.pEnd) / pStep.pCount;
 
-		float pStart = pRotation.pAngle.pStart;
+		float lStart = pRotation.pAngle.pStart;
 
 		for(int i = 0; i < pStep.pCount; i++)
 		{
-			pStep.pList[i].pStart = pStart;
+			pStep.pList[i].pStart = lStart;
 
 			if(pRotation.pAngle.pStart >= 0.0f)
 			{
-				pStep.pList[i].pEnd = pStart - pStep.pAngle;
-				pStart -= pStep.pAngle;
+				pStep.pList[i].pEnd = lStart - pStep.pAngle;
+				lStart -= pStep.pAngle;
 			}
 			else
 			{
-				pStep.pList[i].pEnd = pStart + pStep.pAngle;
-				pStart += pStep.pAngle;
+				pStep.pList[i].pEnd = lStart + pStep.pAngle;
+				lStart += pStep.pAngle;
 			}
 		}
 	}
@@ -183,11 +183,11 @@ public class clHazard_K : clHazard
 					case enDirection.CW:
 					{
 						pPole.pTime += Time.deltaTime;
-						float pCrt = pPole.pTime / pRotation.pDuration;
-						float pAngle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, pCrt);
-						pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, pAngle));
+						float lFactor = pPole.pTime / pRotation.pDuration;
+						float lAngle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, lFactor);
+						pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, lAngle));
 
-						if(pCrt >= 1.0f)
+						if(lFactor >= 1.0f)
 						{
 							pPole.pTime = 0.0f;
 							pRotation.pDirection = enDirection.CCW;
@@ -198,11 +198,11 @@ public class clHazard_K : clHazard
 					case enDirection.CCW:
 					{
 						pPole.pTime += Time.deltaTime;
-						float pCrt = pPole.pTime / pRotation.pDuration;
-						float pAngle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, pCrt);
-						pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, pAngle));
+						float lFactor = pPole.pTime / pRotation.pDuration;
+						float lAngle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, lFactor);
+						pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, lAngle));
 
-						if(pCrt >= 1.0f)
+						if(lFactor >= 1.0f)
 						{
 							pPole.pTime = 0.0f;
 							pRotation.pDirection = enDirection.CW;
@@ -228,11 +228,11 @@ public class clHazard_K : clHazard
 							pTime += Time.deltaTime;
 							// Each step is a linear move lasting 0.2 seconds, made once the delay
 							// between steps has passed.
-							float pCrt = pTime / 0.2f;
-							float pAngle = Mathf.Lerp(pStep.pList[pStep.pIdx].pStart, pStep.pList[pStep.pIdx].pEnd, pCrt);
-							pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, pAngle));
+							float lFactor = pTime / 0.2f;
+							float lAngle = Mathf.Lerp(pStep.pList[pStep.pIdx].pStart, pStep.pList[pStep.pIdx].pEnd, lFactor);
+							pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, lAngle));
 
-							if(pCrt >= 1.0f)
+							if(lFactor >= 1.0f)
 							{
 								pTime = 0.0f;
 								pRotation.pDelay.pTime = 0.0f;
@@ -253,11 +253,11 @@ public class clHazard_K : clHazard
 						case enDirection.CCW:
 						{
 							pTime += Time.deltaTime;
-							float pCrt = pTime / 0.2f;
-							float pAngle = Mathf.Lerp(pStep.pList[pStep.pIdx].pEnd, pStep.pList[pStep.pIdx].pStart, pCrt);
-							pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, pAngle));
+							float lFactor = pTime / 0.2f;
+							float lAngle = Mathf.Lerp(pStep.pList[pStep.pIdx].pEnd, pStep.pList[pStep.pIdx].pStart, lFactor);
+							pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, lAngle));
 
-							if(pCrt >= 1.0f)
+							if(lFactor >= 1.0f)
 							{
 								pTime = 0.0f;
 								pRotation.pDelay.pTime = 0.0f;
