@@ -99,13 +99,13 @@ public class clHazard_L : clHazard
                         float t_CW = pTime / pRotation.pDuration;
                         // SmoothStep clamps t, so an overshoot on the last frame still lands
                         // exactly on the end angle.
-                        float angle_CW_01 = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, t_CW);
+                        float angle_CW = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, t_CW);
                         // Only the difference from the previous frame is applied, because
                         // RotateAround accumulates. Example: going from 90 to 95 turns the mesh by
                         // 5 degrees.
-                        float angle_CW_02 = angle_CW_01 - pAngle;
-                        pAngle = angle_CW_01;
-                        pMesh.RotateAround(pTransform.position, Vector3.forward, -angle_CW_02);
+                        float delta_CW = angle_CW - pAngle;
+                        pAngle = angle_CW;
+                        pMesh.RotateAround(pTransform.position, Vector3.forward, -delta_CW);
 
                         if (t_CW >= 1.0f)
                         {
@@ -116,16 +116,16 @@ public class clHazard_L : clHazard
 
                     case enDirection.CCW:
                         pTime += Time.deltaTime;
-                        float t_CCM = pTime / pRotation.pDuration;
+                        float t_CCW = pTime / pRotation.pDuration;
 
                         // The return leg runs from end to start, and the sign below is flipped so
                         // the mesh really travels back.
-                        float angle_CCW_01 = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, t_CCM);
-                        float angle_CCW_02 = pAngle - angle_CCW_01;
-                        pAngle = angle_CCW_01;
-                        pMesh.RotateAround(pTransform.position, Vector3.forward, angle_CCW_02);
+                        float angle_CCW = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, t_CCW);
+                        float delta_CCW = pAngle - angle_CCW;
+                        pAngle = angle_CCW;
+                        pMesh.RotateAround(pTransform.position, Vector3.forward, delta_CCW);
 
-                        if (t_CCM >= 1.0f)
+                        if (t_CCW >= 1.0f)
                         {
                             pTime = 0.0f;
                             pRotation.pDirection = enDirection.CW;
@@ -154,10 +154,9 @@ public class clHazard_L : clHazard
                 // breathes in and out instead of snapping back.
                 if (tRadius >= 1.0f)
                 {
-                    float v_0 = pRotation.pRadius.pStart;
-                    float v_1 = pRotation.pRadius.pEnd;
-                    pRotation.pRadius.pStart = v_1;
-                    pRotation.pRadius.pEnd = v_0;
+                    float radiusStart = pRotation.pRadius.pStart;
+                    pRotation.pRadius.pStart = pRotation.pRadius.pEnd;
+                    pRotation.pRadius.pEnd = radiusStart;
                     pRadiusAcc += pRadiusTime;
                     pRadiusTime = 0.0f;
                 }

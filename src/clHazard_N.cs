@@ -159,9 +159,9 @@ public class clHazard_N : clHazard
                         float t_CW = pRotation.pTime / pRotation.pDuration;
                         // Each leg is a full 0–360 turn. Because both ends face the same way,
                         // reversing direction causes no visible jump.
-                        float angle_CW_01 = Mathf.SmoothStep(0.0f, 360.0f, t_CW);
-                        pMeshes[0].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, -angle_CW_01));
-                        pMeshes[1].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, -angle_CW_01));
+                        float angle_CW = Mathf.SmoothStep(0.0f, 360.0f, t_CW);
+                        pMeshes[0].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, -angle_CW));
+                        pMeshes[1].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, -angle_CW));
 
                         if (t_CW >= 1.0f)
                         {
@@ -172,12 +172,12 @@ public class clHazard_N : clHazard
 
                     case enDirection.CCW:
                         pRotation.pTime += Time.deltaTime;
-                        float t_CCM = pRotation.pTime / pRotation.pDuration;
-                        float angle_CCW_01 = Mathf.SmoothStep(0.0f, 360.0f, t_CCM);
-                        pMeshes[0].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle_CCW_01));
-                        pMeshes[1].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle_CCW_01));
+                        float t_CCW = pRotation.pTime / pRotation.pDuration;
+                        float angle_CCW = Mathf.SmoothStep(0.0f, 360.0f, t_CCW);
+                        pMeshes[0].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle_CCW));
+                        pMeshes[1].pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle_CCW));
 
-                        if (t_CCM >= 1.0f)
+                        if (t_CCW >= 1.0f)
                         {
                             pRotation.pTime = 0.0f;
                             pRotation.pDirection = enDirection.CW;
