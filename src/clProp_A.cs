@@ -72,17 +72,15 @@ public class clProp_A : clProp
 
 	protected void mRotate()
 	{
-		enMoveType TMP_MoveType = pRotation.pMoveType;
-
-		switch (TMP_MoveType)
+		switch (pRotation.pMoveType)
 		{
 			case enMoveType.Linear :
 
-				float TMP_Speed = pRotation.pSpeed * Time.deltaTime;
+				float TMP_Angle = pRotation.pSpeed * Time.deltaTime;
 
 				// The angle grows without bound; Euler wraps it. Example: at 180 deg/s, 2 s gives
 				// 360, a full turn.
-				pAngle += TMP_Speed;
+				pAngle += TMP_Angle;
 
 				switch (pRotation.pDirection)
 				{
