@@ -86,9 +86,9 @@ public class clProp_D : clProp
                         // holds at the end while the delay runs.
                         pMove.pTime += Time.deltaTime;
                         float moveTime = pMove.pTime / pMove.pDuration;
-                        float mPos = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, moveTime);
+                        float movePos = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, moveTime);
 
-                        pMesh.pTransform.localPosition = new Vector3(mPos, pMesh.pTransform.localPosition.y, pMesh.pTransform.localPosition.z);
+                        pMesh.pTransform.localPosition = new Vector3(movePos, pMesh.pTransform.localPosition.y, pMesh.pTransform.localPosition.z);
 
                         if (moveTime >= 1)
                             {
@@ -126,9 +126,9 @@ public class clProp_D : clProp
                         {
                         pMove.pTime += Time.deltaTime;
                         float moveTime = pMove.pTime / pMove.pDuration;
-                        float mPos = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, moveTime);
+                        float movePos = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, moveTime);
 
-                        pMesh.pTransform.localPosition = new Vector3(mPos, pMesh.pTransform.localPosition.y, pMesh.pTransform.localPosition.z);
+                        pMesh.pTransform.localPosition = new Vector3(movePos, pMesh.pTransform.localPosition.y, pMesh.pTransform.localPosition.z);
 
                         if (moveTime >= 1)
                             {

@@ -90,17 +90,17 @@ public class clProp_J : clProp
                     case enDirection.CW:
                         {
                         pTime += Time.deltaTime;
-                        // mTime runs 0 to 1 over a step; SmoothStep clamps above 1, so the mesh
+                        // stepTime runs 0 to 1 over a step; SmoothStep clamps above 1, so the mesh
                         // holds at -90 during the pause.
-                        float mTime = pTime / pRotation.pDuration;
+                        float stepTime = pTime / pRotation.pDuration;
 
                         // Each step eases from 0 to -90 and then restarts at 0; a quarter turn
                         // lands on the same pose, so the jump back is not seen on a shape that
                         // looks alike every 90 degrees.
-                        pAngle = Mathf.SmoothStep(0, -90, mTime);
+                        pAngle = Mathf.SmoothStep(0, -90, stepTime);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
 
-                        if (mTime >= 1)
+                        if (stepTime >= 1)
                             {
                             if (pRotation.pDelay.pDuration > 0)
                                 {
@@ -116,8 +116,8 @@ public class clProp_J : clProp
                             else
                                 {
                                 // With no delay the overshoot carries into the next step; e.g.
-                                // mTime 1.08 over a 0.25 step restarts at pTime 0.02.
-                                pTime = (mTime - 1) * pRotation.pDuration;
+                                // stepTime 1.08 over a 0.25 step restarts at pTime 0.02.
+                                pTime = (stepTime - 1) * pRotation.pDuration;
                                 }
                             }
                         break;
@@ -125,11 +125,11 @@ public class clProp_J : clProp
                     case enDirection.CCW:
                         {
                         pTime += Time.deltaTime;
-                        float mTime = pTime / pRotation.pDuration;
+                        float stepTime = pTime / pRotation.pDuration;
 
                         // CCW eases to 90 through the same timing as CW.
-                        pAngle = Mathf.SmoothStep(0, 90, mTime); pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
-                        if (mTime >= 1)
+                        pAngle = Mathf.SmoothStep(0, 90, stepTime); pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0, 0, pAngle));
+                        if (stepTime >= 1)
                             {
                             if (pRotation.pDelay.pDuration > 0)
                                 {
@@ -142,7 +142,7 @@ public class clProp_J : clProp
                                 }
                             else
                                 {
-                                pTime = (mTime - 1) * pRotation.pDuration;
+                                pTime = (stepTime - 1) * pRotation.pDuration;
                                 }
                             }
                         break;
