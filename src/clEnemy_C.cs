@@ -190,12 +190,12 @@ public class clEnemy_C : clEnemy
                                         // Path position is elapsed time over duration: with a
                                         // duration of 3, 1.5 seconds in puts the mesh halfway
                                         // along the path.
-                                        float newTime = pMeshes[i].pTime / pMove.pDuration;
-                                        float newPathPos = Mathf.Lerp(0.0f, 1.0f, newTime);
+                                        float percent = pMeshes[i].pTime / pMove.pDuration;
+                                        float newPathPos = Mathf.Lerp(0.0f, 1.0f, percent);
                                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                                         pMeshes[i].pTransform.localPosition = new Vector3(meshPos.x + pOffset.x, meshPos.y + pOffset.y, 0.0f);
 
-                                        if(newTime >= 1.0f)
+                                        if(percent >= 1.0f)
                                         {  
                                             // A finished mesh is parked far off to the side
                                             // instead of being disabled, and it stays there
@@ -221,14 +221,14 @@ public class clEnemy_C : clEnemy
 
                                     if(pMeshes[i].pEnabled == true)
                                     {
-                                        float newTime = pMeshes[i].pTime / pMove.pDuration;
+                                        float percent = pMeshes[i].pTime / pMove.pDuration;
                                         // Runs the same timing from the end of the path back to
                                         // its start.
-                                        float newPathPos = Mathf.Lerp(1.0f, 0.0f, newTime);
+                                        float newPathPos = Mathf.Lerp(1.0f, 0.0f, percent);
                                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                                         pMeshes[i].pTransform.localPosition = new Vector3(meshPos.x + pOffset.x, meshPos.y + pOffset.y, 0.0f);
 
-                                        if(newTime >= 1.0f)
+                                        if(percent >= 1.0f)
                                         {
                                             pMeshes[i].pTransform.localPosition = new Vector3(100.0f, 0.0f, 0.0f);
                                         }
@@ -251,8 +251,7 @@ public class clEnemy_C : clEnemy
         {
             case enMoveType.Linear:
                 {   
-                    float newAngle = pRotation.pSpeed * Time.deltaTime;
-                    pAngle += newAngle;
+                    pAngle += pRotation.pSpeed * Time.deltaTime;
 
                     switch(pRotation.pDirection)
                     {

@@ -158,14 +158,14 @@ public class clEnemy_D : clEnemy
                     case enDirection.Forward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
+                        float percent = pTime / pMove.pDuration;
                         // SmoothStep eases in and out at both ends, so the enemy slows before each
                         // turn.
-                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, newTime);
+                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, percent);
                         pMeshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(pMeshPos.x, pMeshPos.y, 0.0f);
                         
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             // Carries the seconds left over into the next leg.
                             pTime -= pMove.pDuration;
@@ -177,12 +177,12 @@ public class clEnemy_D : clEnemy
                     case enDirection.Backward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
-                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, newTime);
+                        float percent = pTime / pMove.pDuration;
+                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, percent);
                         pMeshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(pMeshPos.x, pMeshPos.y, 0.0f);                        
 
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
@@ -205,8 +205,7 @@ public class clEnemy_D : clEnemy
         {
             case enMoveType.Linear:
                 {   
-                    float newAngle = pRotation.pSpeed * Time.deltaTime;
-                    pAngle += newAngle;
+                    pAngle += pRotation.pSpeed * Time.deltaTime;
 
                     switch(pRotation.pDirection)
                     {
@@ -232,11 +231,11 @@ public class clEnemy_D : clEnemy
                     case enDirection.CCW:
                     {
                         pRotation.pTime += Time.deltaTime;
-                        float newTime = pRotation.pTime / pRotation.pDuration;
-                        float angle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, newTime);
+                        float percent = pRotation.pTime / pRotation.pDuration;
+                        float angle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, percent);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle));
 
-                        if(newTime >= 1.0f)
+                        if(percent >= 1.0f)
                         {
                             // Leftover time is dropped here, unlike movement, so each rotation leg
                             // restarts at exactly 0.
@@ -249,11 +248,11 @@ public class clEnemy_D : clEnemy
                     case enDirection.CW:
                     {   
                         pRotation.pTime += Time.deltaTime;
-                        float newTime = pRotation.pTime / pRotation.pDuration;
-                        float angle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, newTime);
+                        float percent = pRotation.pTime / pRotation.pDuration;
+                        float angle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, percent);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle));
 
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             pRotation.pTime = 0.0f;
                             pRotation.pDirection = enDirection.CCW;

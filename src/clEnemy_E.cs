@@ -117,14 +117,14 @@ public class clEnemy_E : clEnemy
                     case enDirection.Forward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
+                        float percent = pTime / pMove.pDuration;
                         // Eased path position: at a quarter of the way through the leg the mesh is
                         // about 16 percent along the path.
-                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, newTime);
+                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, percent);
                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(meshPos.x, meshPos.y, 0.0f);
                         
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             // Carries the seconds left over into the next leg.
                             pTime -= pMove.pDuration;
@@ -136,12 +136,12 @@ public class clEnemy_E : clEnemy
                     case enDirection.Backward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
-                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, newTime);
+                        float percent = pTime / pMove.pDuration;
+                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, percent);
                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(meshPos.x, meshPos.y, 0.0f);                        
 
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;

@@ -111,12 +111,12 @@ public class clEnemy_F : clEnemy
                     case enDirection.Forward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
-                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, newTime);
+                        float percent = pTime / pMove.pDuration;
+                        float newPathPos = Mathf.SmoothStep(0.0f, 1.0f, percent);
                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(meshPos.x, meshPos.y, 0.0f);
                         
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             // Carries the seconds left over into the next leg.
                             pTime -= pMove.pDuration;
@@ -128,12 +128,12 @@ public class clEnemy_F : clEnemy
                     case enDirection.Backward:
                     {   
                         pTime += Time.deltaTime;
-                        float newTime = pTime / pMove.pDuration;
-                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, newTime);
+                        float percent = pTime / pMove.pDuration;
+                        float newPathPos = Mathf.SmoothStep(1.0f, 0.0f, percent);
                         Vector3 meshPos = pFollower.EvaluatePosition(newPathPos);
                         pMesh.pTransform.localPosition = new Vector3(meshPos.x, meshPos.y, 0.0f);                        
 
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             pTime -= pMove.pDuration;
                             pMove.pDirection = enDirection.Forward;
@@ -152,8 +152,7 @@ public class clEnemy_F : clEnemy
         {
             case enMoveType.Linear:
                 {   
-                    float newAngle = pRotation.pSpeed * Time.deltaTime;
-                    pAngle += newAngle;
+                    pAngle += pRotation.pSpeed * Time.deltaTime;
 
                     switch(pRotation.pDirection)
                     {
@@ -180,11 +179,11 @@ public class clEnemy_F : clEnemy
                     case enDirection.CCW:
                     {
                         pRotation.pTime += Time.deltaTime;
-                        float newTime = pRotation.pTime / pRotation.pDuration;
-                        float angle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, newTime);
+                        float percent = pRotation.pTime / pRotation.pDuration;
+                        float angle = Mathf.SmoothStep(pRotation.pAngle.pStart, pRotation.pAngle.pEnd, percent);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle));
 
-                        if(newTime >= 1.0f)
+                        if(percent >= 1.0f)
                         {
                             // Rotation restarts each leg from 0, so after a long frame it stays
                             // out of step with movement, which keeps its leftover time.
@@ -197,11 +196,11 @@ public class clEnemy_F : clEnemy
                     case enDirection.CW:
                     {   
                         pRotation.pTime += Time.deltaTime;
-                        float newTime = pRotation.pTime / pRotation.pDuration;
-                        float angle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, newTime);
+                        float percent = pRotation.pTime / pRotation.pDuration;
+                        float angle = Mathf.SmoothStep(pRotation.pAngle.pEnd, pRotation.pAngle.pStart, percent);
                         pMesh.pTransform.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, angle));
                         
-                        if (newTime >= 1.0f)
+                        if (percent >= 1.0f)
                         {
                             pRotation.pTime = 0.0f;
                             pRotation.pDirection = enDirection.CCW;
