@@ -125,11 +125,11 @@ public class clEnemy_H : clEnemy
         _PositionA.y += pMeshes[0].pForce * Time.deltaTime;
         // Each landing snaps to rest height, restarts the jump at full force and starts a flip, so
         // the bounce never decays.
-        if (_PositionA.y <= 0.6f)
+        if (_PositionA.y <= cDEFAULT_POSITION_Y[0])
         {
             pRotate.pEnabled = true;
             pMeshes[0].pForce = cJUMP_FORCE;
-            _PositionA.y = 0.6f;
+            _PositionA.y = cDEFAULT_POSITION_Y[0];
         }
         pMeshes[0].pTransform.localPosition = _PositionA;
     }
