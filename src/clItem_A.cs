@@ -56,13 +56,13 @@ public class clItem_A : clItem
                 {
                     case enDirection.Right:
                         pMove.pTime += Time.deltaTime;
-                        float t_Left = pMove.pTime / pMove.pDuration;
-                        float x_Left = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, t_Left);
+                        float t_Right = pMove.pTime / pMove.pDuration;
+                        float x_Right = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, t_Right);
                         // Only the child mesh moves, so the sway stays within the item's local
                         // frame and the parent position stays unchanged.
-                        pMesh.localPosition = new Vector3(x_Left, pMesh.localPosition.y, pMesh.localPosition.z);
+                        pMesh.localPosition = new Vector3(x_Right, pMesh.localPosition.y, pMesh.localPosition.z);
 
-                        if (t_Left >= 1.0f)
+                        if (t_Right >= 1.0f)
                         {
                             if (pMove.pDelay.pDuration > 0.0f)
                             {
@@ -95,11 +95,11 @@ public class clItem_A : clItem
 
                     case enDirection.Left:
                         pMove.pTime += Time.deltaTime;
-                        float t_Right = pMove.pTime / pMove.pDuration;
-                        float x_Right = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, t_Right);
-                        pMesh.localPosition = new Vector3(x_Right, pMesh.localPosition.y, pMesh.localPosition.z);
+                        float t_Left = pMove.pTime / pMove.pDuration;
+                        float x_Left = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, t_Left);
+                        pMesh.localPosition = new Vector3(x_Left, pMesh.localPosition.y, pMesh.localPosition.z);
 
-                        if (t_Right >= 1.0f)
+                        if (t_Left >= 1.0f)
                         {
                             if (pMove.pDelay.pDuration > 0.0f)
                             {
@@ -128,8 +128,7 @@ public class clItem_A : clItem
     }
     private void mMeshSpin()
     {
-        float speed = cMESH_SPIN_SPEED * Time.deltaTime;
-        pAngle += speed;
+        pAngle += cMESH_SPIN_SPEED * Time.deltaTime;
         pMesh.localRotation = Quaternion.Euler(new Vector3(0.0f, 0.0f, pAngle));
     }
 
