@@ -105,27 +105,27 @@ public class clItem_B : clItem {
 		mApplyBehavior();
 		mChangeMaterial();
 		
-		float				aPathEndPos	= 0;
+		float				pathPos	= 0;
 		// Spaces meshes evenly along the path; with 4 meshes they start at 0, 0.25, 0.5 and 0.75.
 		// An empty pMeshes array gives an infinite step but the loop never runs.
-		float				aPathEnd	= 1f/pMeshes.Length;
+		float				pathStep	= 1f/pMeshes.Length;
 		
 		pMeshPos = Vector3.zero;
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			pMeshPos = pFollower.EvaluatePosition( (double) aPathEndPos );
+			pMeshPos = pFollower.EvaluatePosition( pathPos );
 			
 			pMeshes[ i ].pTransform.gameObject.SetActive( true );
 			
 			pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y,0 );
 			pMeshes[ i ].pTransform.localRotation	= Quaternion.identity;
 			
-			pMeshes[ i ].pPathPos	= aPathEndPos;
+			pMeshes[ i ].pPathPos	= pathPos;
 			
 			pMeshes[ i ].pAngle		= 0;
 			pMeshes[ i ].pDirection	= pMove.pDirection;
 			
-			aPathEndPos	+= aPathEnd;
+			pathPos	+= pathStep;
 		}
 		
 		
@@ -182,11 +182,11 @@ public class clItem_B : clItem {
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
+			Material[]				materials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
-			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
+			materials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = materials;
 		}
 	}
 	
@@ -207,7 +207,7 @@ public class clItem_B : clItem {
 					{
 						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos - 1 ;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				case clMonoBase.enDirection.Backward:
@@ -218,7 +218,7 @@ public class clItem_B : clItem {
 						// 0.95.
 						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				}
@@ -238,7 +238,7 @@ public class clItem_B : clItem {
 						pMeshes[ i ].pPathPos	= 1f - ( pMeshes[ i ].pPathPos - 1 ) ;
 						pMeshes[ i ].pDirection	= clMonoBase.enDirection.Backward;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				case clMonoBase.enDirection.Backward:
@@ -248,7 +248,7 @@ public class clItem_B : clItem {
 						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos ) ;
 						pMeshes[ i ].pDirection	= clMonoBase.enDirection.Forward;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				}
@@ -259,10 +259,10 @@ public class clItem_B : clItem {
 	
 	void						mMeshSpin()
 	{
-		float	aAngle	= cMESH_SPIN_SPEED * Time.deltaTime ;
+		float	deltaAngle	= cMESH_SPIN_SPEED * Time.deltaTime ;
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			pMeshes[ i ].pAngle		+= aAngle;
+			pMeshes[ i ].pAngle		+= deltaAngle;
 			pMeshes[ i ].pTransform.localRotation	= Quaternion.Euler( new Vector3( 0, 0, pMeshes[ i ].pAngle) );
 		}
 	}

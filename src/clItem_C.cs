@@ -102,27 +102,27 @@ public class clItem_C : clItem {
 		mApplyBehavior();
 		mChangeMaterial();
 		
-		float				aPathEndPos	= 0;
+		float				pathPos	= 0;
 		// Even spacing along the path; 3 meshes start at 0, 0.333 and 0.667.
-		float				aPathEnd	= 1f/pMeshes.Length;
+		float				pathStep	= 1f/pMeshes.Length;
 		
 		pMeshPos = Vector3.zero;
 
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			pMeshPos = pFollower.EvaluatePosition( (double) aPathEndPos );
+			pMeshPos = pFollower.EvaluatePosition( pathPos );
 			
 			pMeshes[ i ].pTransform.gameObject.SetActive( true );
 			
 			pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y,0 );
 			pMeshes[ i ].pTransform.localRotation	= Quaternion.identity;
 			
-			pMeshes[ i ].pPathPos	= aPathEndPos;
+			pMeshes[ i ].pPathPos	= pathPos;
 			
 			pMeshes[ i ].pAngle		= 0;
 			pMeshes[ i ].pDirection	= pMove.pDirection;
 			
-			aPathEndPos	+= aPathEnd;
+			pathPos	+= pathStep;
 		}
 		
 		
@@ -176,11 +176,11 @@ public class clItem_C : clItem {
 	{
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			Material[]				aMaterials	= pMeshes[ i ].pRenderer.sharedMaterials ;
+			Material[]				materials	= pMeshes[ i ].pRenderer.sharedMaterials ;
 			
-			aMaterials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
+			materials[ 0 ]		= clGameRefs.pColorPalette.mGetMaterialItem( (int) pColors );
 			
-			pMeshes[ i ].pRenderer.sharedMaterials = aMaterials;
+			pMeshes[ i ].pRenderer.sharedMaterials = materials;
 		}
 	}
 	
@@ -200,7 +200,7 @@ public class clItem_C : clItem {
 					{
 						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos - 1 ;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				case clMonoBase.enDirection.Backward:
@@ -210,7 +210,7 @@ public class clItem_C : clItem {
 						// Wraps below zero back to the end; -0.02 becomes 0.98.
 						pMeshes[ i ].pPathPos	= pMeshes[ i ].pPathPos + 1 ;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				}
@@ -229,7 +229,7 @@ public class clItem_C : clItem {
 						pMeshes[ i ].pPathPos	= 1 - ( pMeshes[ i ].pPathPos - 1 ) ;
 						pMeshes[ i ].pDirection	= clMonoBase.enDirection.Backward;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				case clMonoBase.enDirection.Backward:
@@ -239,7 +239,7 @@ public class clItem_C : clItem {
 						pMeshes[ i ].pPathPos	= Mathf.Abs( (float) pMeshes[ i ].pPathPos ) ;
 						pMeshes[ i ].pDirection	= clMonoBase.enDirection.Forward;
 					}
-					pMeshPos = pFollower.EvaluatePosition( (double) pMeshes[ i ].pPathPos );
+					pMeshPos = pFollower.EvaluatePosition( pMeshes[ i ].pPathPos );
 					pMeshes[ i ].pTransform.localPosition	= new Vector3( pMeshPos.x, pMeshPos.y, 0 );
 					break;
 				}
@@ -250,10 +250,10 @@ public class clItem_C : clItem {
 	
 	void						mMeshSpin()
 	{
-		float	aAngle	= cMESH_SPIN_SPEED * Time.deltaTime ;
+		float	deltaAngle	= cMESH_SPIN_SPEED * Time.deltaTime ;
 		for( int i=0; i<pMeshes.Length; i++ )
 		{
-			pMeshes[ i ].pAngle		+= aAngle;
+			pMeshes[ i ].pAngle		+= deltaAngle;
 			pMeshes[ i ].pTransform.localRotation	= Quaternion.Euler( new Vector3( 0, 0, pMeshes[ i ].pAngle) );
 		}
 	}

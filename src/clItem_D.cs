@@ -88,11 +88,11 @@ public class clItem_D : clItem {
 		
 		// The mesh is drawn at path start even when moving backward, then jumps to the end on the
 		// first move frame.
-		Vector3		aMeshPos = pFollower.EvaluatePosition( 0 );
+		Vector3		meshPos = pFollower.EvaluatePosition( 0 );
 		
 		pMesh.gameObject.SetActive( true );
 		
-		pMesh.localPosition	= new Vector3( aMeshPos.x, aMeshPos.y,0 );
+		pMesh.localPosition	= new Vector3( meshPos.x, meshPos.y,0 );
 		pMesh.localRotation	= Quaternion.identity;
 		
 		pDirection	= pMove.pDirection;
@@ -194,9 +194,7 @@ public class clItem_D : clItem {
 	
 	void						mMeshSpin()
 	{
-		float	aAngle	= cMESH_SPIN_SPEED * Time.deltaTime ;
-		
-		pAngle		+= aAngle;
+		pAngle		+= cMESH_SPIN_SPEED * Time.deltaTime ;
 		
 		pMesh.localRotation	= Quaternion.Euler( new Vector3( 0, 0, pAngle) );
 	}
