@@ -134,16 +134,16 @@ public class clAutoDestructParticleSystem : MonoBehaviour
     {
         // The object is destroyed only when every entry reports dead; an empty particles array
         // destroys it on the first LateUpdate.
-        bool auto = true;
+        bool allDead = true;
         int i;
         for (i = 0; i < particles.Length; i++)
         {
             if (particles[i].Process())
             {
-                auto = false;
+                allDead = false;
             }
         }
-        if (autoDestruct && auto)
+        if (autoDestruct && allDead)
         {
             Destroy(gameObject);
         }
