@@ -117,13 +117,13 @@ public class clHazard_N : clHazard
                 {
                     case enDirection.Right:
                         pMove.pTime += Time.deltaTime;
-                        float t_Left = pMove.pTime / pMove.pDuration;
+                        float t_Right = pMove.pTime / pMove.pDuration;
                         // This sets the world X directly, so the sway is from -2 to 2 in world
                         // space whatever the spawn X was.
-                        float x_Left = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, t_Left);
-                        pTransform.position = new Vector3(x_Left, pTransform.position.y, pTransform.position.z);
+                        float x_Right = Mathf.SmoothStep(pMove.pPositions.pLeft, pMove.pPositions.pRight, t_Right);
+                        pTransform.position = new Vector3(x_Right, pTransform.position.y, pTransform.position.z);
 
-                        if (t_Left >= 1.0f)
+                        if (t_Right >= 1.0f)
                         {
                             pMove.pTime = 0.0f;
                             pMove.pDirection = enDirection.Left;
@@ -132,11 +132,11 @@ public class clHazard_N : clHazard
 
                     case enDirection.Left:
                         pMove.pTime += Time.deltaTime;
-                        float t_Right = pMove.pTime / pMove.pDuration;
-                        float x_Right = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, t_Right);
-                        pTransform.position = new Vector3(x_Right, pTransform.position.y, pTransform.position.z);
+                        float t_Left = pMove.pTime / pMove.pDuration;
+                        float x_Left = Mathf.SmoothStep(pMove.pPositions.pRight, pMove.pPositions.pLeft, t_Left);
+                        pTransform.position = new Vector3(x_Left, pTransform.position.y, pTransform.position.z);
 
-                        if (t_Right >= 1.0f)
+                        if (t_Left >= 1.0f)
                         {
                             pMove.pTime = 0.0f;
                             pMove.pDirection = enDirection.Right;

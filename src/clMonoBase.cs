@@ -122,7 +122,7 @@ public class clMonoBase : MonoBehaviour {
 
 	}
 
-	public virtual void mDefaults(int aType, int aID, Vector3 aPosition, float Angle, enBehavior aBehavior, stSettings aSettings, enColors aColors) {
+	public virtual void mDefaults(int aType, int aID, Vector3 aPosition, float aAngle, enBehavior aBehavior, stSettings aSettings, enColors aColors) {
 
 	}
 
