@@ -37,7 +37,7 @@ public class clLoader : MonoBehaviour
 	private void mFireParticle(string aParticle)
 	{
 		if(aParticle.Length > 0) {
-			string wParticle = "Particles/PAR_" + aParticle;
+			string wParticle = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject wObject = Instantiate(Resources.Load(wParticle)) as GameObject;
 			if(wObject != null) {
 				wObject.name = aParticle;
@@ -49,7 +49,7 @@ public class clLoader : MonoBehaviour
 
 	private void mFireParticles()
 	{
-		mFireParticle("PlayerExplode");
+		mFireParticle(clGameDefs.cPARTICLE_PLAYER_EXPLODE);
 	}
 
 	private void mCreateSoundManager()

@@ -138,7 +138,7 @@ public class clMonoBase : MonoBehaviour {
 	{
 		const bool wLOCAL = true;
 		if(aParticle.Length > 0) {
-			string wParticle = "Particles/PAR_" + aParticle;
+			string wParticle = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject wObject = Instantiate(Resources.Load(wParticle)) as GameObject;
 			if(wObject != null) {
 				wObject.name = aParticle;
@@ -161,7 +161,7 @@ public class clMonoBase : MonoBehaviour {
 	{
 		const bool wLOCAL = true;
 		if(aParticle.Length > 0) {
-			string wParticle = "Particles/PAR_" + aParticle;
+			string wParticle = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
 			GameObject wObject = Instantiate(Resources.Load(wParticle)) as GameObject;
 			if(wObject != null) {
 				wObject.name = aParticle;

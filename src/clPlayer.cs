@@ -53,7 +53,7 @@ public class clPlayer : MonoBehaviour
         // is skipped.
         if (aParticle.Length > 0)
         {
-            string vPar = "Particles/PAR_" + aParticle;
+            string vPar = clGameDefs.cPREFAB_PARTICLE_PATH + aParticle;
             GameObject vGameObj = Instantiate(Resources.Load(vPar)) as GameObject;
             if (vGameObj != null)
             {
@@ -119,7 +119,7 @@ public class clPlayer : MonoBehaviour
 
     private void mGameOver()
     {
-        mFireParticle("PlayerExplode");
+        mFireParticle(clGameDefs.cPARTICLE_PLAYER_EXPLODE);
 
         // Deactivating the object stops Update, so a game over is only raised once per run.
         gameObject.SetActive(false);
@@ -200,7 +200,7 @@ public class clPlayer : MonoBehaviour
     {
         switch (aOther.tag)
         {
-            case "Point":
+            case clGameDefs.cTAG_POINT:
                 clTriggerPoint vTP = aOther.GetComponent<clTriggerPoint>();
                 if (vTP != null)
                 {
@@ -208,9 +208,9 @@ public class clPlayer : MonoBehaviour
                 }
                 clGameRefs.pGameManager.mEventPlayerPoints();
                 break;
-            case "Hazard": mGameOver(); break;
-            case "Enemy": mGameOver(); break;
-            case "Item":
+            case clGameDefs.cTAG_HAZARD: mGameOver(); break;
+            case clGameDefs.cTAG_ENEMY: mGameOver(); break;
+            case clGameDefs.cTAG_ITEM:
                 clTriggerHit vTH = aOther.GetComponent<clTriggerHit>();
                 if (vTH != null)
                 {
